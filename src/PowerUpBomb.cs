@@ -1,0 +1,230 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// Attached to the bowling ball while the bomb is selected; after the ball has rolled for one
+/// second, a press blasts every pin.
+/// </summary>
+[Serializable]
+public class PowerUpBomb : MonoBehaviour
+{
+	private BallController BallCtrl;
+
+	private bool isReady;
+
+	private bool effectDone;
+
+	private float explosionRad;
+
+	private float explosionPower;
+
+	private float explosionLift;
+
+	private bool isTooLate;
+
+	private bool lastMouseButton;
+
+	private float StartTime;
+
+	private float EffectTime;
+
+	private GameObject Particle1;
+
+	private GameObject Particle2;
+
+	private bool Invoking;
+
+	private GameObject Attachment;
+
+	public Vector3 AttachOffset;
+
+	public PowerUpBomb()
+	{
+		this.explosionRad = 200f;
+		// Very large force and lift values, applied at once through AddExplosionForce within a
+		// radius of 200 units.
+		this.explosionPower = 2000000f;
+		this.explosionLift = 150000f;
+		// -1 means the bomb has not gone off; Replay uses it to decide whether to play the effect
+		// again.
+		this.EffectTime = -1f;
+		this.AttachOffset = new Vector3((float)0, (float)17, (float)0);
+	}
+
+	public virtual void Start()
+	{
+		Debug.Log("PowerUp Bomb Attached");
+		object obj = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/BombAttachment", typeof(GameObject)), this.transform.position, this.transform.rotation);
+		this.Attachment = ((obj as GameObject));
+		this.BallCtrl = (BallController)this.GetComponent("BallController");
+		// The attachment takes the ball's materials, its own set material, or the ball's main
+		// material, in that order.
+		if ((this.BallCtrl.CopyMaterials == 1))
+		{
+			this.Attachment.renderer.sharedMaterials = this.renderer.sharedMaterials;
+		}
+		else
+		{
+			if ((bool)this.BallCtrl.AttachmentMaterial)
+			{
+				this.Attachment.renderer.material = this.BallCtrl.AttachmentMaterial;
+			}
+			else
+			{
+				this.Attachment.renderer.sharedMaterial = this.renderer.sharedMaterial;
+			}
+		}
+	}
+
+	public virtual void Rolling()
+	{
+		// The one-second delay stops the throwing press itself from setting off the bomb.
+		this.Invoke("PowerUpReady", (float)1);
+	}
+
+	public virtual void PowerUpReady()
+	{
+		this.isReady = true;
+	}
+
+	public virtual void TooLate()
+	{
+		this.isTooLate = true;
+	}
+
+	public virtual void Gutterball()
+	{
+		this.TooLate();
+	}
+
+	public virtual void Update()
+	{
+		this.Attachment.renderer.enabled = this.renderer.enabled;
+		this.Attachment.transform.position = this.transform.position + this.AttachOffset;
+		// Fires only once, only after arming, and never after a gutter ball or a late signal.
+		if (((!this.isReady || this.effectDone) || this.isTooLate))
+		{
+			return;
+		}
+		if (Input.GetMouseButton(0))
+		{
+			this.EffectTime = Time.time;
+			this.Explode();
+			this.DoEffect();
+			this.effectDone = true;
+			this.BallCtrl.LevelControl.StopBallRollingSound();
+			this.BallCtrl.LevelControl.StopCrowdRollingSound();
+			// The ball stops and scoring waits one second so the pins can scatter first.
+			this.BallCtrl.rigidbody.Sleep();
+			this.Invoke("DoScoring", (float)1);
+		}
+	}
+
+	public virtual void DoScoring()
+	{
+		this.BallCtrl.Player.ballReachedPinArea(this.gameObject);
+	}
+
+	public virtual void ResetPlayerHelper()
+	{
+		this.DestroyParticles();
+	}
+
+	public virtual void ResetFrameHelper()
+	{
+		this.DestroyParticles();
+	}
+
+	public virtual void PinResetFrame()
+	{
+		this.DestroyParticles();
+	}
+
+	public virtual void OnDestroy()
+	{
+		this.DestroyParticles();
+		UnityEngine.Object.Destroy(this.Attachment);
+	}
+
+	public virtual void DestroyParticles()
+	{
+		if ((bool)this.Particle1)
+		{
+			this.Particle1.particleEmitter.enabled = false;
+			this.Particle1.SetActiveRecursively(false);
+			UnityEngine.Object.Destroy(this.Particle1);
+		}
+		if ((bool)this.Particle2)
+		{
+			this.Particle2.particleEmitter.enabled = false;
+			this.Particle2.SetActiveRecursively(false);
+			UnityEngine.Object.Destroy(this.Particle2);
+		}
+	}
+
+	public virtual void DoEffect()
+	{
+		this.BallCtrl.enabled = false;
+		this.BallCtrl.LevelControl.playSound("Bomb_SND");
+		this.Attachment.SetActiveRecursively(false);
+		object obj = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/FX_Bomb_Cloud", typeof(GameObject)), this.transform.position, Quaternion.identity);
+		this.Particle1 = (obj as GameObject);
+		object obj2 = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/FX_Bomb_Flash", typeof(GameObject)), this.transform.position, Quaternion.identity);
+		this.Particle2 = (obj2 as GameObject);
+		GameObject gameObject = Camera.main.gameObject;
+		iTween.ShakePosition(gameObject, new Hash { { "x", 10 }, { "y", 10 }, { "time", 2 } });
+	}
+
+	public virtual void Explode()
+	{
+		int @int = PlayerPrefs.GetInt("CurrentPlayer");
+		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("User_", @int), "stPowerUpsUsed"));
+		PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("User_", @int), "stPowerUpsUsed"), num + 1);
+		Vector3 position = this.transform.position;
+		int int2 = PlayerPrefs.GetInt("PowerUpBomb");
+		// The count never goes below zero, even if it was already 0.
+		PlayerPrefs.SetInt("PowerUpBomb", Mathf.Max(int2 - 1, 0));
+		GameObject[] array = GameObject.FindGameObjectsWithTag("Pins");
+		GameObject[] array2 = array;
+		for (int i = 0; i < array2.Length; i++)
+		{
+			// Pins found by tag may already be destroyed or lack a rigidbody; those are skipped.
+			if ((bool)(UnityEngine.Object)array2[i])
+			{
+				if ((bool)(UnityEngine.Object)array2[i].rigidbody)
+				{
+					array2[i].rigidbody.AddExplosionForce(this.explosionPower, position, this.explosionRad, this.explosionLift);
+				}
+			}
+		}
+	}
+
+	public virtual void SetCurrentRecordingPos()
+	{
+		this.StartTime = Time.time;
+	}
+
+	public virtual void Replay()
+	{
+		// Cancels pending calls such as DoScoring so the replay does not score again.
+		this.CancelInvoke();
+		this.DestroyParticles();
+		// Undoes DoEffect's changes so the replay starts from the state before the blast.
+		this.BallCtrl.enabled = true;
+		this.BallCtrl.LevelControl.StopSpecSound("Bomb_SND");
+		this.Attachment.SetActiveRecursively(true);
+		// The effect is scheduled at the same delay after the recording start as in the live
+		// throw, e.g. a blast at 7.5 s with a start at 5 s replays after 2.5 s.
+		if ((this.EffectTime != -1))
+		{
+			this.Invoke("DoEffect", this.EffectTime - this.StartTime);
+			this.Invoking = true;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

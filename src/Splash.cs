@@ -1,0 +1,45 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class Splash : MonoBehaviour
+{
+	public Color InitColor;
+	public Color FadeToColor;
+	public GameObject kp;
+	public float FadeTime=1.000f;
+	public float Delay=2.000f;
+	public bool DestroyOnFinish;
+	public string EaseType="Linear";
+	private bool FadingOut;
+	
+	public virtual void Awake()
+	{
+		FadingOut=false;
+		// ColorFrom starts kp at InitColor and animates to its current color, then calls
+		// WaitToFadeOut on this object.
+		iTween.ColorFrom(kp,new Hashtable{{"color",InitColor},{"time",FadeTime},{"easetype",EaseType},{"oncomplete","WaitToFadeOut"},{"oncompletetarget",gameObject}});
+		
+	}
+	
+	public virtual void WaitToFadeOut()
+	{
+		// Holds the full color for Delay seconds before fading.
+		Invoke("FadeOut",Delay);
+	}
+	
+	public virtual void FadeOut()
+	{
+		// Returns if kp is already gone, for instance destroyed during the delay.
+		if (FadingOut || kp==null)return;
+		iTween.ColorTo(kp,new Hashtable{{"color",FadeToColor},{"time",FadeTime},{"easetype",EaseType},{"oncomplete","Remove"},{"oncompletetarget",gameObject}});
+
+	}
+	
+	public virtual void Remove()
+	{
+		// kp is destroyed only when DestroyOnFinish is set; this component itself stays.
+		if(DestroyOnFinish && kp)Destroy(kp);
+	}
+}
