@@ -1,0 +1,92 @@
+// Stand-in for Boo.Lang.Runtime.RuntimeServices, which the decompiled UnityScript calls for dynamic operators (the runtime is not here).
+using System;
+using System.Globalization;
+using System.Reflection;
+
+namespace Boo.Lang.Runtime
+{
+	public static class RuntimeServices
+	{
+		// UnityScript's + with a string on one side: the other side as text, null as "".
+		public static string op_Addition(string lhs, string rhs) { return string.Concat(lhs, rhs); }
+		public static string op_Addition(string lhs, object rhs) { return string.Concat(lhs, Text(rhs)); }
+		public static string op_Addition(object lhs, string rhs) { return string.Concat(Text(lhs), rhs); }
+
+		static string Text(object value) { return Convert.ToString(value, CultureInfo.InvariantCulture); }
+
+		// null stays null, a value of the type is returned as it is, numbers convert (strings are parsed),
+		// else a conversion operator of either type; with none the value is returned and the caller's cast fails.
+		public static object Coerce(object value, Type toType)
+		{
+			if (value == null || toType.IsInstanceOfType(value)) return value;
+			if (IsNumeric(toType))
+			{
+				var s = value as string;
+				if (s != null) return ParseNumber(s, toType);
+				if (IsNumeric(value.GetType())) return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
+			}
+			MethodInfo op = FindConversion(value.GetType(), toType);
+			if (op != null) return op.Invoke(null, new[] { value });
+			return value;
+		}
+
+		static object ParseNumber(string s, Type toType)
+		{
+			if (toType == typeof(float) || toType == typeof(double) || toType == typeof(decimal))
+				return Convert.ChangeType(double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture), toType, CultureInfo.InvariantCulture);
+			return Convert.ChangeType(long.Parse(s, NumberStyles.Integer, CultureInfo.InvariantCulture), toType, CultureInfo.InvariantCulture);
+		}
+
+		static MethodInfo FindConversion(Type from, Type to)
+		{
+			foreach (Type owner in new[] { from, to })
+				foreach (MethodInfo m in owner.GetMethods(BindingFlags.Public | BindingFlags.Static))
+				{
+					if (m.Name != "op_Implicit" && m.Name != "op_Explicit") continue;
+					ParameterInfo[] p = m.GetParameters();
+					if (p.Length == 1 && p[0].ParameterType.IsAssignableFrom(from) && to.IsAssignableFrom(m.ReturnType)) return m;
+				}
+			return null;
+		}
+
+		// Numbers of different types compare by value; otherwise Equals. With one side null the other side's
+		// Equals(null) decides, so a destroyed Unity object equals null as in Unity.
+		public static bool EqualityOperator(object lhs, object rhs)
+		{
+			if (ReferenceEquals(lhs, rhs)) return true;
+			if (lhs == null) return rhs.Equals(null);
+			if (rhs == null) return lhs.Equals(null);
+			Type lt = lhs.GetType(), rt = rhs.GetType();
+			if (IsNumeric(lt) && IsNumeric(rt))
+			{
+				if (IsFloating(lt) || IsFloating(rt))
+					return Convert.ToDouble(lhs, CultureInfo.InvariantCulture) == Convert.ToDouble(rhs, CultureInfo.InvariantCulture);
+				return Convert.ToDecimal(lhs, CultureInfo.InvariantCulture) == Convert.ToDecimal(rhs, CultureInfo.InvariantCulture);
+			}
+			return lhs.Equals(rhs);
+		}
+
+		static bool IsFloating(Type t) { return t == typeof(float) || t == typeof(double); }
+
+		static bool IsNumeric(Type t)
+		{
+			switch (Type.GetTypeCode(t))
+			{
+				case TypeCode.SByte:
+				case TypeCode.Byte:
+				case TypeCode.Int16:
+				case TypeCode.UInt16:
+				case TypeCode.Int32:
+				case TypeCode.UInt32:
+				case TypeCode.Int64:
+				case TypeCode.UInt64:
+				case TypeCode.Single:
+				case TypeCode.Double:
+				case TypeCode.Decimal:
+					return !t.IsEnum;
+				default:
+					return false;
+			}
+		}
+	}
+}
