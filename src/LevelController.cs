@@ -2025,6 +2025,7 @@ public class LevelController : MonoBehaviour
 				Message("SPLIT");
 				SplitType.Text = ss;
 			}
+			SplitName = SplitType.Text;
 			// A generic "Split" result gets the reward but no fade-in name text.
 			if (ss != "Split")
 			{
