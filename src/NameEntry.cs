@@ -13,7 +13,7 @@ public class NameEntry : UnityEngine.MonoBehaviour
 	public virtual void StartNameEntry ()
 	{
 		this.CurPlayer = UnityEngine.PlayerPrefs.GetInt("CurrentPlayer");
-		var /* string */ name = UnityEngine.PlayerPrefs.GetString("Player" + this.CurPlayer + "Name");
+		var /* string */ name = UnityEngine.PlayerPrefs.GetString("User_" + this.CurPlayer + "stName");
 		this.keyboard = UnityEngine.iPhoneKeyboard.Open(name, UnityEngine.iPhoneKeyboardType.ASCIICapable, false, false, false);
 		this.NameTextField.Text = name;
 	}
@@ -33,7 +33,7 @@ public class NameEntry : UnityEngine.MonoBehaviour
 				this.NameTextField.Text = this.keyboard.text;
 				// Saved on every frame the keyboard is active, so the name is kept even if the
 				// keyboard is dismissed without Done.
-				UnityEngine.PlayerPrefs.SetString("Player" + this.CurPlayer + "Name", this.NameTextField.Text);
+				UnityEngine.PlayerPrefs.SetString("User_" + this.CurPlayer + "stName", this.NameTextField.Text);
 			}
 			if (this.keyboard.done)
 			{
