@@ -738,7 +738,7 @@ public virtual void CreateBallIcons() {
 		
 		// Icon balls start inactive. The page code controls when they show.
 		ball.SetActiveRecursively(false);
-		SelectBall onclick = IconIndicator.AddComponent("SelectBall") as SelectBall;
+		cr onclick = IconIndicator.AddComponent("cr") as cr;
 		onclick.BallSelectionRef = this;
 		UIButton uibtn = IconIndicator.GetComponent("UIButton") as UIButton;
 		uibtn.scriptWithMethodToInvoke = onclick;
