@@ -308,7 +308,7 @@ public class Tutorial : MonoBehaviour
 	{
 		YouTubeBtn.SetActiveRecursively(false);
 		iTween.FadeTo(Hand, new Hash { { "alpha", 0 }, { "time", 0.25f }, { "ignoretimescale", true } });
-		iTween.FadeTo(TutText.gameObject, new Hash { { "alpha", 0 }, { "ignoretimescale", true }, { "time", 0.25f }, { "oncompletetarget", "Disable" } });
+		iTween.FadeTo(TutText.gameObject, new Hash { { "alpha", 0 }, { "ignoretimescale", true }, { "time", 0.25f }, { "oncompletetarget", gameObject }, { "oncomplete", "Disable" } });
 	}
 	
 	public virtual void Disable()
