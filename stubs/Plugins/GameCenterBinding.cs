@@ -8,6 +8,7 @@ public static class GameCenterBinding
 	public static int ShowAchievementsCalls { get; set; }
 	public static string LastAchievementId { get; set; }
 	public static float LastAchievementPercent { get; set; }
+	public static string LastScoreBoard { get; set; }
 
 	public static bool isGameCenterAvailable() { return false; }
 
@@ -24,6 +25,12 @@ public static class GameCenterBinding
 		LastAchievementId = achievementId;
 		LastAchievementPercent = percentComplete;
 		Debug.Log("GameCenterBinding.reportAchievement: " + achievementId + " " + percentComplete);
+	}
+
+	public static void reportScore(long score, string leaderboardId)
+	{
+		LastScoreBoard = leaderboardId;
+		Debug.Log("GameCenterBinding.reportScore: " + score + " " + leaderboardId);
 	}
 
 	public static void showAchievements()
