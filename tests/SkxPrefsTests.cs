@@ -26,4 +26,21 @@ public class SkxPrefsTests
 		Assert.False(PlayerPrefs.HasKey("ArrayTestWord"));
 		Assert.False(PlayerPrefs.HasKey("FileVersion"));
 	}
+
+	[Fact]
+	public void TheDataFileFillsPlayerPrefsAndAnOlderFileVersionThanTheStoredOneChangesNothing()
+	{
+		Fresh.World();
+		Engine.BuildScene(() => new GameObject("Prefs").AddComponent(typeof(skxPrefs)));
+		Assert.Equal("_Free", PlayerPrefs.GetString("gameTag"));
+		Assert.Equal("Lotus Lane", PlayerPrefs.GetString("06_Lotus_LaneName"));
+		Assert.True(PlayerPrefs.HasKey("TexItem_1_Value"));
+
+		PlayerPrefs.SetString("FileVersion", "2.0.0");
+		PlayerPrefs.SetString("gameTag", "_Full");
+		Engine.Reset();
+		Engine.BuildScene(() => new GameObject("Prefs").AddComponent(typeof(skxPrefs)));
+		Assert.Equal("_Full", PlayerPrefs.GetString("gameTag"));
+		Assert.Equal("2.0.0", PlayerPrefs.GetString("FileVersion"));
+	}
 }
