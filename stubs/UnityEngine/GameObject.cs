@@ -66,6 +66,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			var c = (Component)Activator.CreateInstance(componentType, true);
+			if (componentType.Assembly != typeof(GameObject).Assembly) SerializedDefaults(c);
 			Attach(c);
 			if (inScene) Engine.ComponentAdded(c);
 			return c;

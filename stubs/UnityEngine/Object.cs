@@ -133,6 +133,26 @@ namespace UnityEngine
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
 
+		/// <summary>As Unity's serializer leaves a script's fields: a null string, array, list or serializable
+		/// class in a serialized field becomes an empty one.</summary>
+		internal static void SerializedDefaults(object o)
+		{
+			foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!Serialized(f) || f.GetValue(o) != null) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(o, "");
+				else if (t.IsArray) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(t));
+				else if (!typeof(Object).IsAssignableFrom(t) && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && t.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object inner = Activator.CreateInstance(t);
+					SerializedDefaults(inner);
+					f.SetValue(o, inner);
+				}
+			}
+		}
+
 		static object CopyValue(object value, Dictionary<object, object> map, bool engineType)
 		{
 			if (value == null) return null;
