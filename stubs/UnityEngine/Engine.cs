@@ -192,7 +192,7 @@ namespace UnityEngine
 		// ---- the frame ----
 
 		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, coroutines, Invoke timers,
-		/// LateUpdate, then the destroys and a level load that were asked for.</summary>
+		/// LateUpdate, OnPreCull on the cameras' scripts, then the destroys and a level load that were asked for.</summary>
 		public static void Step(float dt = 1f / 60f)
 		{
 			FrameCount++;
@@ -210,6 +210,10 @@ namespace UnityEngine
 			RunCoroutines();
 			RunInvokes();
 			ForEachLive("LateUpdate");
+			foreach (Object o in Object.FindObjectsOfType(typeof(Camera)))
+				if (((Camera)o).enabled && ((Camera)o).gameObject.activeSelf)
+					foreach (Component c in ((Camera)o).gameObject.components.ToArray())
+						if (c is MonoBehaviour b && b.started && b.enabledSelf && !b.destroyed) Call(b, "OnPreCull");
 			Application.Tick();
 			while (destroyQueue.Count > 0)
 			{
