@@ -27,8 +27,7 @@ public class cg : UnityEngine.MonoBehaviour
 
 	public virtual void MoveMe ()
 	{
-		// Looks up an object literally named "Object", not the name stored in the Object field.
-		var /* UnityEngine.GameObject */ objFrom = UnityEngine.GameObject.Find("Object");
+		var /* UnityEngine.GameObject */ objFrom = UnityEngine.GameObject.Find(this.Object);
 		if ( objFrom )
     	{
         	transform.position = objFrom.transform.position;
