@@ -1178,6 +1178,11 @@ public class LevelController : MonoBehaviour
 		RenderSettings.ambientLight = levelSettings.AmbientLight;
 	}
 
+	public virtual void Start()
+	{
+		StartCoroutine_Auto(Init());
+	}
+
 	/// <summary>
 	/// Coroutine that sets up the level. Time is frozen while scene objects are found and parented,
 	/// then restored before the short wait.
@@ -1185,6 +1190,7 @@ public class LevelController : MonoBehaviour
 	public virtual IEnumerator Init()
 	{
 		Debug.Log("Init Level");
+		PlayerPrefs.SetString("SelectedLevel", Application.loadedLevelName);
 		Time.timeScale = ((float)0);
 		int NumPlayers = PlayerPrefs.GetInt("NumberPlayers");
 		DefaultGravity = Physics.gravity;
