@@ -9,7 +9,7 @@ using UnityEngine;
 public static class LanePlay
 {
 	/// <summary>Frame length while waiting for the game: the code's timers allow frames this long.</summary>
-	public const float WaitStep = 0.05f;
+	public const float WaitStep = 0.1f;
 
 	public static string State { get { return LaneScene.Level.getState(); } }
 
@@ -31,7 +31,7 @@ public static class LanePlay
 	{
 		Vector3 start = Camera.main.WorldToScreenPoint(LaneScene.Player.BowlingBall.transform.position);
 		Vector3 line = new Vector3(across, rise, 0) * Screen.height;
-		int steps = Mathf.Max(2, (int)(seconds * 60));
+		const int steps = 6;
 		for (int i = 0; i <= steps; i++)
 		{
 			float t = (float)i / steps;
@@ -49,11 +49,11 @@ public static class LanePlay
 	{
 		Swipe();
 		GameObject ball = LaneScene.Player.BowlingBall;
-		Engine.Run(0.2f);
+		Engine.Run(0.2f, WaitStep);
 		Hit(ball, "LaneCollider", -100);
-		Engine.Run(0.5f);
+		Engine.Run(0.5f, WaitStep);
 		Trigger(ball, "CamStopPlane", -1500);
-		Engine.Run(0.2f);
+		Engine.Run(0.2f, WaitStep);
 		if (pins.Length > 0)
 		{
 			Hit(ball, "Pin_" + pins[0], -1800);
@@ -61,7 +61,7 @@ public static class LanePlay
 		}
 		Trigger(ball, "BallStopPlane", -2000);
 		ball.rigidbody.Sleep();
-		Engine.Run(0.5f);
+		Engine.Run(0.5f, WaitStep);
 		foreach (Transform pin in LaneScene.Pins.transform) pin.rigidbody.Sleep();
 		WaitForBall();
 	}
@@ -79,9 +79,9 @@ public static class LanePlay
 	{
 		Swipe();
 		GameObject ball = LaneScene.Player.BowlingBall;
-		Engine.Run(0.2f);
+		Engine.Run(0.2f, WaitStep);
 		Hit(ball, "LaneCollider", -100);
-		Engine.Run(0.2f);
+		Engine.Run(0.2f, WaitStep);
 		Hit(ball, "gutter", -400);
 		WaitForBall();
 	}

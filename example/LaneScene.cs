@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -62,8 +62,7 @@ public static class LaneScene
 		Level.BallSelectionMgr = shop;
 		Level.OptionsPanelMgr = Add<UIPanelManager>(options);
 		Level.GoldpinTotal = pinTotal;
-		Button("UnPause_Btn", shopPanel, Level, "UnPauseGame");
-		Button("SelectUnPause_Btn", shopPanel, Level, "SelectUnPause");
+		shop.SelectBtn = Button("Select_Btn", shopPanel, Level, "SelectUnPause").gameObject;
 		GameObject powerPanel = Panel("PowerUp_Panel", options);
 		Panel("Confirm_Upgrade", options);
 
@@ -97,12 +96,15 @@ public static class LaneScene
 		Level.EndPromptInfo = Text("EndPromptInfo", gui);
 		Level.PlayerFrameText = Text("PlayerFrameText", gui);
 		Level.GPFrameText = Text("GPFrameText", gui);
+		Level.GPFrameText.Text = "0";
 		Level.GPMultiText = Text("GPMultiText", gui);
+		Level.GPMultiText.Text = "1x";
 		Level.OutputText = Text("OutputText", gui);
 		Level.OutputDetailText = Text("OutputDetailText", gui);
 		Level.ScoreCardGPText = Obj("ScoreCardGPText", gui);
 		Level.DisplayBallParent = Obj("DisplayBallParent", gui);
 		Level.MenuBgk = Obj("MenuBgk", gui);
+		Button("UnPause_Btn", Level.MenuBgk, Level, "UnPauseGame");
 		Level.UserBkg = Shown("UserBkg", gui);
 		Add<Collider>(Level.UserBkg);
 		Level.SocialDialog = Obj("SocialDialog", gui);
@@ -181,7 +183,7 @@ public static class LaneScene
 			GameObject go = Obj(cam, null);
 			go.tag = "MainCamera";
 			Add<Camera>(go).enabled = false;
-			Add<CamController>(go).Length = cam == "EndGame" ? 5 : 3;
+			Add<CamController>(go);
 		}
 
 		// The commentators, each event's lines on a sound object of its name.
@@ -281,6 +283,7 @@ public static class LaneScene
 	{
 		BallSelection shop = Add<BallSelection>(panel);
 		shop.GoldpinTotal = pinTotal;
+		shop.CustomBalls = new List<GameObject>();
 		shop.BallPages = Obj("BallPages", panel);
 		shop.PageIndicatorRef = Obj("PageIndicator", null);
 		Add<IndSelectPage>(shop.PageIndicatorRef);
@@ -293,7 +296,6 @@ public static class LaneScene
 		shop.BallLock = Obj("BallLock", panel);
 		shop.PrevButton = Obj("PrevPage_Btn", panel);
 		shop.NextButton = Obj("NextPage_Btn", panel);
-		shop.SelectBtn = Obj("Select_Btn", panel);
 		shop.UnlockBtn = Obj("Unlock_Btn", panel);
 		shop.BallCostText = Text("BallCost", panel);
 		shop.BallNameText = Text("BallName", panel);
