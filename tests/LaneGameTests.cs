@@ -100,6 +100,7 @@ public class LaneGameTests
 		LanePlay.Gutter();
 		LanePlay.RollCount(5);
 		Assert.Equal(new[] { "", "X", "20", "7", "/", "34", "4", "2", "40", "-", "5", "45" }, Marks(LaneScene.Card, 4));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -123,6 +124,7 @@ public class LaneGameTests
 		Assert.Equal(240, PlayerPrefs.GetInt("User_1skPinsEarned"));
 		Assert.Equal(300, PlayerPrefs.GetInt("0Score06_Lotus_LaneA"));
 		Assert.Equal("Ann", PlayerPrefs.GetString("0ScoreName06_Lotus_LaneA"));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
