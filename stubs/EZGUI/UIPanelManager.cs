@@ -1,5 +1,6 @@
 // Stand-in for EZGUI's panels and panel manager (the EZGUI UI kit is not here): a panel is shown when its
-// object is active; the manager's panels are the objects below it, found by name.
+// object is active, and it comes in and goes out with its children; the manager's panels are the objects
+// below it, found by name.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,8 +25,8 @@ public class UIPanelManager : MonoBehaviour
 		Transform t = transform.Find(panelName);
 		UIPanelBase panel = t ? (UIPanelBase)t.GetComponent(typeof(UIPanelBase)) : null;
 		if (!panel) { Debug.LogError("UIPanelManager " + name + ": no panel named " + panelName); return; }
-		if (CurrentPanel && CurrentPanel != panel) CurrentPanel.gameObject.active = false;
-		panel.gameObject.active = true;
+		if (CurrentPanel && CurrentPanel != panel) CurrentPanel.gameObject.SetActiveRecursively(false);
+		panel.gameObject.SetActiveRecursively(true);
 		if (CurrentPanel != panel) breadcrumbs.Add(panel);
 	}
 
@@ -33,7 +34,7 @@ public class UIPanelManager : MonoBehaviour
 
 	public void Dismiss()
 	{
-		if (CurrentPanel) CurrentPanel.gameObject.active = false;
+		if (CurrentPanel) CurrentPanel.gameObject.SetActiveRecursively(false);
 		breadcrumbs.Clear();
 	}
 
@@ -41,10 +42,10 @@ public class UIPanelManager : MonoBehaviour
 	public bool MoveBack()
 	{
 		if (breadcrumbs.Count == 0) return false;
-		CurrentPanel.gameObject.active = false;
+		CurrentPanel.gameObject.SetActiveRecursively(false);
 		breadcrumbs.RemoveAt(breadcrumbs.Count - 1);
 		if (breadcrumbs.Count == 0) return false;
-		CurrentPanel.gameObject.active = true;
+		CurrentPanel.gameObject.SetActiveRecursively(true);
 		return true;
 	}
 }
