@@ -1,64 +1,92 @@
-using System.IO;
+using System;
 using UnityEngine;
 using Xunit;
 
 public class BallSelectionTests
 {
-	[Fact]
-	public void TappingABallIconShowsThatBall()
-	{
-		Fresh.World();
-		string root = Resources.Root;
-		string dir = Path.Combine(Path.GetTempPath(), "bowling-tests", Path.GetRandomFileName());
-		Directory.CreateDirectory(Path.Combine(dir, "BowlingBalls"));
-		File.WriteAllText(Path.Combine(dir, "BowlingBalls.txt"), "Ball_A:Name=Red,Cost=0,Speed=3,Spin=2\nBall_B:Name=Blue,Cost=100,Speed=4,Spin=5");
-		foreach (string ball in new[] { "Ball_A", "Ball_B" })
-			File.WriteAllText(Path.Combine(dir, "BowlingBalls", ball + ".prefab"),
-				"{ \"name\": \"" + ball + "\", \"components\": [ { \"type\": \"Rigidbody\" }, { \"type\": \"MeshRenderer\", \"materials\": [\"Diffuse\"] } ] }");
-		Resources.Root = dir;
-		try
-		{
-			BallSelection shop = null;
-			GameObject pages = null, indicators = null;
-			Engine.BuildScene(() =>
-			{
-				var panel = new GameObject("Panels");
-				panel.AddComponent(typeof(UIPanelManager));
-				shop = (BallSelection)new GameObject("BallSelection").AddComponent(typeof(BallSelection));
-				shop.transform.parent = panel.transform;
-				pages = shop.BallPages = new GameObject("BallPages");
-				indicators = new GameObject("PageIndicators");
-				shop.PageIndicatorRef = new GameObject("PageIndicator");
-				shop.PageIndicatorRef.AddComponent(typeof(IndSelectPage));
-				shop.PageIndicatorRef.AddComponent(typeof(UIStateToggleBtn));
-				shop.BallIconRef = new GameObject("BallIcon");
-				shop.BallIconRef.AddComponent(typeof(UIButton));
-				shop.DisplayBallParent = new GameObject("DisplayBallParent");
-				foreach (string name in new[] { "BallLock", "PrevButton", "NextButton", "SelectBtn", "UnlockBtn" })
-					typeof(BallSelection).GetField(name).SetValue(shop, new GameObject(name));
-				shop.BallCostText = (SpriteText)new GameObject("BallCost").AddComponent(typeof(SpriteText));
-				shop.BallNameText = (SpriteText)new GameObject("BallName").AddComponent(typeof(SpriteText));
-				shop.BallTypeText = (SpriteText)new GameObject("BallType").AddComponent(typeof(SpriteText));
-				new GameObject("GoldpinTotal_Text").AddComponent(typeof(SpriteText));
-				shop.SpeedStars = new UIStateToggleBtn[5];
-				shop.SpinStars = new UIStateToggleBtn[5];
-				for (int i = 0; i < 5; i++)
-				{
-					shop.SpeedStars[i] = (UIStateToggleBtn)new GameObject("Speed" + i).AddComponent(typeof(UIStateToggleBtn));
-					shop.SpinStars[i] = (UIStateToggleBtn)new GameObject("Spin" + i).AddComponent(typeof(UIStateToggleBtn));
-				}
-			});
-			Engine.Step();
-			Assert.Equal(1, ((UIStateToggleBtn)indicators.transform.Find("Page_0").GetComponent(typeof(UIStateToggleBtn))).StateNum);
+	static int[] States(UIStateToggleBtn[] toggles) { return Array.ConvertAll(toggles, t => t.StateNum); }
 
-			((UIButton)pages.transform.Find("Page_0/Ball_B").GetComponent(typeof(UIButton))).Tap();
-			Assert.Equal("Ball_B", shop.DisplayBall.name);
-			Assert.Same(shop.DisplayBallParent.transform, shop.DisplayBall.transform.parent);
-			Assert.Equal("Blue", shop.BallNameText.Text);
-			// Ball_B is not bought yet: the shop offers to unlock it.
-			Assert.True(shop.UnlockBtn.active);
-			Assert.False(shop.SelectBtn.active);
+	static void Drag(Vector3 from, Vector3 to)
+	{
+		Engine.SetMouse(from, true);
+		Engine.Step();
+		Engine.SetMouse(to, true);
+		Engine.Step();
+		Engine.SetMouse(to, false);
+		Engine.Step();
+	}
+
+	[Fact]
+	public void BrowseUnlockAndSelectABall()
+	{
+		BallSelection shop = new ShopScene(3000).Shop;
+		// The player's last ball is shown; ten balls make two pages of six.
+		Assert.Equal("Classic Red", shop.BallNameText.Text);
+		Assert.Equal("TYPE: Standard", shop.BallTypeText.Text);
+		Assert.Equal(new[] { 0, 0, 1, 1, 1 }, States(shop.SpeedStars));
+		Assert.Equal(6, shop.BallPages.transform.Find("Page_0").childCount);
+		ShopScene.Tap(shop.NextButton);
+		Assert.Equal(new[] { 0, 1 }, States(IndSelectPage.PageInd.GetRange(IndSelectPage.PageInd.Count - 2, 2).ToArray()));
+		Assert.False(shop.NextButton.active);
+
+		// A custom ball costs the free build's price; it is charged once and becomes the player's ball.
+		ShopScene.Tap(shop.BallPages.transform.Find("Page_1/BowlingBall_Custom5").gameObject);
+		Assert.Equal("Custom_5", shop.BallNameText.Text);
+		Assert.Equal("2,500", shop.BallCostText.Text);
+		Assert.False(shop.SelectBtn.active);
+		ShopScene.Tap(shop.UnlockBtn);
+		Assert.Equal(2500, PlayerPrefs.GetInt("skPinsSpent"));
+		Assert.Equal("500", shop.GoldpinTotal.Text);
+		Assert.False(shop.UnlockBtn.active);
+		ShopScene.Tap(shop.SelectBtn);
+		Assert.Equal("BowlingBall_Custom5", PlayerPrefs.GetString("User_1stLastBall"));
+
+		// A swipe to the right goes back a page; a drag on the ball spins it, a double tap turns it back.
+		Drag(new Vector3(200, 100), new Vector3(800, 100));
+		Assert.Equal(0, shop.CurrentSelectedPage);
+		Transform ball = shop.DisplayBall.transform;
+		float y = ball.eulerAngles.y;
+		Drag(new Vector3(480, 470), new Vector3(520, 470));
+		Assert.True(Mathf.Abs(y - ball.eulerAngles.y) > 10);
+		ShopScene.Tap(shop, "ResetRotation1");
+		ShopScene.Tap(shop, "ResetRotation1");
+		Engine.Run(0.85f);
+		Assert.InRange(ball.eulerAngles.y, 269, 271);
+	}
+
+	[Fact]
+	public void TooFewPinsBuyNothing()
+	{
+		var s = new ShopScene(200);
+		ShopScene.Tap(s.Shop.BallPages.transform.Find("Page_0/BowlingBall_Custom1").gameObject);
+		ShopScene.Tap(s.Shop.UnlockBtn);
+		Assert.Equal("Confirm_GPins", s.Shop.PanelMgr.CurrentPanel.name);
+		Assert.False(PlayerPrefs.HasKey("BowlingBall_Custom1Purchased"));
+
+		// In the editor a locked item and a fourth speed star are refused too.
+		CustomBallMgr e = s.OpenEditor("BowlingBall_Custom1");
+		ShopScene.Tap(e, "BringInTexturePage");
+		ShopScene.Tap(e, "SelectIcon2");
+		ShopScene.Tap(e, "Unlock");
+		Assert.Equal("Confirm_NoGP", e.OtherPanelMgr.CurrentPanel.name);
+		Assert.False(PlayerPrefs.HasKey("TexItem_2Purchased"));
+		ShopScene.Tap(e, "SetSpeed4");
+		Assert.Equal(3, e.CurCustomBall.Speed);
+		Assert.Equal(0, PlayerPrefs.GetInt("skPinsSpent"));
+	}
+
+	[Fact]
+	public void ParseDataKeepsACustomBallsOwnSpeedSpinAndName()
+	{
+		var s = new ShopScene(0);
+		foreach (string ball in new[] { "BowlingBall_17", "BowlingBall_Custom1" })
+		{
+			PlayerPrefs.SetString(ball + "Name", "Zed");
+			PlayerPrefs.SetString(ball + "Speed", "5");
+			PlayerPrefs.SetString(ball + "Spin", "1");
 		}
-		finally { Resources.Root = root; }
+		s.Shop.ParseData(((TextAsset)Resources.Load("BowlingBalls", typeof(TextAsset))).text);
+		Assert.Equal(("Zed", "5", "1"), (PlayerPrefs.GetString("BowlingBall_Custom1Name"), PlayerPrefs.GetString("BowlingBall_Custom1Speed"), PlayerPrefs.GetString("BowlingBall_Custom1Spin")));
+		Assert.Equal(("Classic Red", "2", "2"), (PlayerPrefs.GetString("BowlingBall_17Name"), PlayerPrefs.GetString("BowlingBall_17Speed"), PlayerPrefs.GetString("BowlingBall_17Spin")));
 	}
 }
