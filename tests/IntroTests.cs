@@ -21,19 +21,17 @@ public class IntroTests
 
 	void Scene()
 	{
-		Engine.RegisterScene("Main_Menu", () => new GameObject("Main_Menu"));
+		MenuScene.Register();
 		Engine.BuildScene(() =>
 		{
-			intro = (Intro)new GameObject("Intro").AddComponent(typeof(Intro));
-			intro.StartMoney = 50;
-			intro.LoadSplashTextures = true;
-			intro.SplashObject = splash = GameObject.CreatePrimitive(PrimitiveType.Plane);
-			intro.ScaleObject = scaler = new GameObject("Scaler");
-			intro.Loader = loader = new GameObject("Loading");
-			loader.active = false;
-			intro.LoadBar = bar = new GameObject("LoadBar");
-			bar.transform.localScale = new Vector3(82.5f, 1, 1);
+			IntroScene.Build();
+			IntroScene.Intro.StartMoney = 50;
 		});
+		intro = IntroScene.Intro;
+		splash = intro.SplashObject;
+		scaler = intro.ScaleObject;
+		loader = intro.Loader;
+		bar = intro.LoadBar;
 	}
 
 	// Runs until Main_Menu is loaded, keeping the load bar's widths on the way.

@@ -8,25 +8,6 @@ public class MenuTests
 	UIPanelManager mgr;
 	UIButton done;
 
-	static GameObject Drawn(string name)
-	{
-		var go = new GameObject(name);
-		go.AddComponent(typeof(MeshRenderer));
-		go.AddComponent(typeof(Collider));
-		return go;
-	}
-
-	static T Text<T>(string name) where T : SpriteText { return (T)Drawn(name).AddComponent(typeof(T)); }
-
-	static GameObject Panel(UIPanelManager mgr, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = mgr.transform;
-		go.AddComponent(typeof(UIPanel));
-		go.active = false;
-		return go;
-	}
-
 	static void Tap(Component c) { ((UIButton)c.GetComponent(typeof(UIButton))).Tap(); }
 
 	// The Main_Menu scene's objects with profiles of the given names in slots 1 to n.
@@ -36,50 +17,11 @@ public class MenuTests
 		for (int i = 0; i < profiles.Length; i++) PlayerPrefs.SetString("User_" + (i + 1) + "stName", profiles[i]);
 		PlayerPrefs.SetInt("User_1stScoreAverage", 123);
 		PlayerPrefs.SetInt("User_1stHighScore", 201);
-		Engine.BuildScene(() =>
-		{
-			menu = (Main_Menu)new GameObject("Main_Menu").AddComponent(typeof(Main_Menu));
-			mgr = (UIPanelManager)new GameObject("Panels").AddComponent(typeof(UIPanelManager));
-			Panel(mgr, "Players_Panel");
-			var entryPanel = Panel(mgr, "NameEntry_Panel");
-			Panel(mgr, "Stats_Panel");
-			mgr.BringIn("Players_Panel");
-			var d = new GameObject("Done");
-			d.transform.parent = entryPanel.transform;
-			var change = (UIBtnChangePanel)d.AddComponent(typeof(UIBtnChangePanel));
-			change.panel = "Players_Panel";
-			change.scriptWithMethodToInvoke = menu;
-			change.methodToInvoke = "InitPlayerSelection";
-			done = change;
-			menu.PanelMgr = mgr;
-			menu.NameEntry = (NameEntry)new GameObject("NameEntry").AddComponent(typeof(NameEntry));
-			menu.NameEntry.NameTextField = Text<DynamicFontSizeSpriteText>("NameText");
-			menu.ReadyBtn = new GameObject("ReadyBtn");
-			menu.StatsName = Text<SpriteText>("StatsName");
-			menu.StatsAverage = Text<SpriteText>("StatsAverage");
-			menu.StatsHighScore = Text<SpriteText>("StatsHighScore");
-			menu.StatsGamesPlayed = Text<SpriteText>("StatsGamesPlayed");
-			menu.StatsGPAverage = Text<SpriteText>("StatsGPAverage");
-			menu.StatsGPHigh = Text<SpriteText>("StatsGPHigh");
-			slots = new NameSelect[5];
-			for (int i = 0; i < 5; i++)
-			{
-				var go = Drawn("Name_Selection" + (i + 1));
-				var s = slots[i] = (NameSelect)go.AddComponent(typeof(NameSelect));
-				s.Menu = menu;
-				s.Name = Text<SpriteText>("Name");
-				s.Score = Text<SpriteText>("Score");
-				s.CheckBox = (UIStateToggleBtn)Drawn("CheckBox").AddComponent(typeof(UIStateToggleBtn));
-				var select = (UIButton)go.AddComponent(typeof(UIButton));
-				select.scriptWithMethodToInvoke = s;
-				select.methodToInvoke = "SelectForGame";
-				var stats = (UIButton)new GameObject("Stats").AddComponent(typeof(UIButton));
-				stats.transform.parent = go.transform;
-				stats.scriptWithMethodToInvoke = s;
-				stats.methodToInvoke = "ShowStats";
-			}
-			menu.NameSelections = slots;
-		});
+		Engine.BuildScene(MenuScene.Build);
+		menu = MenuScene.Menu;
+		slots = MenuScene.Slots;
+		mgr = MenuScene.Panels;
+		done = MenuScene.Done;
 		Engine.Step();
 	}
 
