@@ -71,8 +71,8 @@ public class skxPrefs : MonoBehaviour
 
     /// <summary>
     /// True when no version is stored, when a stored part is blank, when the new version has more
-    /// parts, or when a new part is larger at the same position. For a stored "1.2", "1.3" and
-    /// "1.2.1" give true and "1.2" gives false.
+    /// parts, or when at the first differing position the new part is larger. For a stored "1.2",
+    /// "1.3" and "1.2.1" give true and "1.2" and "1.1.9" give false.
     /// </summary>
     public virtual Boolean CheckForVersion(String newVersion)
     {
@@ -106,6 +106,8 @@ public class skxPrefs : MonoBehaviour
                         {
                             return true;
                         }
+                        if (oldVersion > newVersionInt)
+                            return false;
                     }
                     else
                     {
@@ -136,6 +138,7 @@ public class skxPrefs : MonoBehaviour
         {
             if ((Location == "Web"))
             {
+                isLoadingNonResouceFile = true;
                 WWWFileLoader = new WWW(FileName);
                 StartCoroutine("CheckIfFileDownloaded");
             }

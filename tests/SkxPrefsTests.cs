@@ -43,4 +43,41 @@ public class SkxPrefsTests
 		Assert.Equal("_Full", PlayerPrefs.GetString("gameTag"));
 		Assert.Equal("2.0.0", PlayerPrefs.GetString("FileVersion"));
 	}
+
+	[Fact]
+	public void AWebAddressIsReadWhenItAnswersAndAnUnreachableOneChangesNothing()
+	{
+		Fresh.World();
+		string file = Path.Combine(Path.GetTempPath(), "bowling-tests", Path.GetRandomFileName());
+		File.WriteAllText(file, "FileVersion=1.0.0\nWebTestWord=Hello");
+		foreach (string address in new[] { "file://" + file, "http://www.bowling-studio.example/File.txt" })
+		{
+			Engine.BuildScene(() =>
+			{
+				var prefs = (skxPrefs)new GameObject("Prefs").AddComponent(typeof(skxPrefs));
+				prefs.Location = "Web";
+				prefs.FileName = address;
+			});
+			Engine.Step();
+		}
+		Assert.Equal("Hello", PlayerPrefs.GetString("WebTestWord"));
+		Assert.DoesNotContain(Fresh.Log, line => line.Contains("Error loading data"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Parts are compared from the first: the first larger or smaller part decides.
+	[Fact]
+	public void OnlyANewerFileVersionIsTaken()
+	{
+		Fresh.World();
+		skxPrefs prefs = null;
+		Engine.BuildScene(() => prefs = (skxPrefs)new GameObject("Prefs").AddComponent(typeof(skxPrefs)));
+		PlayerPrefs.SetString("FileVersion", "1.2");
+		Assert.True(prefs.CheckForVersion("1.3"));
+		Assert.True(prefs.CheckForVersion("1.2.1"));
+		Assert.True(prefs.CheckForVersion("2.0"));
+		Assert.False(prefs.CheckForVersion("1.2"));
+		Assert.False(prefs.CheckForVersion("1.1.9"));
+		Assert.False(prefs.CheckForVersion("0.9"));
+	}
 }
