@@ -274,8 +274,13 @@ public static class LaneScene
 		scores.NameField = Text("NameField", scoresGo);
 		scores.TitleName = Text("TitleName", scoresGo);
 		scores.LaneSub = Text("LaneSub", scoresGo);
-		scores.PrevBtn = Obj("PrevTable_Btn", scoresGo);
-		scores.NextBtn = Obj("NextTable_Btn", scoresGo);
+		scores.PrevBtn = Button("PrevTable_Btn", scoresGo, scores, "PrevHighScoreTable").gameObject;
+		scores.NextBtn = Button("NextTable_Btn", scoresGo, scores, "NextHighScoreTable").gameObject;
+		Button("AllTime_Btn", scoresGo, scores, "SetAllTimeMode");
+		Button("Today_Btn", scoresGo, scores, "SetDailyMode");
+		UIButton showScores = Add<UIButton>(Level.HighScoreBtn);
+		showScores.scriptWithMethodToInvoke = scores;
+		showScores.methodToInvoke = "SetAllTimeMode";
 	}
 
 	/// <summary>The pro shop in the pause menu, on its panel below the options' panel manager.</summary>
