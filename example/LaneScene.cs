@@ -108,6 +108,9 @@ public static class LaneScene
 		Level.UserBkg = Shown("UserBkg", gui);
 		Add<Collider>(Level.UserBkg);
 		Level.SocialDialog = Obj("SocialDialog", gui);
+		Button("Share_Btn", gameOver, Level, "StartSocialEntry");
+		foreach (string to in new[] { "Twitter", "Facebook", "Email" }) Button(to + "_Btn", Level.SocialDialog, Level, "SubmitScoreTo" + to);
+		Button("CloseSocial_Btn", Level.SocialDialog, Level, "HideSocialEntry");
 		Level.F_Checkbox = Shown("F_Checkbox", gui);
 		Level.T_Checkbox = Shown("T_Checkbox", gui);
 		Level.GameCenterBtn = Obj("GameCenter_Btn", gui);
