@@ -2836,8 +2836,8 @@ public class LevelController : MonoBehaviour
 		((System.Collections.Hashtable)val9).Add((object)"ignoretimescale", (object)true);
 		iTween.FadeTo(gameObject2, val9);
 		TwitterAndroidManager.requestFailedEvent += new Action<string>(((LevelController)this).T_Postfailed);
-		TwitterAndroidManager.requestSucceededEvent += result => T_Post();
-		TwitterAndroidManager.loginDidSucceedEvent += result => T_Login();
+		TwitterAndroidManager.requestSucceededEvent += T_Post;
+		TwitterAndroidManager.loginDidSucceedEvent += T_Login;
 		TwitterAndroidManager.loginDidFailEvent += new Action<string>(((LevelController)this).T_Postfailed);
 		FacebookManager.loginFailedEvent += new Action<string>(((LevelController)this).F_LoginFailed);
 		FacebookManager.loginSucceededEvent += new Action(((LevelController)this).F_Login);
@@ -2846,8 +2846,8 @@ public class LevelController : MonoBehaviour
 	public virtual void HideSocialEntry()
 	{
 		TwitterAndroidManager.requestFailedEvent -= new Action<string>(((LevelController)this).T_Postfailed);
-		TwitterAndroidManager.requestSucceededEvent -= result => T_Post();
-		TwitterAndroidManager.loginDidSucceedEvent -= result => T_Login();
+		TwitterAndroidManager.requestSucceededEvent -= T_Post;
+		TwitterAndroidManager.loginDidSucceedEvent -= T_Login;
 		TwitterAndroidManager.loginDidFailEvent -= new Action<string>(((LevelController)this).T_Postfailed);
 		FacebookManager.loginSucceededEvent -= new Action(((LevelController)this).F_Login);
 		FacebookManager.loginFailedEvent -= new Action<string>(((LevelController)this).F_LoginFailed);
@@ -2957,7 +2957,7 @@ public class LevelController : MonoBehaviour
 		}
 	}
 
-	public virtual void T_Post()
+	public virtual void T_Post(object result)
 	{
 		OutputText.Text = "Message Sent";
 		SocialDetailTextColor();
@@ -3035,7 +3035,7 @@ public class LevelController : MonoBehaviour
 		Invoke("SocialFadeTextOut", ((float)5));
 	}
 
-	public virtual void T_Login()
+	public virtual void T_Login(string username)
 	{
 		OutputText.Text = "Logged in to Twitter";
 		LocalyticsBinding.tagEvent("Social_TwitterLogin");

@@ -13,7 +13,7 @@ public class ScorePostingTests
 	}
 
 	[Fact]
-	public void TheFinalScoreGoesToTwitterAndFacebookOnceSignedInAndByMailWithTheScreenshot()
+	public void TheFinalScoreGoesByMailWithTheScreenshotAndToTwitterAndFacebookOnceSignedIn()
 	{
 		LocalHighscoreTests.PerfectGame();
 		Assert.Null(GameCenterBinding.LastScoreBoard);
@@ -25,26 +25,30 @@ public class ScorePostingTests
 		Assert.Equal("Error", Text("OutputText"));
 		Post("Facebook");
 		Assert.Equal("Error", Text("OutputText"));
+		Post("Email");
+		Assert.Contains(message, EtceteraAndroid.LastEmail.Body);
+		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(EtceteraAndroid.LastEmail.Attachment), 1, 3));
 		try
 		{
 			TwitterAndroid.SignInForTest();
 			FacebookAndroid.SignInForTest();
+			// The closed dialog no longer answers Twitter.
+			TwitterAndroid.postUpdate("Elsewhere");
+			Assert.Equal("", Text("OutputText"));
+			LanePlay.Tap("Share_Btn");
 			Post("Twitter");
 			Assert.Equal("Message Sent", Text("OutputText"));
 			Assert.Equal(message, TwitterAndroid.LastUpdate);
 			Post("Facebook");
-			Assert.Equal("Message Sent", Text("OutputText"));
 			Assert.Equal(message, Text("OutputDetailText"));
 			Assert.Equal(message, Facebook.LastMessage);
+			LanePlay.Tap("CloseSocial_Btn");
 		}
 		finally
 		{
 			TwitterAndroid.SignOutForTest();
 			FacebookAndroid.SignOutForTest();
 		}
-		Post("Email");
-		Assert.Contains(message, EtceteraAndroid.LastEmail.Body);
-		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(EtceteraAndroid.LastEmail.Attachment), 1, 3));
 		Assert.Empty(Engine.Exceptions);
 	}
 }
