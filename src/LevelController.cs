@@ -2795,8 +2795,7 @@ public class LevelController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each handler is added on open and removed in HideSocialEntry. The lambdas removed there are
-	/// new instances, so they may not match the ones added here.
+	/// Each handler is added on open and removed in HideSocialEntry.
 	/// </summary>
 	public virtual void StartSocialEntry()
 	{
