@@ -281,9 +281,60 @@ public static class LaneScene
 		scores.NextBtn = Button("NextTable_Btn", scoresGo, scores, "NextHighScoreTable").gameObject;
 		Button("AllTime_Btn", scoresGo, scores, "SetAllTimeMode");
 		Button("Today_Btn", scoresGo, scores, "SetDailyMode");
-		UIButton showScores = Add<UIButton>(Level.HighScoreBtn);
-		showScores.scriptWithMethodToInvoke = scores;
-		showScores.methodToInvoke = "SetAllTimeMode";
+		Wire<UIButton>(Level.HighScoreBtn, scores, "SetAllTimeMode");
+		Settings(options, pinTotal);
+	}
+
+	/// <summary>The pause menu's settings, brought in by the third option button: the toggles, the
+	/// steering unlock, the upgrade offer and other links, the tell-a-friend mail and review prompt;
+	/// and the lane's music, which the settings turn down.</summary>
+	static void Settings(GameObject options, SpriteText pinTotal)
+	{
+		GameObject music = Obj("Music", null);
+		music.tag = "Music";
+		Add<AudioSource>(music);
+		GameObject panel = Panel("Settings_Panel", options);
+		GameObject noPins = Panel("Confirm_NoGP", options);
+		GameObject upgrade = options.transform.Find("Confirm_Upgrade").gameObject;
+		ToggleSettings settings = Add<ToggleSettings>(Obj("Settings", options));
+		Add<AudioSource>(settings.gameObject);
+		settings.sfx_unlock_ball = new AudioClip { name = "UnlockBall" };
+		settings.LevelControl = Level;
+		settings.PanelMgr = Level.OptionsPanelMgr;
+		settings.GoldpinTotal = pinTotal;
+		GameObject group = settings.SettingsGroup = Obj("SettingsGroup", panel);
+		settings.CheckBox_Music = Wire<UIStateToggleBtn>(Obj("CheckBox_Music", group), settings, "ToggleMusic");
+		settings.CheckBox_Sound = Wire<UIStateToggleBtn>(Obj("CheckBox_Sound", group), settings, "ToggleSound");
+		settings.CheckBox_Commentary = Wire<UIStateToggleBtn>(Obj("CheckBox_Commentary", group), settings, "ToggleCommentary");
+		settings.CheckBox_Voice = Wire<UIStateToggleBtn>(Obj("CheckBox_Voice", group), settings, "ToggleVoice");
+		settings.CheckBox_Tutorial = Wire<UIStateToggleBtn>(Obj("CheckBox_Tutorial", group), settings, "ToggleTut");
+		settings.CheckBox_Replay = Wire<UIStateToggleBtn>(Obj("CheckBox_Replay", group), settings, "ToggleReplay");
+		settings.CheckBox_FollowMode = Wire<UIStateToggleBtn>(Obj("CheckBox_FollowMode", group), settings, "ToggleFollowMode");
+		settings.CheckBox_Steering = Wire<UIStateToggleBtn>(Obj("CheckBox_Steering", group), settings, "ToggleSteering");
+		settings.CheckBox_Fullscreen = Wire<UIStateToggleBtn>(Obj("CheckBox_Fullscreen", Obj("FullscreenRow", group)), settings, "ToggleFullscreen");
+		settings.UnlockSteeringObject = Button("UnlockSteering_Btn", group, settings, "UnlockSteering").gameObject;
+		Button("Back_Btn", noPins, settings, "CloseUpsell");
+		Button("UpsellQB_Btn", panel, settings, "UpsellQB");
+		Button("UpsellWordUp_Btn", panel, settings, "UpsellWordUp");
+		Button("Upgrade_Btn", panel, settings, "BringUpUpsellFromLevel");
+		Button("Upsell_Btn", upgrade, settings, "Upsell");
+		Button("CloseUpsell_Btn", upgrade, settings, "CloseUpsell");
+		OpenURL more = Add<OpenURL>(Obj("MoreGames_Btn", panel));
+		more.url = "http://www.studio.example/games";
+		Wire<UIButton>(more.gameObject, more, "Upsell");
+		Etcetera mail = Level.Email = Add<Etcetera>(Obj("Etcetera", options));
+		Button("TellAFriend_Btn", panel, mail, "TellChoice");
+		Button("Review_Btn", panel, mail, "ReviewStart");
+		Wire<UIBtnChangePanel>(Level.OptionsButtons[2], settings, "SetToggleMenu").panel = "Settings_Panel";
+	}
+
+	// A button of type T on the object, sending the method to the target's object when tapped.
+	static T Wire<T>(GameObject go, MonoBehaviour target, string method) where T : UIButton
+	{
+		T button = Add<T>(go);
+		button.scriptWithMethodToInvoke = target;
+		button.methodToInvoke = method;
+		return button;
 	}
 
 	/// <summary>The pro shop in the pause menu, on its panel below the options' panel manager.</summary>

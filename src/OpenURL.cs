@@ -40,14 +40,14 @@ public class OpenURL : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only logs the stored address; url stays null until SetURL is called or the Inspector sets
-	/// it.
+	/// Opens the stored address; url stays null until SetURL is called or the Inspector sets it.
 	/// </summary>
 	public virtual void Upsell ()
 	{
 		var /* string */ ralraliaURL = string.Empty;
 		var /* string */ single = this.url;
 		UnityEngine.Debug.Log((object)("Opening URL: " + single));
+		UnityEngine.Application.OpenURL(single);
 		return;
 	}
 
