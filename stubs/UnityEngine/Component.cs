@@ -85,17 +85,16 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		/// <summary>Calls the method by name; what it returns runs as a coroutine when it is one.</summary>
+		public Coroutine StartCoroutine(string methodName)
 		{
-			var m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			var m = Engine.FindMethod(GetType(), methodName, 0);
+			if (m == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			return Engine.StartCoroutine(this, routine, methodName);
+			return m.Invoke(this, null) is IEnumerator routine ? Engine.StartCoroutine(this, routine, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
