@@ -65,6 +65,7 @@ public static class LaneScene
 		shop.SelectBtn = Button("Select_Btn", shopPanel, Level, "SelectUnPause").gameObject;
 		GameObject powerPanel = Panel("PowerUp_Panel", options);
 		Panel("Confirm_Upgrade", options);
+		Panel("Confirm_NoGP", options);
 
 		// The panels in play.
 		GameObject gui = Obj("GUI", null);

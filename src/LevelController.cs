@@ -1461,7 +1461,7 @@ public class LevelController : MonoBehaviour
 	public virtual void ResetPlayerHelper()
 	{
 		Debug.Log("ResetPlayerHelper");
-		PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
+		PowerUpMgr.RemoveCurrent();
 		GameObject spinMeter = SpinMeter;
 		Hashtable val = new Hashtable();
 		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);

@@ -55,7 +55,7 @@ public class PlayerController : MonoBehaviour
 
 	/// <summary>
 	/// The current player's ball (loaded again when the player or the chosen ball changed) back at
-	/// the foul line, held and reset for the next throw, and the camera back behind it.
+	/// the foul line, shown, held and reset for the next throw, and the camera back behind it.
 	/// </summary>
 	public virtual void ResetPlayer()
 	{
@@ -86,6 +86,7 @@ public class PlayerController : MonoBehaviour
 		body.isKinematic = true;
 		body.detectCollisions = true;
 		BallCtrl.enabled = true;
+		BallCtrl.UnHide();
 		BallCtrl.ResetBall();
 		BallCtrl.CasualMode = PlayerPrefs.GetInt("STEER_" + id) != 0;
 		Camera.main.transform.position = CameraStart;
