@@ -55,7 +55,8 @@ public class PlayerController : MonoBehaviour
 
 	/// <summary>
 	/// The current player's ball (loaded again when the player or the chosen ball changed) back at
-	/// the foul line, shown, held and reset for the next throw, and the camera back behind it.
+	/// the foul line, shown, held and reset for the next throw, the camera back behind it, and the
+	/// player's next tip counted and shown.
 	/// </summary>
 	public virtual void ResetPlayer()
 	{
@@ -95,6 +96,7 @@ public class PlayerController : MonoBehaviour
 		Scored = false;
 		Pressed = false;
 		LevelControl.setState("Hold");
+		LevelControl.Message("IncreaseCounter");
 		LevelControl.Message("PlayTutorial");
 	}
 
@@ -190,7 +192,6 @@ public class PlayerController : MonoBehaviour
 		{
 			TargetFollow(BowlingBall.transform);
 		}
-		LevelControl.Message("IncreaseCounter");
 		LevelControl.Message("HideTut");
 	}
 
