@@ -112,7 +112,6 @@ public static class LaneScene
 		Level.F_Checkbox = Shown("F_Checkbox", gui);
 		Level.T_Checkbox = Shown("T_Checkbox", gui);
 		Level.GameCenterBtn = Obj("GameCenter_Btn", gui);
-		Level.AchievementBtn = Obj("Achievement_Btn", gui);
 		Level.HighScoreBtn = Obj("HighScore_Btn", gui);
 		Level.InviteBtn = Obj("Invite_Btn", gui);
 		Level.GPBtn = Obj("GP_Btn", gui);
@@ -264,9 +263,11 @@ public static class LaneScene
 		ach.Badge = Obj("Badge", achGo);
 		ach.BadgeText = Text("BadgeText", ach.Badge);
 		ach.BadgeIcon = Shown("BadgeIcon", ach.Badge);
-		ach.AchievementWindow = Obj("AchievementWindow", achGo);
-		ach.PrevButton = Obj("Prev_Btn", achGo);
-		ach.NextButton = Obj("Next_Btn", achGo);
+		GameObject achPanel = Panel("Achievements_Panel", gui);
+		ach.AchievementWindow = Obj("AchievementWindow", achPanel);
+		ach.PrevButton = Button("Prev_Btn", achPanel, ach, "PrevPage").gameObject;
+		ach.NextButton = Button("Next_Btn", achPanel, ach, "NextPage").gameObject;
+		Level.AchievementBtn = Button("Achievement_Btn", gameOver, ach, "LaunchAchievements").gameObject;
 		ach.GUIParent = Level.PanelMgr;
 		Level.HighScoresMgr = Add<High_Scores>(Obj("High_Scores", gui));
 		GameObject scoresGo = Obj("LocalHighscore", gui);

@@ -410,8 +410,6 @@ public class Achievements : MonoBehaviour {
 				
 				
 				hInd++;
-				// PageCount only counts full pages of five, so a partial last page isn't reachable
-				// by paging.
 				if(hInd == 5) {
 					PageCount++;
 					wInd++;
@@ -419,6 +417,7 @@ public class Achievements : MonoBehaviour {
 				}
 			}
 		}
+		if(hInd > 0) PageCount++;
 		
 		UpdateSelectedPage();
 	}
