@@ -1461,7 +1461,6 @@ public class LevelController : MonoBehaviour
 	public virtual void ResetPlayerHelper()
 	{
 		Debug.Log("ResetPlayerHelper");
-		PowerUpMgr.RemoveCurrent();
 		GameObject spinMeter = SpinMeter;
 		Hashtable val = new Hashtable();
 		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);
@@ -1514,6 +1513,7 @@ public class LevelController : MonoBehaviour
 		localPosition.y = y = num2;
 		SpinBase.transform.localPosition = val8 = localPosition;
 		Message("ClearRecording");
+		PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
 		Message("PinsResetPlayer");
 		setState("ResetPlayer");
 		EnableSmoothFollowLocked();
