@@ -32,9 +32,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string method;
-			public Action action;
-			public float due, repeat;
-			public bool realtime;
+			public float due;
 		}
 
 		/// <summary>Clears the world, the timers, the input and the clock; PlayerPrefs stay as they are.</summary>
@@ -487,15 +485,9 @@ namespace UnityEngine
 
 		// ---- Invoke timers ----
 
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void Invoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat });
-		}
-
-		/// <summary>Runs an action after the given seconds of game time (or of real time).</summary>
-		public static void After(float seconds, Action action, bool realtime = false)
-		{
-			invokes.Add(new Invocation { action = action, realtime = realtime, due = (realtime ? Time.realtimeSinceStartup : Time.time) + seconds, repeat = -1 });
+			invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -507,11 +499,9 @@ namespace UnityEngine
 		{
 			foreach (Invocation i in invokes.ToArray())
 			{
-				if (!invokes.Contains(i) || (i.realtime ? Time.realtimeSinceStartup : Time.time) < i.due) continue;
-				if (i.repeat >= 0) i.due += Math.Max(i.repeat, Time.fixedDeltaTime);
-				else invokes.Remove(i);
-				if (i.action != null) { i.action(); continue; }
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
+				if (!invokes.Contains(i) || Time.time < i.due) continue;
+				invokes.Remove(i);
+				if (i.owner.destroyed) continue;
 				MethodInfo m = FindMethod(i.owner.GetType(), i.method, 0);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Invoke(i.owner, m, null);

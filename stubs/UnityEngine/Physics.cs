@@ -11,10 +11,7 @@ namespace UnityEngine
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 	}
 
-	public class PhysicMaterial : Object
-	{
-		public float bounciness;
-	}
+	public class PhysicMaterial : Object { }
 
 	/// <summary>A box collider: center and size in the object's local space.</summary>
 	public class Collider : Component

@@ -3,21 +3,10 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int currentSeed = System.Environment.TickCount;
-		static System.Random rng = new System.Random(currentSeed);
+		static System.Random rng = new System.Random();
 
 		// Tests set the seed to make a run repeatable.
-		public static void InitState(int seed)
-		{
-			currentSeed = seed;
-			rng = new System.Random(seed);
-		}
-
-		public static int seed
-		{
-			get { return currentSeed; }
-			set { InitState(value); }
-		}
+		public static void InitState(int seed) { rng = new System.Random(seed); }
 
 		// 0 to 1, both included.
 		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }

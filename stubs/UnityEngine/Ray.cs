@@ -17,8 +17,6 @@ namespace UnityEngine
 		public Vector3 origin { get { return originValue; } set { originValue = value; } }
 		public Vector3 direction { get { return directionValue; } set { directionValue = value.normalized; } }
 
-		public Vector3 GetPoint(float distance) { return originValue + directionValue * distance; }
-
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", originValue, directionValue);

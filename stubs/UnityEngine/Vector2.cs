@@ -14,11 +14,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
-		public static Vector2 up { get { return new Vector2(0, 1); } }
-		public static Vector2 down { get { return new Vector2(0, -1); } }
-		public static Vector2 right { get { return new Vector2(1, 0); } }
-		public static Vector2 left { get { return new Vector2(-1, 0); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
@@ -33,16 +28,6 @@ namespace UnityEngine
 		}
 
 		public void Normalize() { this = normalized; }
-
-		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-
-		public static Vector2 Lerp(Vector2 from, Vector2 to, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector2(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t);
-		}
 
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
