@@ -17,8 +17,8 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-		/// <summary>The Resources folder; the build output's unless the host points elsewhere.</summary>
-		public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+		// The Resources folder of the build output.
+		static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		/// <summary>A text asset from &lt;path&gt;.txt, a prefab from &lt;path&gt;.prefab, a texture from &lt;path&gt;.png;
 		/// missing art is a blank texture named after the path.</summary>
