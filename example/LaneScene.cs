@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The lane "06_Lotus_Lane" as the host builds it in place of Unity's scene file: the objects the
@@ -106,14 +107,13 @@ public static class LaneScene
 		Level.DisplayBallParent = Obj("DisplayBallParent", gui);
 		Level.MenuBgk = Obj("MenuBgk", gui);
 		Button("UnPause_Btn", Level.MenuBgk, Level, "UnPauseGame");
-		Level.UserBkg = Shown("UserBkg", gui);
-		Add<Collider>(Level.UserBkg);
+		Level.UserBkg = Drawn("UserBkg", gui, true);
 		Level.SocialDialog = Obj("SocialDialog", gui);
 		Button("Share_Btn", gameOver, Level, "StartSocialEntry");
 		foreach (string to in new[] { "Twitter", "Facebook", "Email" }) Button(to + "_Btn", Level.SocialDialog, Level, "SubmitScoreTo" + to);
 		Button("CloseSocial_Btn", Level.SocialDialog, Level, "HideSocialEntry");
-		Level.F_Checkbox = Shown("F_Checkbox", gui);
-		Level.T_Checkbox = Shown("T_Checkbox", gui);
+		Level.F_Checkbox = Drawn("F_Checkbox", gui);
+		Level.T_Checkbox = Drawn("T_Checkbox", gui);
 		Level.GameCenterBtn = Obj("GameCenter_Btn", gui);
 		Level.HighScoreBtn = Obj("HighScore_Btn", gui);
 		Level.InviteBtn = Obj("Invite_Btn", gui);
@@ -128,8 +128,8 @@ public static class LaneScene
 		Level.SpinPanel = Obj("SpinPanel", gui);
 		Level.SpinBase = Obj("SpinBase", Level.SpinPanel);
 		Level.SpinPlate = Obj("SpinPlate", Level.SpinBase);
-		Level.SpinMeter = Shown("SpinMeter", Level.SpinBase);
-		Level.GPSpinBar = Shown("GPSpinBar", Level.SpinBase);
+		Level.SpinMeter = Drawn("SpinMeter", Level.SpinBase);
+		Level.GPSpinBar = Drawn("GPSpinBar", Level.SpinBase);
 		Level.SpinMeterParticle = Obj("SpinMeterParticle", null);
 		Level.SpinMeterParticle.active = false;
 		Level.SpinMeterParticleBar = Add<ParticleEmitter>(Obj("SpinMeterParticleBar", Level.SpinBase));
@@ -163,7 +163,7 @@ public static class LaneScene
 		Pins.GoldenPins = new[] { "Pin_5", "Pin_7" };
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject pin = Shown("Pin_" + (i + 1), pinSetup);
+			GameObject pin = Drawn("Pin_" + (i + 1), pinSetup);
 			pin.tag = "Pins";
 			pin.transform.localPosition = new Vector3(-15.24f * PinColumn[i], 0, -26.4f * PinRow[i]);
 			Collider box = Add<Collider>(pin);
@@ -222,7 +222,7 @@ public static class LaneScene
 		GameObject tutGo = Obj("Tutorial", level);
 		Tutorial tut = Add<Tutorial>(tutGo);
 		tut.LevelControl = Level;
-		tut.Hand = Shown("Hand", tutGo);
+		tut.Hand = Drawn("Hand", tutGo);
 		tut.TutText = Text("TutText", tutGo);
 		tut.YouTubeBtn = Obj("YouTube_Btn", tutGo);
 		tut.VideoBoxBase = Obj("VideoBoxBase", tutGo);
@@ -265,7 +265,7 @@ public static class LaneScene
 		Achievements ach = Level.AchievementMgr = Add<Achievements>(achGo);
 		ach.Badge = Obj("Badge", achGo);
 		ach.BadgeText = Text("BadgeText", ach.Badge);
-		ach.BadgeIcon = Shown("BadgeIcon", ach.Badge);
+		ach.BadgeIcon = Drawn("BadgeIcon", ach.Badge);
 		GameObject achPanel = Panel("Achievements_Panel", gui);
 		ach.AchievementWindow = Obj("AchievementWindow", achPanel);
 		ach.PrevButton = Button("Prev_Btn", achPanel, ach, "PrevPage").gameObject;
@@ -330,15 +330,6 @@ public static class LaneScene
 		Wire<UIBtnChangePanel>(Level.OptionsButtons[2], settings, "SetToggleMenu").panel = "Settings_Panel";
 	}
 
-	// A button of type T on the object, sending the method to the target's object when tapped.
-	static T Wire<T>(GameObject go, MonoBehaviour target, string method) where T : UIButton
-	{
-		T button = Add<T>(go);
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button;
-	}
-
 	/// <summary>The pro shop in the pause menu, on its panel below the options' panel manager.</summary>
 	static BallSelection Shop(GameObject panel, SpriteText pinTotal)
 	{
@@ -400,39 +391,4 @@ public static class LaneScene
 		box.size = size;
 		box.isTrigger = trigger;
 	}
-
-	static GameObject Obj(string name, GameObject parent)
-	{
-		var go = new GameObject(name);
-		if (parent) go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// An object that is drawn: it has a renderer with a material.
-	static GameObject Shown(string name, GameObject parent)
-	{
-		GameObject go = Obj(name, parent);
-		Add<MeshRenderer>(go).material = new Material(Shader.Find("Diffuse"));
-		return go;
-	}
-
-	static SpriteText Text(string name, GameObject parent) { return Add<SpriteText>(Shown(name, parent)); }
-
-	static GameObject Panel(string name, GameObject manager)
-	{
-		GameObject go = Obj(name, manager);
-		Add<UIPanel>(go);
-		go.active = false;
-		return go;
-	}
-
-	static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method)
-	{
-		UIButton button = Add<UIButton>(Obj(name, parent));
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button;
-	}
-
-	static T Add<T>(GameObject go) where T : Component { return (T)go.AddComponent(typeof(T)); }
 }

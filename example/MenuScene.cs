@@ -1,4 +1,5 @@
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// The main menu "Main_Menu" as the host builds it in place of Unity's scene file: Main_Menu with the
@@ -22,13 +23,13 @@ public static class MenuScene
 	{
 		Menu = (Main_Menu)new GameObject("Main_Menu").AddComponent(typeof(Main_Menu));
 		Panels = Menu.PanelMgr = (UIPanelManager)new GameObject("Panels").AddComponent(typeof(UIPanelManager));
-		Panel("Players_Panel");
-		GameObject entry = Panel("NameEntry_Panel");
-		GameObject stats = Panel("Stats_Panel");
+		Panel("Players_Panel", Panels.gameObject);
+		GameObject entry = Panel("NameEntry_Panel", Panels.gameObject);
+		GameObject stats = Panel("Stats_Panel", Panels.gameObject);
 		Panels.BringIn("Players_Panel");
-		UIBtnChangePanel done = (UIBtnChangePanel)Child("Done", entry).AddComponent(typeof(UIBtnChangePanel));
+		UIBtnChangePanel done = Wire<UIBtnChangePanel>(Obj("Done", entry), Menu, "InitPlayerSelection");
 		done.panel = "Players_Panel";
-		Done = Button(done, Menu, "InitPlayerSelection");
+		Done = done;
 		Menu.NameEntry = (NameEntry)new GameObject("NameEntry").AddComponent(typeof(NameEntry));
 		Menu.NameEntry.NameTextField = (DynamicFontSizeSpriteText)Drawn("NameText", entry).AddComponent(typeof(DynamicFontSizeSpriteText));
 		Menu.ReadyBtn = new GameObject("ReadyBtn");
@@ -47,42 +48,9 @@ public static class MenuScene
 			slot.Name = Text("Name", go);
 			slot.Score = Text("Score", go);
 			slot.CheckBox = (UIStateToggleBtn)Drawn("CheckBox", go, true).AddComponent(typeof(UIStateToggleBtn));
-			Button((UIButton)go.AddComponent(typeof(UIButton)), slot, "SelectForGame");
-			Button((UIButton)Child("Stats", go).AddComponent(typeof(UIButton)), slot, "ShowStats");
+			Wire<UIButton>(go, slot, "SelectForGame");
+			Button("Stats", go, slot, "ShowStats");
 		}
 		Menu.NameSelections = Slots;
-	}
-
-	static GameObject Child(string name, GameObject parent)
-	{
-		var go = new GameObject(name);
-		if (parent) go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// An object that is drawn (a renderer), and tapped when it has a collider.
-	static GameObject Drawn(string name, GameObject parent, bool tapped = false)
-	{
-		GameObject go = Child(name, parent);
-		go.AddComponent(typeof(MeshRenderer));
-		if (tapped) go.AddComponent(typeof(Collider));
-		return go;
-	}
-
-	static SpriteText Text(string name, GameObject parent) { return (SpriteText)Drawn(name, parent).AddComponent(typeof(SpriteText)); }
-
-	static GameObject Panel(string name)
-	{
-		GameObject go = Child(name, Panels.gameObject);
-		go.AddComponent(typeof(UIPanel));
-		go.active = false;
-		return go;
-	}
-
-	static UIButton Button(UIButton button, MonoBehaviour target, string method)
-	{
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button;
 	}
 }

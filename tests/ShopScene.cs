@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>The pro shop of the menu scene: ball selection, custom-ball editor and sharing, inspector fields
 /// wired, the shipped data file loaded by skxPrefs; player 1 "Ann" with the given golden pins.</summary>
@@ -43,14 +44,14 @@ class ShopScene
 			Shop.BallIconRef.AddComponent(typeof(UIButton));
 			Shop.DisplayBallParent = new GameObject("DisplayBallParent");
 			Shop.DisplayBallParent.transform.position = new Vector3(0, 150, 300);
-			Shop.GoldpinTotal = Text("GoldpinTotal_Text");
+			Shop.GoldpinTotal = Add<SpriteText>(Drawn("GoldpinTotal_Text", null, true));
 			Shop.SpeedStars = Row<UIStateToggleBtn>("SpeedStar", 5);
 			Shop.SpinStars = Row<UIStateToggleBtn>("SpinStar", 5);
 			Wire(Shop, "LevelControl", "FirstTimeCustom", "ParentPanel", "DisplayBall");
-			Button(Shop.SelectBtn, Shop, "SelectBall");
-			Button(Shop.UnlockBtn, Shop, "Unlock");
-			Button(Shop.NextButton, Shop, "NextBallPage");
-			Button(Shop.PrevButton, Shop, "PrevBallPage");
+			Wire<UIButton>(Shop.SelectBtn, Shop, "SelectBall");
+			Wire<UIButton>(Shop.UnlockBtn, Shop, "Unlock");
+			Wire<UIButton>(Shop.NextButton, Shop, "NextBallPage");
+			Wire<UIButton>(Shop.PrevButton, Shop, "PrevBallPage");
 
 			Editor = (CustomBallMgr)new GameObject("CustomBallMgr").AddComponent(typeof(CustomBallMgr));
 			Editor.gameObject.AddComponent(typeof(AudioSource));
@@ -61,7 +62,7 @@ class ShopScene
 			Editor.OtherPanelMgr = Manager("OtherPanels", "Confirm_NoGP");
 			Editor.HelpPanelMgr = Manager("HelpPanels", "Custom_FirstRunHelp");
 			Editor.DisplayPlaneParent = new GameObject("DisplayPlaneParent");
-			Editor.DisplayPlane = Drawn("DisplayPlane");
+			Editor.DisplayPlane = Drawn("DisplayPlane", null, true);
 			Editor.DisplayPlane.transform.parent = Editor.DisplayPlaneParent.transform;
 			Editor.DisplayBallParent = new GameObject("CustomBallParent");
 			Editor.ColorSpectrum = Spectrum(Color.red, Color.blue);
@@ -74,12 +75,12 @@ class ShopScene
 			Editor.CustomIcons = new CustomBall[4];
 			for (int i = 0; i < 4; i++)
 			{
-				var icon = Drawn("CustomIcon" + i);
+				var icon = Drawn("CustomIcon" + i, null, true);
 				icon.renderer.materials = new[] { new Material(Shader.Find("Ball/Decal")), new Material(Shader.Find("Ball/Base")) };
 				((BallExtras)icon.AddComponent(typeof(BallExtras))).ExtraObjects = new GameObject[2];
 				Editor.CustomIcons[i] = (CustomBall)icon.AddComponent(typeof(CustomBall));
 			}
-			Editor.MainColorPicker = Drawn("MainColorPicker");
+			Editor.MainColorPicker = Drawn("MainColorPicker", null, true);
 			Editor.MainColorPicker.transform.localScale = new Vector3(200, 100, 1);
 			Wire(Editor, "InGameOptions", "DisplayBall", "CurCustomBall");
 			ChangePanel(Shop.CustomBtn, shopPanel, "Custom_Panel", Editor, "InitCustomBall");
@@ -106,22 +107,12 @@ class ShopScene
 		return Editor;
 	}
 
-	static GameObject Drawn(string name)
-	{
-		var go = new GameObject(name);
-		go.AddComponent(typeof(MeshRenderer));
-		go.AddComponent(typeof(Collider));
-		return go;
-	}
-
-	static SpriteText Text(string name) { return (SpriteText)Drawn(name).AddComponent(typeof(SpriteText)); }
-
 	static T[] Row<T>(string name, int n) where T : Component
 	{
 		var row = new T[n];
 		for (int i = 0; i < n; i++)
 		{
-			var go = Drawn(name + i);
+			var go = Drawn(name + i, null, true);
 			row[i] = (T)(go.GetComponent(typeof(T)) ?? go.AddComponent(typeof(T)));
 		}
 		return row;
@@ -132,13 +123,7 @@ class ShopScene
 	static UIPanelManager Manager(string name, params string[] panels)
 	{
 		var mgr = (UIPanelManager)new GameObject(name).AddComponent(typeof(UIPanelManager));
-		foreach (string p in panels)
-		{
-			var go = new GameObject(p);
-			go.transform.parent = mgr.transform;
-			go.AddComponent(typeof(UIPanel));
-			go.active = false;
-		}
+		foreach (string p in panels) Panel(p, mgr.gameObject);
 		return mgr;
 	}
 
@@ -154,14 +139,7 @@ class ShopScene
 	{
 		go.transform.parent = parent;
 		((UIBtnChangePanel)(go.GetComponent(typeof(UIBtnChangePanel)) ?? go.AddComponent(typeof(UIBtnChangePanel)))).panel = panel;
-		Button(go, script, method);
-	}
-
-	static void Button(GameObject go, MonoBehaviour script, string method)
-	{
-		var b = (UIButton)(go.GetComponent(typeof(UIButton)) ?? go.AddComponent(typeof(UIButton)));
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
+		Wire<UIButton>(go, script, method);
 	}
 
 	// Every empty GameObject, text or button field gets a drawn object of its name, as the scene wires them.
@@ -171,20 +149,14 @@ class ShopScene
 		{
 			Type t = f.FieldType;
 			if (f.GetValue(script) != null || Array.IndexOf(unset, f.Name) >= 0) continue;
-			if (t == typeof(GameObject)) f.SetValue(script, Drawn(f.Name));
+			if (t == typeof(GameObject)) f.SetValue(script, Drawn(f.Name, null, true));
 			else if (typeof(SpriteText).IsAssignableFrom(t) || typeof(UIButton).IsAssignableFrom(t) || t == typeof(UITextField))
-				f.SetValue(script, Drawn(f.Name).AddComponent(t));
+				f.SetValue(script, Drawn(f.Name, null, true).AddComponent(t));
 		}
 	}
 
 	public static void Tap(GameObject button) { ((UIButton)button.GetComponent(typeof(UIButton))).Tap(); }
 
 	/// <summary>Taps the screen's EZGUI button that sends this method to the script.</summary>
-	public static void Tap(MonoBehaviour script, string method)
-	{
-		var b = (UIButton)new GameObject(method).AddComponent(typeof(UIButton));
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		b.Tap();
-	}
+	public static void Tap(MonoBehaviour script, string method) { Button(method, null, script, method).Tap(); }
 }
