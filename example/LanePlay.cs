@@ -111,7 +111,7 @@ public static class LanePlay
 		ball.SendMessage("OnTriggerEnter", GameObject.Find(other).collider, SendMessageOptions.DontRequireReceiver);
 	}
 
-	static void Place(GameObject ball, float z)
+	public static void Place(GameObject ball, float z)
 	{
 		Vector3 p = ball.transform.position;
 		p.z = z;

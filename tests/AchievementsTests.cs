@@ -58,10 +58,7 @@ public class AchievementsTests
 	[Fact]
 	public void AGameAwardsSplitSpinStreakScoreAndPinBadgesOneAtATimeAndTheListPagesThroughThem()
 	{
-		Fresh.World();
-		LaneScene.SeatPlayers(false, "Ann");
-		LaneScene.Register();
-		Engine.LoadLevel(LaneScene.Name);
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		Achievements ach = LaneScene.Level.AchievementMgr;
 		LanePlay.Roll(1, 2, 3, 5, 7, 8, 9, 10);
@@ -111,10 +108,7 @@ public class AchievementsTests
 	[Fact]
 	public void AnAchievementIsAwardedAndShownOnceAndProgressTowardsOneIsNeitherStoredNorShown()
 	{
-		Fresh.World();
-		LaneScene.SeatPlayers(false, "Ann");
-		LaneScene.Register();
-		Engine.LoadLevel(LaneScene.Name);
+		Fresh.Lane(false, "Ann");
 		Achievements ach = LaneScene.Level.AchievementMgr;
 		ach.AwardAchievement("gb_10_strikes", 70);
 		Assert.Equal(0, PlayerPrefs.GetInt("gb_10_strikes"));

@@ -18,4 +18,13 @@ static class Fresh
 		Log.Clear();
 		Debug.Sink = Log.Add;
 	}
+
+	/// <summary>A fresh world with the players seated and the lane loaded, as the menu leaves it.</summary>
+	public static void Lane(bool tips, params string[] names)
+	{
+		World();
+		LaneScene.SeatPlayers(tips, names);
+		LaneScene.Register();
+		Engine.LoadLevel(LaneScene.Name);
+	}
 }

@@ -7,14 +7,6 @@ public class LaneGameTests
 {
 	static LevelController Level { get { return LaneScene.Level; } }
 
-	static void StartGame(bool tips, params string[] names)
-	{
-		Fresh.World();
-		LaneScene.SeatPlayers(tips, names);
-		LaneScene.Register();
-		Engine.LoadLevel(LaneScene.Name);
-	}
-
 	// Each frame's two ball marks and its total, frames 1 to n.
 	static string[] Marks(GameObject card, int frames)
 	{
@@ -34,7 +26,7 @@ public class LaneGameTests
 	[Fact]
 	public void TheTipPromptAndTheIntroCameraLeadToTheFirstBall()
 	{
-		StartGame(true, "Ann");
+		Fresh.Lane(true, "Ann");
 		Engine.Run(0.5f);
 		Assert.NotNull(GameObject.Find("Confirm_Tutorial"));
 		Assert.Equal(0, Time.timeScale);
@@ -54,7 +46,7 @@ public class LaneGameTests
 	[Fact]
 	public void ASlideMovesTheBallAndASwipeThrowsItButNotWhilePaused()
 	{
-		StartGame(false, "Ann");
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		Engine.Run(0.5f, LanePlay.WaitStep);
 		GameObject ball = LaneScene.Player.BowlingBall;
@@ -90,7 +82,7 @@ public class LaneGameTests
 	[Fact]
 	public void AStrikeASpareAnOpenFrameAndAGutterBallShowOnTheCard()
 	{
-		StartGame(false, "Ann");
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		LanePlay.RollCount(10);
 		LanePlay.RollCount(7);
@@ -106,7 +98,7 @@ public class LaneGameTests
 	[Fact]
 	public void TwelveStrikesEndAt300WithStatsAHighScoreAndTenGoldenPinsEach()
 	{
-		StartGame(false, "Ann");
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		for (int i = 0; i < 12; i++) LanePlay.RollCount(10);
 		Assert.Equal("GameOver", LanePlay.State);
@@ -130,7 +122,7 @@ public class LaneGameTests
 	[Fact]
 	public void TwoPlayersTakeTurnsByFrame()
 	{
-		StartGame(false, "Ann", "Bob");
+		Fresh.Lane(false, "Ann", "Bob");
 		LanePlay.WaitForBall();
 		LanePlay.RollCount(10);
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentPlayer"));
@@ -146,7 +138,7 @@ public class LaneGameTests
 	[Fact]
 	public void ContinueNamesTheSplitLeftStanding()
 	{
-		StartGame(false, "Ann");
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		LanePlay.Roll(1, 2, 3, 4, 5, 6, 8, 9);
 		Assert.Equal("7-10 Split", Level.SplitType.Text);

@@ -68,10 +68,7 @@ public class LocalHighscoreTests
 	/// <summary>Ann's perfect game on the lane, to the game over panel.</summary>
 	internal static void PerfectGame()
 	{
-		Fresh.World();
-		LaneScene.SeatPlayers(false, "Ann");
-		LaneScene.Register();
-		Engine.LoadLevel(LaneScene.Name);
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		for (int i = 0; i < 12; i++) LanePlay.RollCount(10);
 		Engine.Run(3, LanePlay.WaitStep);

@@ -10,10 +10,7 @@ public class PowerUpTests
 
 	static void StartGame()
 	{
-		Fresh.World();
-		LaneScene.SeatPlayers(false, "Ann");
-		LaneScene.Register();
-		Engine.LoadLevel(LaneScene.Name);
+		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 	}
 
@@ -32,24 +29,17 @@ public class PowerUpTests
 	{
 		LanePlay.Swipe();
 		Engine.Run(0.2f, LanePlay.WaitStep);
-		Place(Ball, -100);
+		LanePlay.Place(Ball, -100);
 		Ball.SendMessage("OnCollisionEnter", new Collision(GameObject.Find("LaneCollider"), Ball.rigidbody.velocity));
 		Engine.Run(0.5f, LanePlay.WaitStep);
-		Place(Ball, -1500);
+		LanePlay.Place(Ball, -1500);
 		Ball.SendMessage("OnTriggerEnter", GameObject.Find("CamStopPlane").collider);
 		Engine.Run(0.1f, LanePlay.WaitStep);
-		Place(Ball, z);
+		LanePlay.Place(Ball, z);
 		Engine.SetMouse(Vector3.zero, true);
 		Engine.Step();
 		Engine.SetMouse(Vector3.zero, false);
 		Engine.Step();
-	}
-
-	static void Place(GameObject ball, float z)
-	{
-		Vector3 p = ball.transform.position;
-		p.z = z;
-		ball.transform.position = p;
 	}
 
 	static int Effects() { return Object.FindObjectsOfType(typeof(ParticleEmitter)).Length; }

@@ -41,10 +41,7 @@ public class TutorialTests
 	[Fact]
 	public void TheTipsOneToSixComeInTurnBallByBallResumeAfterAPauseAndEndAtThePowerButton()
 	{
-		Fresh.World();
-		LaneScene.SeatPlayers(true, "Ann");
-		LaneScene.Register();
-		Engine.LoadLevel(LaneScene.Name);
+		Fresh.Lane(true, "Ann");
 		Engine.Run(0.5f);
 		LanePlay.Tap("ShowTut_Btn");
 		LanePlay.WaitForBall();
