@@ -105,10 +105,13 @@ public static class LanePlay
 		ball.SendMessage("OnCollisionEnter", new Collision(GameObject.Find(other), ball.rigidbody.velocity), SendMessageOptions.DontRequireReceiver);
 	}
 
+	// Both sides hear of it: the ball, and the trigger's own scripts.
 	static void Trigger(GameObject ball, string other, float z)
 	{
 		Place(ball, z);
-		ball.SendMessage("OnTriggerEnter", GameObject.Find(other).collider, SendMessageOptions.DontRequireReceiver);
+		GameObject trigger = GameObject.Find(other);
+		ball.SendMessage("OnTriggerEnter", trigger.collider, SendMessageOptions.DontRequireReceiver);
+		trigger.SendMessage("OnTriggerEnter", ball.collider, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static void Place(GameObject ball, float z)

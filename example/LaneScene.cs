@@ -49,8 +49,11 @@ public static class LaneScene
 	public static void Build()
 	{
 		// The pause menu, the pro shop's ball selection and the power-up panel, first: the shop
-		// sets itself up as the lane starts, before the level puts it away.
-		GameObject options = Obj("OptionsPanels", null);
+		// sets itself up as the lane starts, before the level puts it away. The menu's panels are
+		// behind MenuBgk, which the level shows on a pause and hides in play.
+		GameObject gui = Obj("GUI", null);
+		GameObject menuBgk = Obj("MenuBgk", gui);
+		GameObject options = Obj("OptionsPanels", menuBgk);
 		Add<Camera>(Obj("GUI_Camera", null));
 		Obj("PageIndicators", options);
 		SpriteText pinTotal = Text("GoldpinTotal_Text", options);
@@ -67,9 +70,9 @@ public static class LaneScene
 		GameObject powerPanel = Panel("PowerUp_Panel", options);
 		Panel("Confirm_Upgrade", options);
 		Panel("Confirm_NoGP", options);
+		Button("Back_Btn", Panel("Confirm_GPins", options), Level.OptionsPanelMgr, "MoveBack");
 
 		// The panels in play.
-		GameObject gui = Obj("GUI", null);
 		Level.PanelMgr = Add<UIPanelManager>(gui);
 		GameObject confirm = Panel("Confirm_Tutorial", gui);
 		Button("ShowTut_Btn", confirm, Level, "ShowTut");
@@ -105,10 +108,11 @@ public static class LaneScene
 		Level.OutputDetailText = Text("OutputDetailText", gui);
 		Level.ScoreCardGPText = Obj("ScoreCardGPText", gui);
 		Level.DisplayBallParent = Obj("DisplayBallParent", gui);
-		Level.MenuBgk = Obj("MenuBgk", gui);
+		Level.MenuBgk = menuBgk;
 		Button("UnPause_Btn", Level.MenuBgk, Level, "UnPauseGame");
 		Level.UserBkg = Drawn("UserBkg", gui, true);
 		Level.SocialDialog = Obj("SocialDialog", gui);
+		Level.SocialDialog.transform.localPosition = new Vector3(0, -400, 0);
 		Button("Share_Btn", gameOver, Level, "StartSocialEntry");
 		foreach (string to in new[] { "Twitter", "Facebook", "Email" }) Button(to + "_Btn", Level.SocialDialog, Level, "SubmitScoreTo" + to);
 		Button("CloseSocial_Btn", Level.SocialDialog, Level, "HideSocialEntry");
@@ -122,6 +126,8 @@ public static class LaneScene
 		Level.HighLightButton = Obj("HighLight", options);
 		Level.OptionsButtons = new GameObject[4];
 		for (int i = 0; i < 4; i++) Level.OptionsButtons[i] = Obj("Option_Btn" + (i + 1), options);
+		Wire<UIBtnChangePanel>(Level.OptionsButtons[0], shop, "SetPanel").panel = "BallSelect_Panel";
+		Wire<UIBtnChangePanel>(Level.OptionsButtons[1], Level, "HLBtn2").panel = "PowerUp_Panel";
 		Level.Panels = new GameObject[0];
 
 		// The spin meter.
@@ -129,6 +135,8 @@ public static class LaneScene
 		Level.SpinBase = Obj("SpinBase", Level.SpinPanel);
 		Level.SpinPlate = Obj("SpinPlate", Level.SpinBase);
 		Level.SpinMeter = Drawn("SpinMeter", Level.SpinBase);
+		Level.SpinMeterStartColor = Color.yellow;
+		Level.SpinMeterEndColor = Color.red;
 		Level.GPSpinBar = Drawn("GPSpinBar", Level.SpinBase);
 		Level.SpinMeterParticle = Obj("SpinMeterParticle", null);
 		Level.SpinMeterParticle.active = false;
@@ -178,7 +186,7 @@ public static class LaneScene
 		Box("gutter", new Vector3(60, -5, -1000), new Vector3(15, 2, 2000), false);
 		Box("gutter", new Vector3(-60, -5, -1000), new Vector3(15, 2, 2000), false);
 		Box("CamStopPlane", new Vector3(0, 50, -1500), new Vector3(150, 100, 1), true);
-		Box("BallStopPlane", new Vector3(0, 50, -2000), new Vector3(150, 100, 1), true);
+		GameObject laneEnd = Box("BallStopPlane", new Vector3(0, 50, -2000), new Vector3(150, 100, 1), true);
 
 		// The cameras the level hands the view to.
 		foreach (string cam in new[] { "Replay1", "Replay2", "Intro", "EndGame", "Transition" })
@@ -217,6 +225,7 @@ public static class LaneScene
 		lotus.Gong = Obj("Gong", settingsGo);
 		lotus.GongShaker = Obj("GongShaker", lotus.Gong);
 		lotus.GongFX = Add<ParticleSystem>(Obj("GongFX", lotus.Gong));
+		Add<ActivateTrigger>(laneEnd).target = settingsGo;
 
 		// The tips.
 		GameObject tutGo = Obj("Tutorial", level);
@@ -224,16 +233,19 @@ public static class LaneScene
 		tut.LevelControl = Level;
 		tut.Hand = Drawn("Hand", tutGo);
 		tut.TutText = Text("TutText", tutGo);
-		tut.YouTubeBtn = Obj("YouTube_Btn", tutGo);
+		tut.YouTubeBtn = Button("YouTube_Btn", tutGo, tut, "OpenYoutubeVideo").gameObject;
 		tut.VideoBoxBase = Obj("VideoBoxBase", tutGo);
 		tut.VideoBox = Obj("VideoBox", tutGo);
 		tut.VideoTexture = Obj("VideoTexture", tutGo);
 		tut.YoutubeLinks = new string[6];
+		for (int i = 0; i < 6; i++) tut.YoutubeLinks[i] = "http://www.studio.example/tips/" + (i + 1);
 
 		// The power-ups.
 		GameObject powerGo = Obj("PowerUps", level);
 		PowerBallMgr power = Level.PowerUpMgr = Add<PowerBallMgr>(powerGo);
 		Add<AudioSource>(powerGo);
+		power.sfx_show_buy_gp = new AudioClip { name = "ShowBuyGP" };
+		power.sfx_show_gp_add = new AudioClip { name = "ShowGPAdd" };
 		power.Player = Player;
 		power.LevelControl = Level;
 		power.PanelMgr = Level.OptionsPanelMgr;
@@ -271,6 +283,7 @@ public static class LaneScene
 		ach.PrevButton = Button("Prev_Btn", achPanel, ach, "PrevPage").gameObject;
 		ach.NextButton = Button("Next_Btn", achPanel, ach, "NextPage").gameObject;
 		Level.AchievementBtn = Button("Achievement_Btn", gameOver, ach, "LaunchAchievements").gameObject;
+		Wire<UIBtnChangePanel>(Obj("AchievementsBack_Btn", achPanel), Level, "GoBackToEndGameScreen").panel = "GameOver_Panel";
 		ach.GUIParent = Level.PanelMgr;
 		Level.HighScoresMgr = Add<High_Scores>(Obj("High_Scores", gui));
 		GameObject scoresGo = Obj("LocalHighscore", gui);
@@ -296,7 +309,7 @@ public static class LaneScene
 		music.tag = "Music";
 		Add<AudioSource>(music);
 		GameObject panel = Panel("Settings_Panel", options);
-		GameObject noPins = Panel("Confirm_NoGP", options);
+		GameObject noPins = options.transform.Find("Confirm_NoGP").gameObject;
 		GameObject upgrade = options.transform.Find("Confirm_Upgrade").gameObject;
 		ToggleSettings settings = Add<ToggleSettings>(Obj("Settings", options));
 		Add<AudioSource>(settings.gameObject);
@@ -346,9 +359,10 @@ public static class LaneScene
 		shop.BallIconRef.active = false;
 		shop.DisplayBallParent = Obj("ShopBallParent", panel);
 		shop.BallLock = Obj("BallLock", panel);
-		shop.PrevButton = Obj("PrevPage_Btn", panel);
-		shop.NextButton = Obj("NextPage_Btn", panel);
-		shop.UnlockBtn = Obj("Unlock_Btn", panel);
+		shop.PrevButton = Button("PrevPage_Btn", panel, shop, "PrevBallPage").gameObject;
+		shop.NextButton = Button("NextPage_Btn", panel, shop, "NextBallPage").gameObject;
+		shop.UnlockBtn = Button("Unlock_Btn", panel, shop, "Unlock").gameObject;
+		Button("ResetRotation_Btn", panel, shop, "ResetRotation1");
 		shop.BallCostText = Text("BallCost", panel);
 		shop.BallNameText = Text("BallName", panel);
 		shop.BallTypeText = Text("BallType", panel);
@@ -383,12 +397,13 @@ public static class LaneScene
 		return new[] { go };
 	}
 
-	static void Box(string name, Vector3 position, Vector3 size, bool trigger)
+	static GameObject Box(string name, Vector3 position, Vector3 size, bool trigger)
 	{
 		GameObject go = Obj(name, null);
 		go.transform.position = position;
 		Collider box = Add<Collider>(go);
 		box.size = size;
 		box.isTrigger = trigger;
+		return go;
 	}
 }

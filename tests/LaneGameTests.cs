@@ -67,6 +67,7 @@ public class LaneGameTests
 		Assert.False(PlayerController.BallCtrl.Fired);
 		LanePlay.Tap("UnPause_Btn");
 		Assert.False(Level.GetIsGamePaused());
+		Assert.Null(GameObject.Find("BallSelect_Panel"));
 
 		LanePlay.Swipe(curve: 0.2f);
 		Assert.True(PlayerController.BallCtrl.Fired);
@@ -85,6 +86,8 @@ public class LaneGameTests
 		Fresh.Lane(false, "Ann");
 		LanePlay.WaitForBall();
 		LanePlay.RollCount(10);
+		// The ball at the lane's end sounds the Lotus lane's gong.
+		Assert.True(GameObject.Find("GongSound").audio.isPlaying);
 		LanePlay.RollCount(7);
 		LanePlay.RollCount(3);
 		LanePlay.RollCount(4);

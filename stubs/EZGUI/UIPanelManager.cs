@@ -25,7 +25,9 @@ public class UIPanelManager : MonoBehaviour
 		Transform t = transform.Find(panelName);
 		UIPanelBase panel = t ? (UIPanelBase)t.GetComponent(typeof(UIPanelBase)) : null;
 		if (!panel) { Debug.LogError("UIPanelManager " + name + ": no panel named " + panelName); return; }
-		if (CurrentPanel && CurrentPanel != panel) CurrentPanel.gameObject.SetActiveRecursively(false);
+		// One panel at a time: the others go out, whatever showed them.
+		foreach (Transform other in transform.children.ToArray())
+			if (other != t && other.GetComponent(typeof(UIPanelBase))) other.gameObject.SetActiveRecursively(false);
 		panel.gameObject.SetActiveRecursively(true);
 		if (CurrentPanel != panel) breadcrumbs.Add(panel);
 	}
