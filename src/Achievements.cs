@@ -256,11 +256,7 @@ public class Achievements : MonoBehaviour {
 	}
 
 	public virtual void SlideBadgeOut () {
-		// Completion is both signalled by iTween and forced by Invoke after 2 seconds, so
-		// BadgeReadyToMove can run twice; it only sets a flag and retries the queue, so the extra
-		// call shows nothing new unless more badges are waiting.
 		iTween.MoveTo(Badge, new Hashtable { {"y", 150}, {"time", 1}, {"easetype", "linear"}, {"ignoretimescale", true}, {"oncomplete", "BadgeReadyToMove"}, {"oncompletetarget", gameObject} });
-		Invoke("BadgeReadyToMove", 2);
 	}
 	
 	public virtual void BadgeReadyToMove () {

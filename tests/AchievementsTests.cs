@@ -121,4 +121,17 @@ public class AchievementsTests
 		Assert.True(ach.BadgeReady);
 		Assert.Equal(0, ach.BadgeQueue.length);
 	}
+
+	[Fact]
+	public void QueuedAwardsEachGetTheirTimeOnScreen()
+	{
+		Fresh.Lane(false, "Ann");
+		Achievements ach = LaneScene.Level.AchievementMgr;
+		foreach (string id in new[] { "gb_strike_1", "gb_double_1", "gb_turkey_1" }) ach.AwardAchievement(id, 100);
+		// The first shows at once, each next one once the one before has slid out: the last queued first.
+		Engine.Run(5, LanePlay.WaitStep);
+		Assert.Equal("Achievement unlocked! Turkey", ach.BadgeText.Text);
+		Engine.Run(3, LanePlay.WaitStep);
+		Assert.Equal("Achievement unlocked! Double", ach.BadgeText.Text);
+	}
 }
