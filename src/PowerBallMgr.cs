@@ -389,13 +389,13 @@ public class PowerBallMgr : MonoBehaviour
 			this.SetInGameCounters();
 			string @string = PlayerPrefs.GetString("CurrentPowerUp");
 			// Reopening the panel removes a power-up already attached to the ball, so the player
-			// chooses again; the saved name stays as it was.
+			// chooses again.
 			if ((UnityEngine.Object)this.Player.BowlingBall.GetComponent(@string))
 			{
 				UnityEngine.Object.Destroy(this.Player.BowlingBall.GetComponent(@string));
 				this.PowerTextHelp.Text = string.Empty;
 				this.DisableHelpText();
-				PlayerPrefs.GetString(string.Empty);
+				PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
 			}
 			this.PanelIn = true;
 			// The panel first jumps 100 units left of the button, then springs into place over one

@@ -142,4 +142,18 @@ public class PowerUpTests
 		LanePlay.Roll();
 		Assert.Equal(size, Ball.transform.localScale);
 	}
+
+	[Fact]
+	public void APowerUpTakenOffTheBallByReopeningThePanelEarnsNoBadgeForTheStrike()
+	{
+		StartGame();
+		PlayerPrefs.SetInt("PowerUpSteer", 1);
+		Select("Steer");
+		// Reopened, the panel takes the steer off the ball; closed again, the ball is thrown plain.
+		LanePlay.Tap("PowerUp_Btn");
+		LanePlay.Tap("PowerUp_Btn");
+		LanePlay.RollCount(10);
+		Assert.Equal("X", ((SpriteText)LaneScene.Card.transform.Find("ScoreFrame_1/Set_2").GetComponent(typeof(SpriteText))).Text);
+		Assert.Equal(0, PlayerPrefs.GetInt("pow_steer1"));
+	}
 }
