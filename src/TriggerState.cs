@@ -61,10 +61,6 @@ public class TriggerState : MonoBehaviour {
 			return;
 		}
 		
-		if(this.name != soundName){
-			return;
-		}
-		
 		if(this.audio.volume == 0) 
 			return;
 		

@@ -30,6 +30,18 @@ public class CommentatorMgrTests
 		Assert.False(turkey.isPlaying);
 	}
 
+	[Fact]
+	public void TheLaneStopsTheCommentaryAtTheEndOfAFrame()
+	{
+		Fresh.Lane(false, "Ann");
+		PlayerPrefs.SetInt("COMM", 1);
+		LanePlay.WaitForBall();
+		LanePlay.Roll();
+		Assert.True(GameObject.Find("Miss").audio.isPlaying);
+		LanePlay.Roll();
+		Assert.False(GameObject.Find("Miss").audio.isPlaying);
+	}
+
 	static AudioSource Line(GameObject commentators, string name)
 	{
 		var go = new GameObject(name);
