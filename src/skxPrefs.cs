@@ -205,7 +205,7 @@ public class skxPrefs : MonoBehaviour
         for (lineIndex=0; lineIndex < numberOfLines; (lineIndex)++)
         {
             if (LocalArray == true)
-                SetData(keys[lineIndex], values[lineIndex], Storage);
+                SetLocalData(keys[lineIndex], values[lineIndex], Storage);
             else
                 SetData(keys[lineIndex], values[lineIndex], Storage);
         }

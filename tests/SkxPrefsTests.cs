@@ -28,6 +28,20 @@ public class SkxPrefsTests
 	}
 
 	[Fact]
+	public void ALocalArrayKeepsTheParsedKeysOnItsOwnObjectForGetLocalData()
+	{
+		Fresh.World();
+		skxPrefs prefs = null;
+		Engine.BuildScene(() =>
+		{
+			prefs = (skxPrefs)new GameObject("Prefs").AddComponent(typeof(skxPrefs));
+			prefs.Storage = StorageType.ARRAY;
+			prefs.LocalArray = true;
+		});
+		Assert.Equal("Lotus Lane", prefs.GetLocalData("06_Lotus_LaneName"));
+	}
+
+	[Fact]
 	public void TheDataFileFillsPlayerPrefsAndAnOlderFileVersionThanTheStoredOneChangesNothing()
 	{
 		Fresh.World();
