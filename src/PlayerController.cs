@@ -75,6 +75,7 @@ public class PlayerController : MonoBehaviour
 			BallCtrl.LevelControl = LevelControl;
 			BallCtrl.Player = this;
 			BallCtrl.Init();
+			BowlingBall.BroadcastMessage("changeTexture", LevelControl.SphereMap, SendMessageOptions.DontRequireReceiver);
 			LevelControl.PlayerBall = BowlingBall;
 		}
 		BowlingBall.transform.parent = transform;

@@ -41,6 +41,7 @@ public class LaneGameTests
 		Assert.Equal("Hold", LanePlay.State);
 		Assert.Equal("LaneCamera", Camera.main.name);
 		Assert.Equal(Level.transform, LaneScene.Player.BowlingBall.transform.parent.parent);
+		Assert.Same(Level.SphereMap, LaneScene.Player.BowlingBall.renderer.material.GetTexture("_SphereMap"));
 	}
 
 	[Fact]
