@@ -27,6 +27,8 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			Transform t = transform;
+			// A box scaled to zero on an axis has no size to hit (InverseTransformPoint takes a zero scale as 1).
+			if (t.lossyScale.x == 0 || t.lossyScale.y == 0 || t.lossyScale.z == 0) return false;
 			Vector3 o = t.InverseTransformPoint(ray.origin);
 			Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
 			Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
