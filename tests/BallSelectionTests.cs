@@ -19,26 +19,27 @@ public class BallSelectionTests
 	[Fact]
 	public void BrowseUnlockAndSelectABall()
 	{
-		BallSelection shop = new ShopScene(3000).Shop;
+		Fresh.Shop(3000);
+		BallSelection shop = MenuScene.Shop;
 		// The player's last ball is shown; ten balls make two pages of six.
 		Assert.Equal("Classic Red", shop.BallNameText.Text);
 		Assert.Equal("TYPE: Standard", shop.BallTypeText.Text);
 		Assert.Equal(new[] { 0, 0, 1, 1, 1 }, States(shop.SpeedStars));
 		Assert.Equal(6, shop.BallPages.transform.Find("Page_0").childCount);
-		ShopScene.Tap(shop.NextButton);
+		LanePlay.Tap("NextButton");
 		Assert.Equal(new[] { 0, 1 }, States(IndSelectPage.PageInd.GetRange(IndSelectPage.PageInd.Count - 2, 2).ToArray()));
 		Assert.False(shop.NextButton.active);
 
 		// A custom ball costs the free build's price; it is charged once and becomes the player's ball.
-		ShopScene.Tap(shop.BallPages.transform.Find("Page_1/BowlingBall_Custom5").gameObject);
+		LanePlay.Tap("BowlingBall_Custom5");
 		Assert.Equal("Custom_5", shop.BallNameText.Text);
 		Assert.Equal("2,500", shop.BallCostText.Text);
 		Assert.False(shop.SelectBtn.active);
-		ShopScene.Tap(shop.UnlockBtn);
+		LanePlay.Tap("UnlockBtn");
 		Assert.Equal(2500, PlayerPrefs.GetInt("skPinsSpent"));
 		Assert.Equal("500", shop.GoldpinTotal.Text);
 		Assert.False(shop.UnlockBtn.active);
-		ShopScene.Tap(shop.SelectBtn);
+		LanePlay.Tap("SelectBtn");
 		Assert.Equal("BowlingBall_Custom5", PlayerPrefs.GetString("User_1stLastBall"));
 
 		// A swipe to the right goes back a page; a drag on the ball spins it, a double tap turns it back.
@@ -48,8 +49,8 @@ public class BallSelectionTests
 		float y = ball.eulerAngles.y;
 		Drag(new Vector3(480, 470), new Vector3(520, 470));
 		Assert.True(Mathf.Abs(y - ball.eulerAngles.y) > 10);
-		ShopScene.Tap(shop, "ResetRotation1");
-		ShopScene.Tap(shop, "ResetRotation1");
+		LanePlay.Tap("ResetRotation1_Btn");
+		LanePlay.Tap("ResetRotation1_Btn");
 		Engine.Run(0.85f);
 		Assert.InRange(ball.eulerAngles.y, 269, 271);
 	}
@@ -57,20 +58,21 @@ public class BallSelectionTests
 	[Fact]
 	public void TooFewPinsBuyNothing()
 	{
-		var s = new ShopScene(200);
-		ShopScene.Tap(s.Shop.BallPages.transform.Find("Page_0/BowlingBall_Custom1").gameObject);
-		ShopScene.Tap(s.Shop.UnlockBtn);
-		Assert.Equal("Confirm_GPins", s.Shop.PanelMgr.CurrentPanel.name);
+		Fresh.Shop(200);
+		LanePlay.Tap("BowlingBall_Custom1");
+		LanePlay.Tap("UnlockBtn");
+		Assert.Equal("Confirm_GPins", MenuScene.Panels.CurrentPanel.name);
 		Assert.False(PlayerPrefs.HasKey("BowlingBall_Custom1Purchased"));
+		LanePlay.Tap("Back_Btn");
 
 		// In the editor a locked item and a fourth speed star are refused too.
-		CustomBallMgr e = s.OpenEditor("BowlingBall_Custom1");
-		ShopScene.Tap(e, "BringInTexturePage");
-		ShopScene.Tap(e, "SelectIcon2");
-		ShopScene.Tap(e, "Unlock");
+		CustomBallMgr e = CustomBallTests.OpenEditor("BowlingBall_Custom1");
+		Fresh.Taps("BringInTexturePage", "SelectIcon2", "Unlock");
 		Assert.Equal("Confirm_NoGP", e.OtherPanelMgr.CurrentPanel.name);
 		Assert.False(PlayerPrefs.HasKey("TexItem_2Purchased"));
-		ShopScene.Tap(e, "SetSpeed4");
+		Fresh.Taps("Back");
+		Assert.False(e.OtherPanelMgr.CurrentPanel);
+		Fresh.Taps("SetSpeed4");
 		Assert.Equal(3, e.CurCustomBall.Speed);
 		Assert.Equal(0, PlayerPrefs.GetInt("skPinsSpent"));
 	}
@@ -78,14 +80,14 @@ public class BallSelectionTests
 	[Fact]
 	public void ParseDataKeepsACustomBallsOwnSpeedSpinAndName()
 	{
-		var s = new ShopScene(0);
+		Fresh.Shop(0);
 		foreach (string ball in new[] { "BowlingBall_17", "BowlingBall_Custom1" })
 		{
 			PlayerPrefs.SetString(ball + "Name", "Zed");
 			PlayerPrefs.SetString(ball + "Speed", "5");
 			PlayerPrefs.SetString(ball + "Spin", "1");
 		}
-		s.Shop.ParseData(((TextAsset)Resources.Load("BowlingBalls", typeof(TextAsset))).text);
+		MenuScene.Shop.ParseData(((TextAsset)Resources.Load("BowlingBalls", typeof(TextAsset))).text);
 		Assert.Equal(("Zed", "5", "1"), (PlayerPrefs.GetString("BowlingBall_Custom1Name"), PlayerPrefs.GetString("BowlingBall_Custom1Speed"), PlayerPrefs.GetString("BowlingBall_Custom1Spin")));
 		Assert.Equal(("Classic Red", "2", "2"), (PlayerPrefs.GetString("BowlingBall_17Name"), PlayerPrefs.GetString("BowlingBall_17Speed"), PlayerPrefs.GetString("BowlingBall_17Spin")));
 	}

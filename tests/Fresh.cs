@@ -27,4 +27,21 @@ static class Fresh
 		LaneScene.Register();
 		Engine.LoadLevel(LaneScene.Name);
 	}
+
+	/// <summary>A fresh world as the intro's first start leaves it (defaults, data file), player 1's last
+	/// ball Classic Red and the given golden pins; the menu loaded and the pro shop brought in.</summary>
+	public static void Shop(int pins)
+	{
+		World();
+		Engine.BuildScene(IntroScene.Build);
+		PlayerPrefs.SetString("User_1stLastBall", "BowlingBall_17");
+		PlayerPrefs.SetInt("skPinsEarned", pins);
+		MenuScene.Register();
+		Engine.LoadLevel(MenuScene.Name);
+		Engine.Step();
+		Taps("ProShop");
+	}
+
+	/// <summary>Taps the buttons of these methods, each named after its method with "_Btn".</summary>
+	public static void Taps(params string[] methods) { foreach (string m in methods) LanePlay.Tap(m + "_Btn"); }
 }

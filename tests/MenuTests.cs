@@ -99,5 +99,7 @@ public class MenuTests
 		Assert.Equal("Ann", menu.StatsName.Text);
 		Assert.Equal("123", menu.StatsAverage.Text);
 		Assert.Equal("201", menu.StatsHighScore.Text);
+		LanePlay.Tap("Back_Btn");
+		Assert.Equal("Players_Panel", mgr.CurrentPanel.name);
 	}
 }

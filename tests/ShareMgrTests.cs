@@ -7,9 +7,9 @@ public class ShareMgrTests
 	[Fact]
 	public void ShareTheBallByMailAndTwitter()
 	{
-		ShareMgr share = new ShopScene(0).Share;
-		ShopScene.Tap(share, "SnapShot");
-		ShopScene.Tap(share, "ShareEmail");
+		Fresh.Shop(0);
+		ShareMgr share = MenuScene.Share;
+		Fresh.Taps("GetReadyToShare", "SnapShot", "ShareEmail");
 		EtceteraAndroid.Email mail = EtceteraAndroid.LastEmail;
 		Assert.Equal(("My Custom Ball", true), (mail.Subject, mail.IsHTML));
 		byte[] png = File.ReadAllBytes(mail.Attachment);
@@ -18,10 +18,10 @@ public class ShareMgrTests
 		Assert.Equal(512, shot.width);
 
 		// Twitter asks to sign in first, then posts the same picture.
-		ShopScene.Tap(share, "ShareTwitter");
+		Fresh.Taps("ShareTwitter");
 		Assert.StartsWith("Error:", share.OutputText.Text);
 		TwitterAndroid.SignInForTest();
-		try { ShopScene.Tap(share, "ShareTwitter"); }
+		try { Fresh.Taps("ShareTwitter"); }
 		finally { TwitterAndroid.SignOutForTest(); }
 		Assert.Equal(png, TwitterAndroid.LastImage);
 		Assert.Equal("Image Shared", share.OutputText.Text);
