@@ -63,13 +63,11 @@ public static class MenuScene
 		Menu.StartCoroutine(BringInFirst("Players_Panel"));
 	}
 
-	// As EZGUI's panel manager with an initial panel at its start: once every panel has set itself up (the
-	// shop reads its balls and shows the player's), they are all put away, children too, and the first is
-	// brought in.
+	// As EZGUI's panel manager with an initial panel at its start: once the panels have set themselves up (the
+	// shop reads its balls and shows the player's), the first is brought in and the others put away.
 	static IEnumerator BringInFirst(string panel)
 	{
 		yield return null;
-		foreach (UIPanel p in UnityEngine.Object.FindObjectsOfType(typeof(UIPanel))) p.gameObject.SetActiveRecursively(false);
 		Panels.BringIn(panel);
 	}
 
