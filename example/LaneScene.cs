@@ -128,6 +128,9 @@ public static class LaneScene
 		for (int i = 0; i < 4; i++) Level.OptionsButtons[i] = Obj("Option_Btn" + (i + 1), options);
 		Wire<UIBtnChangePanel>(Level.OptionsButtons[0], shop, "SetPanel").panel = "BallSelect_Panel";
 		Wire<UIBtnChangePanel>(Level.OptionsButtons[1], Level, "HLBtn2").panel = "PowerUp_Panel";
+		// The fourth option brings in the help: a blank panel, as the code names none.
+		Panel("Help_Panel", options);
+		Wire<UIBtnChangePanel>(Level.OptionsButtons[3], Level, "HLBtn4").panel = "Help_Panel";
 		Level.Panels = new GameObject[0];
 
 		// The spin meter.

@@ -10,8 +10,9 @@ using static SceneParts;
 /// selecting it for a game and a Stats button on it), the name entry, the ready button, the stats
 /// texts and the panels they bring in; and the pro shop: the ball selection (BallSelection), the
 /// custom-ball editor (CustomBallMgr) with its panel managers and icons, and sharing (ShareMgr) with
-/// its cameras. A handler the player taps is a button named after its method with "_Btn", on the
-/// panel or dialog where the player reaches it.
+/// its cameras. A handler the player taps is the script's own field where its code shows, hides or
+/// switches that off, else a button named after its method with "_Btn", on the panel or dialog where
+/// the player reaches it.
 /// </summary>
 public static class MenuScene
 {
@@ -63,10 +64,11 @@ public static class MenuScene
 		Menu.StartCoroutine(BringInFirst("Players_Panel"));
 	}
 
-	// As EZGUI's panel manager with an initial panel at its start: once the panels have set themselves up (the
-	// shop reads its balls and shows the player's), the first is brought in and the others put away.
+	// As EZGUI's panel manager with an initial panel at its start: the first is the current panel at once, and
+	// once the panels have set themselves up (the shop reads its balls), it is brought in and the others put away.
 	static IEnumerator BringInFirst(string panel)
 	{
+		Panels.breadcrumbs.Add((UIPanelBase)Panels.transform.Find(panel).GetComponent(typeof(UIPanelBase)));
 		yield return null;
 		Panels.BringIn(panel);
 	}
@@ -80,7 +82,8 @@ public static class MenuScene
 		cam.tag = "MainCamera";
 		cam.orthographic = true;
 		cam.orthographicSize = Screen.height / 2;
-		// The shop's panel is out as the menu starts, so the shop sets itself up; BringInFirst puts it away.
+		// The shop's panel is out as the menu starts, behind the first panel, so the shop sets itself up (the scene's
+		// display ball stands until a visit shows the player's); BringInFirst puts it away.
 		GameObject panel = Panel("BallSelect_Panel", Panels.gameObject);
 		panel.active = true;
 		GameObject custom = Panel("Custom_Panel", Panels.gameObject);
@@ -95,10 +98,16 @@ public static class MenuScene
 		Shop.BallIconRef.AddComponent(typeof(UIButton));
 		Shop.DisplayBallParent = Obj("DisplayBallParent", panel);
 		Shop.DisplayBallParent.transform.position = new Vector3(0, 150, 300);
+		Shop.DisplayBall = Drawn("DisplayBall", Shop.DisplayBallParent, true);
 		Shop.GoldpinTotal = Text("GoldpinTotal_Text", null);
 		Shop.SpeedStars = Row<UIStateToggleBtn>("SpeedStar", 5, panel);
 		Shop.SpinStars = Row<UIStateToggleBtn>("SpinStar", 5, panel);
-		Fields(Shop, panel, "FirstTimeCustom", "ParentPanel", "DisplayBall");
+		Fields(Shop, panel, "ParentPanel");
+		// The custom-ball info is off screen until SetPanel or its help button brings it in.
+		Shop.FirstTimeCustom.transform.localPosition = new Vector3(-100000, 0, 0);
+		Buttons(Shop.FirstTimeCustom, Shop, "CloseFirstTimeCustomDialog");
+		Wire<UIButton>(Shop.ProShopHelpBtn, Shop, "BringInProShopInfo");
+		ChangePanel(Obj("Back_Btn", panel), "Players_Panel", null, "");
 		Wire<UIButton>(Shop.SelectBtn, Shop, "SelectBall");
 		Wire<UIButton>(Shop.UnlockBtn, Shop, "Unlock");
 		Wire<UIButton>(Shop.NextButton, Shop, "NextBallPage");
@@ -114,7 +123,8 @@ public static class MenuScene
 		Editor.DecalPrefab = "Items/Decals/DecalPrefab";
 		Editor.PanelMgr = Manager("CustomPanels", "Custom_Tab_bg", "Custom_Tab_decal", "Custom_Items");
 		Editor.OtherPanelMgr = Manager("OtherPanels", "Confirm_NoGP");
-		Editor.HelpPanelMgr = Manager("HelpPanels", "Custom_FirstRunHelp");
+		Editor.HelpPanelMgr = Manager("HelpPanels", "Custom_FirstRunHelp", "Custom_Tab_bgHelp", "Custom_Tab_decalHelp", "Custom_MaskHelp",
+			"Custom_fxHelp", "Custom_blingHelp", "Custom_mirrorBGHelp", "Custom_mirrorHelp");
 		Button("Back_Btn", Editor.OtherPanelMgr.transform.Find("Confirm_NoGP").gameObject, Editor.OtherPanelMgr, "MoveBack");
 		Editor.DisplayPlaneParent = Obj("DisplayPlaneParent", custom);
 		Editor.DisplayPlane = Drawn("DisplayPlane", Editor.DisplayPlaneParent, true);
@@ -136,19 +146,56 @@ public static class MenuScene
 		}
 		Editor.MainColorPicker = Drawn("MainColorPicker", custom, true);
 		Editor.MainColorPicker.transform.localScale = new Vector3(200, 100, 1);
+		// The zoom controls are on the background tab, which InitCustomBall brings in after it hides the
+		// texture and sticker toggles; the toggle group with them sits off screen until the player zooms in.
+		Editor.ZoomObjects = Obj("ZoomObjects", Editor.PanelMgr.transform.Find("Custom_Tab_bg").gameObject);
+		Editor.ZoomToggleGroup = Obj("ZoomToggleGroup", Editor.ZoomObjects);
+		Editor.ZoomTexture = Wire<UIButton>(Drawn("ZoomTexture", Editor.ZoomToggleGroup, true), Editor, "BringInTextureZoom").gameObject;
+		Editor.ZoomDecal = Wire<UIButton>(Drawn("ZoomDecal", Editor.ZoomToggleGroup, true), Editor, "BringInOverlayZoom").gameObject;
+		Editor.ZoomHL = Drawn("ZoomHL", Editor.ZoomToggleGroup);
+		Editor.ZoomToggle = Wire<UIStateToggleBtn>(Drawn("ZoomToggle", Editor.ZoomObjects, true), Editor, "OpenDecalZoom");
+		Editor.BounceCheckbox = Drawn("BounceCheckbox", custom, true);
+		Editor.BouncyBtn = Wire<UIStateToggleBtn>(Editor.BounceCheckbox, Editor, "ToggleBouncy");
+		Editor.QuitDialog = Drawn("QuitDialog", custom, true);
+		Editor.AcceptBtn = ChangePanel(Drawn("AcceptBtn", Editor.QuitDialog, true), "BallSelect_Panel", Editor, "Accept");
+		Editor.PurchaseBtn = Drawn("PurchaseBtn", custom, true);
+		Editor.PurchaseBtnText = Text("PurchaseBtnText", Editor.PurchaseBtn);
 		Fields(Editor, custom, "InGameOptions", "DisplayBall");
 		ChangePanel(Shop.CustomBtn, "Custom_Panel", Editor, "InitCustomBall");
-		ChangePanel(Editor.AcceptBtn.gameObject, "BallSelect_Panel", Editor, "Accept");
+		// The stars, the pins that buy the fourth and fifth, the bounce pin, the purchase and page buttons
+		// and the help buttons are the editor's own fields; the help buttons bring their panels in on its help manager.
+		for (int i = 0; i < 5; i++)
+		{
+			Wire<UIStateToggleBtn>(Editor.SpeedBtn[i].gameObject, Editor, "SetSpeed" + (i + 1));
+			Wire<UIStateToggleBtn>(Editor.SpinBtn[i].gameObject, Editor, "SetSpin" + (i + 1));
+		}
+		Wire<UIButton>(Editor.SpeedStarsPin4, Editor, "SetSpeed4");
+		Wire<UIButton>(Editor.SpeedStarsPin5, Editor, "SetSpeed5");
+		Wire<UIButton>(Editor.SpinStarsPin4, Editor, "SetSpin4");
+		Wire<UIButton>(Editor.SpinStarsPin5, Editor, "SetSpin5");
+		Wire<UIButton>(Editor.BouncePin, Editor, "UnlockBounce");
+		Wire<UIButton>(Editor.PurchaseBtn, Editor, "Unlock");
+		Wire<UIButton>(Editor.PrevPageBtn, Editor, "PrevPage");
+		Wire<UIButton>(Editor.NextPageBtn, Editor, "NextPage");
+		foreach (var (help, method) in new[] { (Editor.HelpBtn, "BringInHelp"), (Editor.TileHelpBtn, "BringInHelpTile"),
+			(Editor.ColorHelpBtn, "BringInHelpColor"), (Editor.ReflectionHelpBtn, "BringInHelpReflection") })
+			Wire<UIBtnChangePanel>(help.gameObject, Editor, method).panelManager = Editor.HelpPanelMgr;
+		Editor.HelpBtn.panel = "Custom_Tab_bgHelp";
 		Buttons(custom, Editor, "BringInTexture", "BringInOverlay", "BringInfx", "BringInBling", "BringInStar", "BringInSubmenu",
 			"BringInTexturePage", "BringInDecalPage", "BringInMaskPage", "BringInFXPage", "BringInBlingPage",
-			"SelectIcon1", "SelectIcon2", "SelectIcon3", "SelectIcon4", "Unlock",
+			"SelectIcon1", "SelectIcon2", "SelectIcon3", "SelectIcon4",
 			"BaseTextureTileIncX", "BaseTextureTileDecX", "BaseTextureTileIncY", "BaseTextureTileDecY",
 			"MoreSpec", "LessSpec", "MoreRef", "LessRef", "MoreAlpha", "LessAlpha", "BaseToggleGrayScale", "ResetColor",
-			"CustomTexture", "SetSpeed1", "SetSpeed2", "SetSpeed3", "SetSpeed4", "SetSpeed5",
-			"SetSpin1", "SetSpin2", "SetSpin3", "SetSpin4", "SetSpin5", "UnlockBounce", "ToggleBouncy", "NameEntry", "Save", "Reset");
-		// The help's close button is on its cover; the photo buttons are in the dialog CustomTexture opens.
+			"ToggleMoveDecal", "ToggleMoveMask", "SetToTile", "SetToScale", "Center", "Remove", "ResetFX", "ResetFXBling",
+			"CustomTexture", "NameEntry", "Save", "Reset", "ShowDecalDialog", "ShowQuitDialog");
+		// The help's close button is on its cover; the photo buttons are in the dialog CustomTexture opens; the
+		// no-image dialogs and the quit dialog (with Accept) are hidden until the editor opens them.
 		Buttons(Editor.HelpUICover, Editor, "CloseHelp");
 		Buttons(Editor.AndroidLibraryDialog, Editor, "AndroidLibrary", "AndroidPhoto");
+		Buttons(Editor.NoDecalDialog, Editor, "CloseDecalDialog");
+		Buttons(Editor.NoTextureDialog, Editor, "CloseDecalDialog");
+		Buttons(Editor.QuitDialog, Editor, "CloseQuitDialog");
+		foreach (GameObject dialog in new[] { Editor.NoDecalDialog, Editor.NoTextureDialog, Editor.QuitDialog }) dialog.SetActiveRecursively(false);
 
 		Share = Add<ShareMgr>(Obj("ShareMgr", null));
 		Share.BallMgr = Shop;
@@ -156,9 +203,17 @@ public static class MenuScene
 		Share.Cam = Add<Camera>(Obj("ShareCam", null));
 		Share.SnapCam1 = Add<Camera>(Obj("SnapCam1", null));
 		Share.SnapCam2 = Add<Camera>(Obj("SnapCam2", null));
+		// Between shares the menu and the dialog are off screen where ZoomOut and CloseDialog put them, the frame
+		// and the contest dialog hidden and the contest button scaled away; the menu's buttons send SnapShot and ZoomOut.
+		Share.ShareMenu = Obj("ShareMenu", panel);
+		Share.ShareMenu.transform.localPosition = new Vector3(-12, -500, 1200);
+		Share.ScreenBtn = Wire<UIButton>(Drawn("ScreenBtn", Share.ShareMenu, true), Share, "SnapShot").gameObject;
+		Share.BackBtn = Wire<UIButton>(Drawn("BackBtn", Share.ShareMenu, true), Share, "ZoomOut").gameObject;
 		Fields(Share, panel);
+		Share.Dialog.transform.localPosition = new Vector3(0, -300, 0);
+		Share.Frame.active = Share.ContestDialog.active = false;
+		Share.ContestBtn.transform.localScale = Vector3.zero;
 		Buttons(panel, Share, "GetReadyToShare");
-		Buttons(Share.ShareMenu, Share, "SnapShot", "ZoomOut");
 		Buttons(Share.Dialog, Share, "ShareEmail", "ShareTwitter", "ShareFacebook", "CloseDialog");
 	}
 

@@ -26,6 +26,8 @@ public class BallSelectionTests
 		Assert.Equal("TYPE: Standard", shop.BallTypeText.Text);
 		Assert.Equal(new[] { 0, 0, 1, 1, 1 }, States(shop.SpeedStars));
 		Assert.Equal(6, shop.BallPages.transform.Find("Page_0").childCount);
+		// The first visit's jump to page 6, where the custom balls were, lies past these two; the player pages back.
+		while (shop.PrevButton.active) LanePlay.Tap("PrevButton");
 		LanePlay.Tap("NextButton");
 		Assert.Equal(new[] { 0, 1 }, States(IndSelectPage.PageInd.GetRange(IndSelectPage.PageInd.Count - 2, 2).ToArray()));
 		Assert.False(shop.NextButton.active);
@@ -67,12 +69,13 @@ public class BallSelectionTests
 
 		// In the editor a locked item and a fourth speed star are refused too.
 		CustomBallMgr e = CustomBallTests.OpenEditor("BowlingBall_Custom1");
-		Fresh.Taps("BringInTexturePage", "SelectIcon2", "Unlock");
+		Fresh.Taps("BringInTexturePage", "SelectIcon2");
+		LanePlay.Tap("PurchaseBtn");
 		Assert.Equal("Confirm_NoGP", e.OtherPanelMgr.CurrentPanel.name);
 		Assert.False(PlayerPrefs.HasKey("TexItem_2Purchased"));
 		Fresh.Taps("Back");
 		Assert.False(e.OtherPanelMgr.CurrentPanel);
-		Fresh.Taps("SetSpeed4");
+		LanePlay.Tap("SpeedStarsPin4");
 		Assert.Equal(3, e.CurCustomBall.Speed);
 		Assert.Equal(0, PlayerPrefs.GetInt("skPinsSpent"));
 	}

@@ -22,7 +22,9 @@ public class CustomBallTests
 		CustomBallMgr e = OpenEditor("BowlingBall_Custom1");
 		CustomBall ball = e.CurCustomBall;
 		// Background: a catalogue texture applied, one more tile across, more shine, the colour under the finger.
-		Taps("BringInTexturePage", "SelectIcon1", "Unlock", "BringInSubmenu", "BaseTextureTileIncX", "MoreSpec");
+		Taps("BringInTexturePage", "SelectIcon1");
+		LanePlay.Tap("PurchaseBtn");
+		Taps("BringInSubmenu", "BaseTextureTileIncX", "MoreSpec");
 		Engine.SetMouse(new Vector3(430, 320), true);
 		Engine.Run(0.05f);
 		Engine.SetMouse(new Vector3(430, 320), false);
@@ -39,10 +41,16 @@ public class CustomBallTests
 		Taps("BringInSubmenu", "LessAlpha");
 
 		// Effects, bling, a fourth speed star and bounce bought with pins, a name; saved and accepted.
-		Taps("BringInfx", "SelectIcon1", "Unlock", "BringInBling", "SelectIcon1", "Unlock");
-		Taps("BringInStar", "SetSpeed4", "UnlockBounce", "ToggleBouncy", "NameEntry");
+		foreach (string page in new[] { "BringInfx", "BringInBling" })
+		{
+			Taps(page, "SelectIcon1");
+			LanePlay.Tap("PurchaseBtn");
+		}
+		Taps("BringInStar");
+		foreach (string field in new[] { "SpeedStarsPin4", "BouncePin", "BounceCheckbox" }) LanePlay.Tap(field);
+		Taps("NameEntry");
 		((UITextField)UIManager.instance.FocusObject).Commit("Zed");
-		Taps("Save");
+		Taps("Save", "ShowQuitDialog");
 		LanePlay.Tap("AcceptBtn");
 		Assert.Equal(2000, PlayerPrefs.GetInt("skPinsSpent"));
 		Assert.Equal("Zed", MenuScene.Shop.BallNameText.Text);
@@ -54,6 +62,17 @@ public class CustomBallTests
 		Assert.Equal(("Zed", "Items/Textures/Tex_Stripes", 2f, Color.red, 0.6f, 0.45f), (copy.CustomName, copy.MainTex, copy.MainTile.x, copy.MainColor, copy.MainSpec, copy.DecalAlpha));
 		Assert.Equal(("Items/FX/FX_Sparks", "Items/Bling/Bling_Halo", 4, 1), (copy.FX, copy.Bling, copy.Speed, copy.Bouncy));
 		Assert.Same(sticker, copy.renderer.materials[0].mainTexture);
+	}
+
+	[Fact]
+	public void TheFifthStarCannotBeBoughtBeforeTheFourth()
+	{
+		Shop(5000);
+		CustomBallMgr e = OpenEditor("BowlingBall_Custom1");
+		Taps("BringInStar");
+		LanePlay.Tap("SpeedBtn4");
+		LanePlay.Tap("SpeedStarsPin5");
+		Assert.Equal((3, 0), (e.CurCustomBall.Speed, PlayerPrefs.GetInt("skPinsSpent")));
 	}
 
 	[Fact]
@@ -72,12 +91,13 @@ public class CustomBallTests
 		CustomBallMgr e = OpenEditor("BowlingBall_Custom1");
 		Taps("BringInTexturePage", "SelectIcon4");
 		Assert.Equal("Purchasing this item will also unlock Custom_6", e.UnlockTagText.Text);
-		Taps("Unlock");
+		LanePlay.Tap("PurchaseBtn");
 		Assert.True(PlayerPrefs.HasKey("BowlingBall_Custom6Purchased"));
 		// The sticker sharing the tag is open at no cost.
 		Taps("BringInDecalPage");
 		Assert.False(e.LockIcons[3].renderer.enabled);
-		Taps("SelectIcon4", "Unlock");
+		Taps("SelectIcon4");
+		LanePlay.Tap("PurchaseBtn");
 		Assert.Equal(1000, PlayerPrefs.GetInt("skPinsSpent"));
 		Assert.Equal("Items/Decals/Decal_Heart", e.CurCustomBall.TempDecalTex);
 	}

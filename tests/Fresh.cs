@@ -29,7 +29,8 @@ static class Fresh
 	}
 
 	/// <summary>A fresh world as the intro's first start leaves it (defaults, data file), player 1's last
-	/// ball Classic Red and the given golden pins; the menu loaded and the pro shop brought in.</summary>
+	/// ball Classic Red and the given golden pins; the menu loaded and the pro shop brought in, its first-visit
+	/// custom-ball info closed.</summary>
 	public static void Shop(int pins)
 	{
 		World();
@@ -39,7 +40,7 @@ static class Fresh
 		MenuScene.Register();
 		Engine.LoadLevel(MenuScene.Name);
 		Engine.Step();
-		Taps("ProShop");
+		Taps("ProShop", "CloseFirstTimeCustomDialog");
 	}
 
 	/// <summary>Taps the buttons of these methods, each named after its method with "_Btn".</summary>

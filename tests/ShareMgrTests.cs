@@ -9,7 +9,9 @@ public class ShareMgrTests
 	{
 		Fresh.Shop(0);
 		ShareMgr share = MenuScene.Share;
-		Fresh.Taps("GetReadyToShare", "SnapShot", "ShareEmail");
+		Fresh.Taps("GetReadyToShare");
+		LanePlay.Tap("ScreenBtn");
+		Fresh.Taps("ShareEmail");
 		EtceteraAndroid.Email mail = EtceteraAndroid.LastEmail;
 		Assert.Equal(("My Custom Ball", true), (mail.Subject, mail.IsHTML));
 		byte[] png = File.ReadAllBytes(mail.Attachment);

@@ -7,9 +7,13 @@ public class UIButton : MonoBehaviour
 	public MonoBehaviour scriptWithMethodToInvoke;
 	public string methodToInvoke = "";
 
+	// EZGUI finds the touched button by its collider: a button whose collider is switched off takes no tap.
+	protected bool Untouchable { get { return collider && !collider.enabled; } }
+
 	// The method is sent by name to the script's object, as EZGUI does.
 	public virtual void Tap()
 	{
+		if (Untouchable) return;
 		if (scriptWithMethodToInvoke && methodToInvoke != "") scriptWithMethodToInvoke.SendMessage(methodToInvoke);
 	}
 }
@@ -17,13 +21,15 @@ public class UIButton : MonoBehaviour
 public class UIBtnChangePanel : UIButton
 {
 	public string panel = "";
+	// The manager that holds the panel; when none is set, the nearest UIPanelManager above the button.
+	public UIPanelManager panelManager;
 
-	// Brings the panel in on the nearest UIPanelManager above the button.
 	public override void Tap()
 	{
-		Transform t = transform.parent;
-		while (!t.GetComponent(typeof(UIPanelManager))) t = t.parent;
-		((UIPanelManager)t.GetComponent(typeof(UIPanelManager))).BringIn(panel);
+		if (Untouchable) return;
+		UIPanelManager manager = panelManager;
+		for (Transform t = transform.parent; !manager; t = t.parent) manager = (UIPanelManager)t.GetComponent(typeof(UIPanelManager));
+		manager.BringIn(panel);
 		base.Tap();
 	}
 }
@@ -48,6 +54,7 @@ public class UIStateToggleBtn : UIButton
 
 	public override void Tap()
 	{
+		if (Untouchable) return;
 		ToggleState();
 		base.Tap();
 	}
