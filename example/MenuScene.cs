@@ -204,13 +204,15 @@ public static class MenuScene
 		Share.SnapCam1 = Add<Camera>(Obj("SnapCam1", null));
 		Share.SnapCam2 = Add<Camera>(Obj("SnapCam2", null));
 		// Between shares the menu and the dialog are off screen where ZoomOut and CloseDialog put them, the frame
-		// and the contest dialog hidden and the contest button scaled away; the menu's buttons send SnapShot and ZoomOut.
+		// and the contest dialog hidden on the manager's own object (so the shop's panel coming in leaves them so) and
+		// the contest button scaled away; the menu's buttons send SnapShot and ZoomOut.
 		Share.ShareMenu = Obj("ShareMenu", panel);
 		Share.ShareMenu.transform.localPosition = new Vector3(-12, -500, 1200);
 		Share.ScreenBtn = Wire<UIButton>(Drawn("ScreenBtn", Share.ShareMenu, true), Share, "SnapShot").gameObject;
 		Share.BackBtn = Wire<UIButton>(Drawn("BackBtn", Share.ShareMenu, true), Share, "ZoomOut").gameObject;
 		Fields(Share, panel);
 		Share.Dialog.transform.localPosition = new Vector3(0, -300, 0);
+		Share.Frame.transform.parent = Share.ContestDialog.transform.parent = Share.transform;
 		Share.Frame.active = Share.ContestDialog.active = false;
 		Share.ContestBtn.transform.localScale = Vector3.zero;
 		Buttons(panel, Share, "GetReadyToShare");
