@@ -6,12 +6,12 @@ public class BallSelectionTests
 {
 	static int[] States(UIStateToggleBtn[] toggles) { return Array.ConvertAll(toggles, t => t.StateNum); }
 
-	static void Drag(Vector3 from, Vector3 to)
+	static void Drag(Vector3 from, Vector3 to, float seconds = 1f / 60f)
 	{
 		Engine.SetMouse(from, true);
 		Engine.Step();
 		Engine.SetMouse(to, true);
-		Engine.Step();
+		Engine.Step(seconds);
 		Engine.SetMouse(to, false);
 		Engine.Step();
 	}
@@ -21,15 +21,17 @@ public class BallSelectionTests
 	{
 		Fresh.Shop(3000);
 		BallSelection shop = MenuScene.Shop;
-		// The player's last ball is shown; ten balls make two pages of six.
+		// The player's last ball is shown; 42 balls make seven pages of six.
 		Assert.Equal("Classic Red", shop.BallNameText.Text);
 		Assert.Equal("TYPE: Standard", shop.BallTypeText.Text);
 		Assert.Equal(new[] { 0, 0, 1, 1, 1 }, States(shop.SpeedStars));
 		Assert.Equal(6, shop.BallPages.transform.Find("Page_0").childCount);
-		// The first visit's jump to page 6, where the custom balls were, lies past these two; the player pages back.
-		while (shop.PrevButton.active) LanePlay.Tap("PrevButton");
-		LanePlay.Tap("NextButton");
-		Assert.Equal(new[] { 0, 1 }, States(IndSelectPage.PageInd.GetRange(IndSelectPage.PageInd.Count - 2, 2).ToArray()));
+		// The first visit jumps to the last page, page 6, which holds the six custom balls alone.
+		Assert.Equal(6, shop.CurrentSelectedPage);
+		Transform page = shop.BallPages.transform.Find("Page_6");
+		Assert.Equal(6, page.childCount);
+		for (int i = 1; i <= 6; i++) Assert.True(page.Find("BowlingBall_Custom" + i));
+		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1 }, States(IndSelectPage.PageInd.GetRange(IndSelectPage.PageInd.Count - 7, 7).ToArray()));
 		Assert.False(shop.NextButton.active);
 
 		// A custom ball costs the free build's price; it is charged once and becomes the player's ball.
@@ -45,8 +47,8 @@ public class BallSelectionTests
 		Assert.Equal("BowlingBall_Custom5", PlayerPrefs.GetString("User_1stLastBall"));
 
 		// A swipe to the right goes back a page; a drag on the ball spins it, a double tap turns it back.
-		Drag(new Vector3(200, 100), new Vector3(800, 100));
-		Assert.Equal(0, shop.CurrentSelectedPage);
+		Drag(new Vector3(200, 100), new Vector3(800, 100), 0.5f);
+		Assert.Equal(5, shop.CurrentSelectedPage);
 		Transform ball = shop.DisplayBall.transform;
 		float y = ball.eulerAngles.y;
 		Drag(new Vector3(480, 470), new Vector3(520, 470));
