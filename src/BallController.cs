@@ -214,7 +214,8 @@ public class BallController : MonoBehaviour
 		transform.localScale = DefaultScale;
 	}
 	public void fireBall(float mag, Vector3 A) {
-		// Fired keeps a second launch out until ResetBall or a gutter or stop-plane hit clears it.
+		// Fired keeps a second launch out until ResetBall, a gutter or stop-plane hit or a stop on the
+		// lane clears it.
 		if(Fired || !LevelControl || UI_Ball || name != "BowlingBall") {
 			return;
 		}
@@ -292,6 +293,8 @@ public class BallController : MonoBehaviour
 			if(rigidbody.velocity.x == 0) {
 				if(rigidbody.velocity.y == 0) {
 					if(rigidbody.velocity.z == 0) {
+						// Cleared as in the gutter, so a ball at rest ends its roll once.
+						Fired = false;
 						if(Player) {
 							// Every ball subtracts one; end-of-roll signals fire only when the
 							// last ball in play stops.

@@ -557,7 +557,13 @@ public class LevelController : MonoBehaviour
 						}
 						else if (j == 2)
 						{
-							if (currentPlayerCard.Sets[scoreindex] == 10)
+							// After a strike and a second ball short of ten, the third ball can make a spare.
+							if (i == 10 && currentPlayerCard.Sets[frame.ScoreIndex[1]] != 10 && currentPlayerCard.Sets[frame.ScoreIndex[1]] + currentPlayerCard.Sets[scoreindex] == 10)
+							{
+								frame.CardFrame[3].Text = "/";
+								ScoreCardLastText = frame.CardFrame[3];
+							}
+							else if (currentPlayerCard.Sets[scoreindex] == 10)
 							{
 								frame.CardFrame[3].Text = "X";
 								ScoreCardLastText = frame.CardFrame[3];
@@ -1920,15 +1926,14 @@ public class LevelController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Counts the split in the per-user split total. It also increments the global games-played
-	/// stat.
+	/// Counts the split in the global and the per-user split totals.
 	/// </summary>
 	public virtual void SPLIT()
 	{
 		IsSplit = true;
 		PlayReward("Split");
-		int val = PlayerPrefs.GetInt("stTotalGamesPlayed") + 1;
-		PlayerPrefs.SetInt("stTotalGamesPlayed", val);
+		int val = PlayerPrefs.GetInt("stSplitTotal") + 1;
+		PlayerPrefs.SetInt("stSplitTotal", val);
 		int val2 = PlayerPrefs.GetInt("CurrentPlayer");
 		int val3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val2), "stSplitTotal"));
 		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val2), "stSplitTotal"), val3 + 1);
@@ -2539,9 +2544,7 @@ public class LevelController : MonoBehaviour
 		// the stored spin statistic.
 		float val4 = GPSpinTotal / ((float)1500) + 1f;
 		int val5 = PlayerPrefs.GetInt("CurrentPlayer");
-		// The stored float is truncated to an int before the new value is added, so any fraction
-		// saved by an earlier frame is dropped here.
-		int val6 = (int)PlayerPrefs.GetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val5), "stSpinTotal"));
+		float val6 = PlayerPrefs.GetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val5), "stSpinTotal"));
 		PlayerPrefs.SetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val5), "stSpinTotal"), val6 + val4);
 		CloseMeter();
 	}

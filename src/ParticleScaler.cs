@@ -48,6 +48,8 @@ public class ParticleScaler : MonoBehaviour
 
     public float TurnBackOn = 0.5f;
 
+    private float AppliedScale = 1;
+
     public virtual void DisableMeshScaling ()
     {
         this.ScaleMesh = false;
@@ -55,8 +57,8 @@ public class ParticleScaler : MonoBehaviour
     }
 
     /// <summary>
-    /// Awake and Start do the same lookup and recording. Start repeats it, so defaults reflect any
-    /// changes other components made between the two calls.
+    /// Awake and Start do the same lookup and recording. Start repeats it while no scale is applied,
+    /// so defaults reflect any changes other components made between the two calls.
     /// </summary>
     public virtual void Awake ()
     {
@@ -116,29 +118,30 @@ public class ParticleScaler : MonoBehaviour
         if (!this.PosContraint) {
             this.PosContraint = this.GetComponent("PositionConstraint") as PositionConstraint;
         }
-        if (this.ScaleMesh) {
+        // A scale applied before Start (spawn, then scale) has changed the sizes, so they are
+        // not taken as defaults.
+        if (this.ScaleMesh && this.AppliedScale == 1) {
             this.DefMeshScale = this.transform.localScale;
         }
-        if (this.MeshEmitter) {
+        if (this.MeshEmitter && this.AppliedScale == 1) {
             this.DefMinSize = this.MeshEmitter.minSize;
             this.DefMaxSize = this.MeshEmitter.maxSize;
             this.DefAngularVelocity = this.MeshEmitter.angularVelocity;
             this.DefWorldVelocity = this.MeshEmitter.worldVelocity;
             this.DefLocalVelocity = this.MeshEmitter.localVelocity;
         }
-        if (this.TrailEmitter) {
+        if (this.TrailEmitter && this.AppliedScale == 1) {
             this.DefStartWidth = this.TrailEmitter.startWidth;
             this.DefEndWidth = this.TrailEmitter.endWidth;
             this.DefaultTrailTime = this.TrailEmitter.time;
         }
-        if (this.SystemEmitter) {
+        if (this.SystemEmitter && this.AppliedScale == 1) {
             this.DefStartSize = this.SystemEmitter.startSize;
             this.DefStartSpeed = this.SystemEmitter.startSpeed;
         }
-        // Start resets the ParticleSystem to its recorded defaults (scale 1) instead of scaling
-        // it, so any size applied before Start runs is overwritten here.
+        // Start sets the ParticleSystem from its recorded defaults at the scale applied so far.
         if (this.SystemEmitter) {
-            emitterScale = 1;
+            emitterScale = this.AppliedScale;
             this.SystemEmitter.startSize = this.DefStartSize * emitterScale;
             this.SystemEmitter.startSpeed = this.DefStartSpeed * emitterScale;
             constraintScale = 1;
@@ -183,6 +186,7 @@ public class ParticleScaler : MonoBehaviour
         if (!this.PosContraint) {
             this.PosContraint = this.GetComponent("PositionConstraint") as PositionConstraint;
         }
+        this.AppliedScale = scale;
         // Sizes are always computed from the recorded defaults, never from current values, so
         // repeated calls do not compound. Scale 2 on a start size of 0.5 gives 1, and a later call
         // with 1 returns it to 0.5.

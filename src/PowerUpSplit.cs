@@ -359,6 +359,9 @@ int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
 		Ball1.SetActiveRecursively( false );
 	    Ball2.SetActiveRecursively( false );
 	     Ball3.SetActiveRecursively( false );
+	      // A shot where the split was never fired has no effect to replay.
+	      if (EffectTime == -1)
+	        return;
 	      // If the effect fired before recording started, the slice is applied at once instead of
 	      // being scheduled.
 	      if (EffectTime < StartTime)

@@ -17,6 +17,7 @@ float StartTime = 0f;
 float EffectTime = -1f;
 
 Vector3  DefaultScale = new Vector3(); 
+float DefaultMass;
 Vector3 PrevParentScale;
 
 Vector3  NewScale = new Vector3(1.3f,1.3f,1.3f); 
@@ -37,6 +38,7 @@ BallCtrl = (BallController) GetComponent("BallController");
 	
 			// Stored so the inflation can be reset in OnDestroy and Replay.
 			DefaultScale = gameObject.transform.localScale;
+			DefaultMass = gameObject.rigidbody.mass;
 			
 			BallCtrl = (BallController) GetComponent("BallController");
 			// The attachment material comes from the ball's copied materials, a configured
@@ -79,8 +81,8 @@ BallCtrl = (BallController) GetComponent("BallController");
 	public virtual void MakeBig(){
 			Attachment.SetActiveRecursively( false );
 		
-		// Mass grows by the x factor only; 1.3 turns a mass of 6 into 7.8.
-		gameObject.rigidbody.mass = gameObject.rigidbody.mass * NewScale.x;
+		// Mass grows by the x factor only, from the starting mass; 1.3 turns a mass of 6 into 7.8.
+		gameObject.rigidbody.mass = DefaultMass * NewScale.x;
 		// The target is relative to the starting scale, so repeated calls do not compound.
 		EndScale = Vector3.Scale( NewScale, DefaultScale );
 		iTween.ScaleTo( gameObject , new Hashtable { {"scale", EndScale}, {"time", .5f}, {"easetype", "spring"} , {"oncomplete" , "ScaleUpdate"} , {"oncompletetarget" , gameObject} });
@@ -131,8 +133,11 @@ BallCtrl = (BallController) GetComponent("BallController");
 	// Powerup finished
 	// Destroy model
 	public virtual void OnDestroy() {
-		// Restores the ball's size and particle scale when the powerup component is removed.
+		// Restores the ball's size, mass and particle scale when the powerup component is removed.
 		gameObject.transform.localScale = DefaultScale;
+		// The Rigidbody may already be gone when the whole ball is destroyed.
+		if (gameObject.rigidbody)
+			gameObject.rigidbody.mass = DefaultMass;
 		gameObject.BroadcastMessage("ScaleParticles" , (1) , SendMessageOptions.DontRequireReceiver);
 		gameObject.BroadcastMessage("ResetParticles" , SendMessageOptions.DontRequireReceiver);
 	
@@ -175,9 +180,13 @@ BallCtrl = (BallController) GetComponent("BallController");
 		if (gameObject.renderer) {
 			gameObject.renderer.enabled = true;
 		}
-		// The scale is reset before the effect replays so it grows from the default size again.
+		// The scale and mass are reset before the effect replays so it grows from the default size again.
 		gameObject.transform.localScale = DefaultScale;
+		gameObject.rigidbody.mass = DefaultMass;
 
+		// A shot where the power-up was never used has no effect to replay.
+		if (EffectTime == -1)
+			return;
 		if (EffectTime < StartTime)
             FinishSlice();
 		else

@@ -46,8 +46,7 @@ public class ToggleSettings : MonoBehaviour
 		// applies before the toggle is ever pressed.
 		GameObject[] g = GameObject.FindGameObjectsWithTag("Voice");
 		foreach (GameObject go in g){
-			// A missing VOICE key reads as 0 here, which mutes voice, while ToggleVoice treats a
-			// missing key as 1.
+			// A missing VOICE key reads as 0 here, which mutes voice, as in ToggleVoice.
 			if (PlayerPrefs.GetInt("VOICE") != 0)
 			{
 				go.audio.mute = false;
@@ -234,8 +233,8 @@ public class ToggleSettings : MonoBehaviour
 	
 	public virtual void  ToggleVoice ()
 	{		
-		// The default of 1 means a first toggle with no saved key writes 0 and turns voice off.
-		if (PlayerPrefs.GetInt("VOICE", 1) == 1) {
+		// A missing key counts as off, as at startup, so a first toggle turns voice on.
+		if (PlayerPrefs.GetInt("VOICE") == 1) {
 			LocalyticsBinding.tagEvent("Settings_VoiceOff");
 			PlayerPrefs.SetInt("VOICE", 0);
 		}

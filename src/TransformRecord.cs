@@ -111,9 +111,9 @@ public class TransformRecord : MonoBehaviour {
 		if(!Replaying)
 			return;
 			
-		// The end of the recording is judged by Positions alone; with looping off, the chain just
-		// stops and Replaying stays true.
-		if (ReplayIndex >= Positions.Count) {
+		// The end of the recording is judged by the first list that holds samples; with looping
+		// off, the chain just stops and Replaying stays true.
+		if (ReplayIndex > GetCurrentRecordingPosition()) {
 			if (LoopReplay) 
 				ReplayIndex = ReplayStartIndex;
 			else 

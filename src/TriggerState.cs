@@ -49,10 +49,11 @@ public class TriggerState : MonoBehaviour {
 		if(this.audio.volume == 0) 
 			return;
 		
-		// Random.Range with int bounds excludes the upper bound, so i is a valid index; an empty
-		// sounds array makes the index access throw.
+		// Random.Range with int bounds excludes the upper bound, so i is a valid index; with an
+		// empty sounds array the source plays its own clip.
 		int i = Random.Range (0, sounds.Length);
-		this.audio.clip = sounds[i];
+		if (sounds.Length > 0)
+			this.audio.clip = sounds[i];
 		this.audio.Play ();
 	}
 	

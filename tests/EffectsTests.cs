@@ -143,6 +143,13 @@ public class EffectsTests
 		Object.Destroy(ball);
 		Engine.Step();
 		Assert.False(fx);
+
+		// An effect spawned and scaled before its Start runs keeps its own sizes as the defaults.
+		var fire = (GameObject)Object.Instantiate(Resources.Load("Items/FX/FX_Fire", typeof(GameObject)));
+		fire.SendMessage("ScaleParticleEmitter", 2f);
+		Engine.Step();
+		fire.SendMessage("ScaleParticleEmitter", 1f);
+		Assert.Equal(0.1f, fire.particleEmitter.minSize);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -100,6 +100,23 @@ public class LaneGameTests
 	}
 
 	[Fact]
+	public void ABallThatComesToRestOnTheLaneEndsItsRollOnce()
+	{
+		Fresh.Lane(false, "Ann");
+		LanePlay.WaitForBall();
+		LanePlay.Swipe();
+		GameObject ball = LaneScene.Player.BowlingBall;
+		Engine.Run(0.2f, LanePlay.WaitStep);
+		ball.SendMessage("OnCollisionEnter", new Collision(GameObject.Find("LaneCollider"), ball.rigidbody.velocity));
+		ball.rigidbody.Sleep();
+		Engine.Run(0.5f, LanePlay.WaitStep);
+		Assert.Equal(0, LaneScene.Player.InPlayBalls);
+		LanePlay.WaitForBall();
+		LanePlay.RollCount(10);
+		Assert.Equal(new[] { "-", "/", "" }, Marks(LaneScene.Card, 1));
+	}
+
+	[Fact]
 	public void TwelveStrikesEndAt300WithStatsAHighScoreAndTenGoldenPinsEach()
 	{
 		Fresh.Lane(false, "Ann");

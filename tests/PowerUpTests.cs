@@ -25,7 +25,7 @@ public class PowerUpTests
 	}
 
 	// Thrown down the lane past the camera's stop plane, then a tap anywhere on the screen.
-	static void ThrowAndTap(float z)
+	static void ThrowAndTap(float z, bool tap = true)
 	{
 		LanePlay.Swipe();
 		Engine.Run(0.2f, LanePlay.WaitStep);
@@ -36,6 +36,7 @@ public class PowerUpTests
 		Ball.SendMessage("OnTriggerEnter", GameObject.Find("CamStopPlane").collider);
 		Engine.Run(0.1f, LanePlay.WaitStep);
 		LanePlay.Place(Ball, z);
+		if (!tap) return;
 		Engine.SetMouse(Vector3.zero, true);
 		Engine.Step();
 		Engine.SetMouse(Vector3.zero, false);
@@ -130,6 +131,7 @@ public class PowerUpTests
 		// Spent meanwhile: using it leaves the count at zero, not below.
 		PlayerPrefs.SetInt("PowerUpSteer", 0);
 		Vector3 size = Ball.transform.localScale;
+		float mass = Ball.rigidbody.mass;
 		LanePlay.Swipe();
 		Engine.SetMouse(Vector3.zero, true);
 		Engine.Run(0.4f);
@@ -138,9 +140,36 @@ public class PowerUpTests
 		Engine.SetMouse(Vector3.zero, false);
 		Engine.Run(0.5f);
 		Assert.Equal(size.x * 1.3f, Ball.transform.localScale.x, 3);
+		Assert.Equal(mass * 1.3f, Ball.rigidbody.mass, 3);
 		Assert.Equal(0, PlayerPrefs.GetInt("PowerUpSteer"));
 		LanePlay.Roll();
 		Assert.Equal(size, Ball.transform.localScale);
+		Assert.Equal(mass, Ball.rigidbody.mass);
+	}
+
+	[Fact]
+	public void APowerUpNeverFiredStaysOutOfTheStrikesReplay()
+	{
+		StartGame();
+		PlayerPrefs.SetInt("PowerUpSteer", 1);
+		Select("Steer");
+		Vector3 size = Ball.transform.localScale;
+		ThrowAndTap(-1750, false);
+		foreach (Transform pin in LaneScene.Pins.transform) pin.localEulerAngles = new Vector3(90, 0, 0);
+		Ball.SendMessage("OnTriggerEnter", GameObject.Find("BallStopPlane").collider);
+		Ball.rigidbody.Sleep();
+		Engine.Run(1, LanePlay.WaitStep);
+		foreach (Transform pin in LaneScene.Pins.transform) pin.rigidbody.Sleep();
+		Assert.True(Engine.RunUntil(() => LanePlay.State == "Replay", 10, LanePlay.WaitStep));
+		Engine.Run(0.1f, LanePlay.WaitStep);
+		Assert.Equal(size, Ball.transform.localScale);
+		LanePlay.WaitForBall();
+		Engine.Run(0.6f, LanePlay.WaitStep);
+		PlayerPrefs.SetInt("PowerUpSplit", 1);
+		Select("Split");
+		LanePlay.RollCount(10);
+		Assert.Null(GameObject.Find("FX_Slice_Flash(Clone)"));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]

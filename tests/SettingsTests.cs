@@ -20,27 +20,28 @@ public class SettingsTests
 
 	static string Text(string name) { return ((SpriteText)GameObject.Find(name).GetComponent(typeof(SpriteText))).Text; }
 
-	static readonly string[] Boxes = { "Music", "Sound", "Commentary", "Tutorial", "Replay", "FollowMode", "Steering" };
+	static readonly string[] Boxes = { "Music", "Sound", "Commentary", "Voice", "Tutorial", "Replay", "FollowMode", "Steering" };
 
 	[Fact]
 	public void TheSettingsShowTheSavedValuesAndEachToggleFlipsItsSettingAndTheTaggedSounds()
 	{
 		PauseSettings();
-		Assert.Equal(new[] { 1, 1, 1, 0, 1, 1, 0 }, System.Array.ConvertAll(Boxes, Box));
+		// No voice setting is saved: voice starts muted and its box off.
+		Assert.Equal(new[] { 1, 1, 1, 0, 0, 1, 1, 0 }, System.Array.ConvertAll(Boxes, Box));
 		Assert.Null(GameObject.Find("CheckBox_Fullscreen"));
 		GameObject voice = new GameObject("Voice") { tag = "Voice" };
 		voice.AddComponent(typeof(AudioSource));
 		foreach (string box in new[] { "Music", "Sound", "Commentary", "Voice", "Tutorial", "Replay", "FollowMode" }) LanePlay.Tap("CheckBox_" + box);
-		Assert.Equal(new[] { 0, 0, 0, 0, 1, 0, 0 }, System.Array.ConvertAll(new[] { "MUSIC", "SOUND", "COMM", "VOICE", "TUTORIAL", "REPLAY_1", "FOLLOW_1" }, PlayerPrefs.GetInt));
-		Assert.Equal(new[] { 0f, 0f, 0f, 0f }, System.Array.ConvertAll(new[] { "Music", "Rolling_SND", "Miss", "Voice" }, n => GameObject.Find(n).audio.volume));
-		Assert.True(voice.audio.mute);
+		Assert.Equal(new[] { 0, 0, 0, 1, 1, 0, 0 }, System.Array.ConvertAll(new[] { "MUSIC", "SOUND", "COMM", "VOICE", "TUTORIAL", "REPLAY_1", "FOLLOW_1" }, PlayerPrefs.GetInt));
+		Assert.Equal(new[] { 0f, 0f, 0f, 1f }, System.Array.ConvertAll(new[] { "Music", "Rolling_SND", "Miss", "Voice" }, n => GameObject.Find(n).audio.volume));
+		Assert.False(voice.audio.mute);
 		LanePlay.Tap("CheckBox_Music");
 		Assert.Equal(0.4f, GameObject.Find("Music").audio.volume);
 
 		LanePlay.Tap("UnPause_Btn");
 		LanePlay.Tap("Pause_Btn");
 		LanePlay.Tap("Option_Btn3");
-		Assert.Equal(new[] { 1, 0, 0, 1, 0, 0, 0 }, System.Array.ConvertAll(Boxes, Box));
+		Assert.Equal(new[] { 1, 0, 0, 1, 1, 0, 0, 0 }, System.Array.ConvertAll(Boxes, Box));
 		Assert.Empty(Engine.Exceptions);
 	}
 

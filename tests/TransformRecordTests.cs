@@ -7,7 +7,7 @@ public class TransformRecordTests
 	public void RecordsOnItsInvokeChainAndReplaysFromAnIndex()
 	{
 		Fresh.World();
-		GameObject ball = null;
+		GameObject ball = null, pin = null;
 		TransformRecord record = null;
 		Engine.BuildScene(() =>
 		{
@@ -15,11 +15,15 @@ public class TransformRecordTests
 			ball.AddComponent(typeof(Rigidbody));
 			record = (TransformRecord)ball.AddComponent(typeof(TransformRecord));
 			record.LoopReplay = false;
+			// A pin recorded by rotation alone.
+			pin = new GameObject("Pin");
+			((TransformRecord)pin.AddComponent(typeof(TransformRecord))).RecordPosition = false;
 		});
 		// The ball moves one unit along z each frame; samples come every 0.1 s (six frames at 60 fps).
 		for (int i = 1; i <= 60; i++)
 		{
 			ball.transform.position = new Vector3(0, 0, i);
+			pin.transform.eulerAngles = new Vector3(0, i, 0);
 			Engine.Step();
 		}
 		ball.SendMessage("StopRecording");
@@ -40,5 +44,10 @@ public class TransformRecordTests
 		Engine.Run(0.5f);
 		Assert.Equal(end, ball.transform.position.z);
 		Assert.True(end >= 55);
+
+		pin.BroadcastMessage("ReplayRecordingFromIndex", 2);
+		Assert.Equal(13, pin.transform.eulerAngles.y, 1);
+		Engine.Run(0.1f);
+		Assert.Equal(19, pin.transform.eulerAngles.y, 1);
 	}
 }
