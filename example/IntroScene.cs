@@ -4,7 +4,8 @@ using UnityEngine;
 /// The first scene, "Intro", as the host builds it in place of Unity's scene file: Intro with its
 /// splash plane on the object that scales it to each image's aspect, the loading group with its
 /// load bar, and skxPrefs loading the data file (Resources/File.txt) into PlayerPrefs. Intro reads
-/// its splash images from branding/ next to Application.dataPath; with none there it waits for a tap.
+/// its splash images from branding/ next to Application.dataPath; with none there it loads the menu
+/// at once.
 /// </summary>
 public static class IntroScene
 {

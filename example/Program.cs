@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 
 // The host: plays the game from its intro with the game's log on the console. The intro (no splash
-// images in branding/, so it waits for a tap) loads the menu; the first slot is made a profile and
+// images in branding/, so it does not wait) loads the menu; the first slot is made a profile and
 // seated when nobody is; the lane is loaded, the tip prompt answered, and each pin count on the
 // command line is a throw that knocks down that many standing pins. PlayerPrefs stay in prefs/
 // next to the program, so the next run finds the profile and the high scores.

@@ -54,7 +54,7 @@ public class Intro : MonoBehaviour
             SplashObject.renderer.material.color = Color.black;
             LoadSplashScreens();
         }
-        else if (null != Textures && Textures.Length != 0)
+        else if (SplashObject && null != Textures && Textures.Length != 0)
         {
             SplashObject.renderer.material.color = Color.black;
             LoadersFinished = false;
@@ -137,7 +137,8 @@ public class Intro : MonoBehaviour
     
     /// <summary>
     /// Reads texture size from the WWW right after creating it; the image is copied again from the
-    /// same loader at the same point.
+    /// same loader at the same point, and once more by Update when every loader is done, which
+    /// also gives a load still under way its image and size.
     /// </summary>
     public virtual void LoadTexture(int index, string file)
     {
@@ -160,7 +161,7 @@ public class Intro : MonoBehaviour
                 return;
             }
         // Waits until every loader reports done, then starts the splash once; LoadersFinished
-        // stops the repeat.
+        // stops the repeat. With nothing to load the splash starts at once.
         if (null != WWWImageLoaders && CheckLoaders && !LoadersFinished && LoadSplashTextures)
         {
             var load = true;
@@ -175,10 +176,12 @@ public class Intro : MonoBehaviour
             if (load)
             {
                 LoadersFinished = true;
+                for (var i = 0; i < WWWImageLoaders.Length; ++i)
+                    WWWImageLoaders[i].LoadImageIntoTexture(Textures[i]);
                 DoSplash();
             }
         }
-        else if (!LoadSplashTextures && !LoadersFinished)
+        else if ((!LoadSplashTextures || !CheckLoaders) && !LoadersFinished)
         {
             LoadersFinished = true;
             DoSplash();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using Boo.Lang.Runtime;
 using UnityEngine;
@@ -42,18 +43,19 @@ public class skxPrefs : MonoBehaviour
 
     public virtual void Start()
     {
-        CheckIfFileDownloaded();
+        StartCoroutine(CheckIfFileDownloaded());
     }
 
     /// <summary>
-    /// Parses only once the load has finished without an error. The flag is cleared first so a
-    /// finished load is never parsed twice; a failed load is dropped without parsing.
+    /// Waits a frame at a time until the load has finished, and parses it only if it has no
+    /// error. The flag is cleared first so a finished load is never parsed twice; a failed load
+    /// is logged and not parsed.
     /// </summary>
-    public virtual void CheckIfFileDownloaded()
+    public virtual IEnumerator CheckIfFileDownloaded()
     {
         if (WWWFileLoader != null)
         {
-            if (isLoadingNonResouceFile)
+            while (isLoadingNonResouceFile)
             {
                 if (WWWFileLoader.isDone == true)
                 {
@@ -64,7 +66,11 @@ public class skxPrefs : MonoBehaviour
                         ParseFile(WWWFileLoader.text);
                         StopCoroutine("CheckIfFileDownloaded");
                     }
+                    else
+                        Debug.LogWarning("File could not be loaded: " + WWWFileLoader.error);
                 }
+                else
+                    yield return null;
             }
         }
     }
@@ -177,7 +183,7 @@ public class skxPrefs : MonoBehaviour
         for (lineIndex=0; lineIndex < numberOfLines; (lineIndex)++)
         {
             // Exactly one key delimiter per line is accepted. "a=b=c" and blank lines are rejected
-            // with a warning and leave null at their index.
+            // with a warning and leave null at their index, which the second pass skips.
             String[] currLineSplit = lines[lineIndex].Split((KeyDelimiter[0]));
 
             if (currLineSplit.Length == 2)
@@ -201,10 +207,14 @@ public class skxPrefs : MonoBehaviour
         }
 
         // The second pass writes every entry, including the version tag, so a newer version
-        // replaces the stored one.
+        // replaces the stored one. The tag is stored as a string, as CheckForVersion reads it.
         for (lineIndex=0; lineIndex < numberOfLines; (lineIndex)++)
         {
-            if (LocalArray == true)
+            if (keys[lineIndex] == null)
+                continue;
+            if ((Storage == StorageType.PLAYERPREFS) && (keys[lineIndex] == VersionTag))
+                PlayerPrefs.SetString(VersionTag, values[lineIndex]);
+            else if (LocalArray == true)
                 SetLocalData(keys[lineIndex], values[lineIndex], Storage);
             else
                 SetData(keys[lineIndex], values[lineIndex], Storage);

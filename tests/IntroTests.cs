@@ -86,6 +86,16 @@ public class IntroTests
 	}
 
 	[Fact]
+	public void WithNoSplashImagesTheMenuLoadsWithoutATap()
+	{
+		Fresh.World();
+		Folder();
+		Scene();
+		LoadBarUntilMenu(1);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void LoadersFetchFromTheDataFolder()
 	{
 		Fresh.World();

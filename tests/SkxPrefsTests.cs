@@ -5,22 +5,34 @@ using Xunit;
 
 public class SkxPrefsTests
 {
-	[Fact]
-	public void ArrayStorageKeepsTheParsedKeysForGetDataAndLeavesPlayerPrefsAlone()
+	// A new folder holding Feed.txt with this text.
+	static string Folder(string feed)
 	{
-		Fresh.World();
 		string dir = Path.Combine(Path.GetTempPath(), "bowling-tests", Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "Feed.txt"), "FileVersion=2\nArrayTestWord=Hello\nArrayTestCount=5");
+		File.WriteAllText(Path.Combine(dir, "Feed.txt"), feed);
+		return dir;
+	}
+
+	// A scene whose skxPrefs reads the folder's Feed.txt, and its first frame.
+	static void Load(string dir, StorageType storage)
+	{
 		Engine.BuildScene(() =>
 		{
 			var prefs = (skxPrefs)new GameObject("Prefs").AddComponent(typeof(skxPrefs));
-			prefs.Storage = StorageType.ARRAY;
+			prefs.Storage = storage;
 			// A folder location is read from next to the data folder.
 			prefs.Location = Path.GetRelativePath(Path.Combine(Application.dataPath, ".."), dir) + "/";
 			prefs.FileName = "Feed.txt";
 		});
 		Engine.Step();
+	}
+
+	[Fact]
+	public void ArrayStorageKeepsTheParsedKeysForGetDataAndLeavesPlayerPrefsAlone()
+	{
+		Fresh.World();
+		Load(Folder("FileVersion=2\nArrayTestWord=Hello\nArrayTestCount=5"), StorageType.ARRAY);
 		Assert.Equal("Hello", skxPrefs.GetData("ArrayTestWord"));
 		Assert.Equal("5", skxPrefs.GetData("ArrayTestCount"));
 		Assert.False(PlayerPrefs.HasKey("ArrayTestWord"));
@@ -56,6 +68,21 @@ public class SkxPrefsTests
 		Engine.BuildScene(() => new GameObject("Prefs").AddComponent(typeof(skxPrefs)));
 		Assert.Equal("_Full", PlayerPrefs.GetString("gameTag"));
 		Assert.Equal("2.0.0", PlayerPrefs.GetString("FileVersion"));
+	}
+
+	[Fact]
+	public void AFileWithABlankLineIsReadAndTheSameVersionIsNotReadAgain()
+	{
+		Fresh.World();
+		string dir = Folder("FileVersion=1.2\n\nFeedWord=Hello\n");
+		for (int start = 0; start < 2; start++)
+		{
+			Load(dir, StorageType.PLAYERPREFS);
+			Assert.Equal(start == 0 ? "Hello" : "Changed", PlayerPrefs.GetString("FeedWord"));
+			Assert.Empty(Engine.Exceptions);
+			PlayerPrefs.SetString("FeedWord", "Changed");
+			Engine.Reset();
+		}
 	}
 
 	[Fact]
