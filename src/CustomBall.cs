@@ -282,7 +282,7 @@ public class CustomBall : MonoBehaviour
 				behaviour.StartCoroutine(initTextureLoaded1(path));
 				break;
 			case 2:
-				behaviour.StartCoroutine(initDecalLoaded2(path));
+				behaviour.StartCoroutine(initTextureLoaded2(path));
 				break;
 			case 3:
 				behaviour.StartCoroutine(initTextureLoaded3(path));
@@ -391,6 +391,7 @@ public class CustomBall : MonoBehaviour
 	{
 		if ((bool)texture)
 		{
+			UnityEngine.Object.Destroy(texture);
 			texture = null;
 		}
 	}
@@ -399,6 +400,7 @@ public class CustomBall : MonoBehaviour
 	{
 		if ((bool)texture)
 		{
+			UnityEngine.Object.Destroy(texture);
 			texture = null;
 		}
 	}
@@ -438,6 +440,7 @@ public class CustomBall : MonoBehaviour
 				CurrentContext = null;
 			}
 		}
+		www.Dispose();
 	}
 
 	private static IEnumerator LoadDecalSlot(int slot, string ImageURL)
@@ -467,6 +470,7 @@ public class CustomBall : MonoBehaviour
 				CurrentContext = null;
 			}
 		}
+		www.Dispose();
 	}
 
 	public static IEnumerator initTextureLoaded1(string ImageURL)

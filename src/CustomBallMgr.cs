@@ -195,8 +195,6 @@ public class CustomBallMgr : MonoBehaviour
 		// Toggle state 1 means zooming in. Any other state restores the normal layout.
 		if (ZoomToggle.StateNum == 1)
 		{	
-			ZoomedIn=true;
-			
 			// Zooming in is refused when the selected layer has no image, and the toggle is put
 			// back to off.
 			if (CheckForDecal()) 
@@ -204,6 +202,8 @@ public class CustomBallMgr : MonoBehaviour
 				ZoomToggle.SetToggleState(0);
 				return;
 			}
+			
+			ZoomedIn=true;
 			
 			ZoomToggle.SetToggleState(1);
 			iTween.MoveTo(DisplayPlaneParent, iTween.Hash("position", new Vector3(0, 60, 0), "time", 1, "islocal", true));
@@ -1229,11 +1229,11 @@ public class CustomBallMgr : MonoBehaviour
 		
 		if (MaterialIndex != 0)
 		{			
-			// The old tile is captured before the reset, so the centring offset below is computed
-			// from the previous tile, not from the new (1,1).
-			Vector2 tile = CurCustomBall.MainTile;			
-			
 			CurCustomBall.MainTile = new Vector2(1,1);
+			
+			// The tile is read after the reset, so the centring offset below is computed from the
+			// new (1,1).
+			Vector2 tile = CurCustomBall.MainTile;			
 			
 			if (CurCustomBall.MainRepeat != 0)
 			{
@@ -3183,8 +3183,7 @@ public class CustomBallMgr : MonoBehaviour
 	virtual public void NextPage()
 	{
 		// NextPage only advances while CurrentTexturePos + 4 is below the item count. For example,
-		// with 9 items the positions are 0, 4 and 8, and page 8 still fills all four icon slots
-		// starting from index 8.
+		// with 9 items the positions are 0, 4 and 8, and the page at 8 shows its one item.
 		if (PurchaseMode == "Texture" && CurrentTexturePos + 4 < CurPrefab.Length)
 		{
 			CurrentTexturePos += 4;		
@@ -3256,8 +3255,9 @@ public class CustomBallMgr : MonoBehaviour
 		
 		for (int i = 0; i < 4; ++i)
 		{
-			// This reads four entries starting at index, so CurPrefab must hold at least index + 4
-			// items. With 6 items and index 4, it would read indices 4 to 7.
+			// A last page with fewer than four items leaves the rest of its icon slots empty and
+			// unnamed. With 6 items and index 4, it shows indices 4 and 5.
+			if (i + index >= CurPrefab.Length) { PageIcons[i].name = string.Empty; continue; }
 			CurPrefab[i + index].transform.parent = PageIcons[i].transform;
 			CurPrefab[i + index].transform.localPosition = new Vector3(0, 0, 50);
 			PageIcons[i].name = CurPrefab[i + index].name;
@@ -3265,10 +3265,9 @@ public class CustomBallMgr : MonoBehaviour
 		}	
 		
 		int page = (index/4) + 1;
-		// maxPage uses integer division, so a catalogue of 10 items gives 10 / 4 = 2 pages, and
-		// the last two items only show if a page starts at index 8. A count that is not a multiple
-		// of 4 leaves a partial last page that this value does not count.
-		int maxPage =  CurPrefab.Length / 4;
+		// maxPage counts a partial last page, so a catalogue of 10 items gives 3 pages, the last
+		// showing items 8 and 9.
+		int maxPage =  (CurPrefab.Length + 3) / 4;
 		
 		CurPageText.Text = page + "/" + maxPage;
 		
@@ -3303,6 +3302,7 @@ public class CustomBallMgr : MonoBehaviour
 		
 		for (int i = 0; i < 4; ++i)
 		{
+			if (i + index >= CurPrefab.Length) { PageIcons[i].name = string.Empty; continue; }
 			CurPrefab[i + index].transform.parent = PageIcons[i].transform;
 			CurPrefab[i + index].transform.localPosition = new Vector3(0, 0, 50);
 			PageIcons[i].name = CurPrefab[i + index].name;
@@ -3310,7 +3310,7 @@ public class CustomBallMgr : MonoBehaviour
 		}	
 		
 		int page = (index/4) + 1;
-		int maxPage =  CurPrefab.Length / 4;
+		int maxPage =  (CurPrefab.Length + 3) / 4;
 		
 		CurPageText.Text = page + "/" + maxPage;
 		

@@ -21,9 +21,14 @@ public class CustomBallTests
 		Shop(5000);
 		CustomBallMgr e = OpenEditor("BowlingBall_Custom1");
 		CustomBall ball = e.CurCustomBall;
-		// Background: a catalogue texture applied, one more tile across, more shine, the colour under the finger.
-		Taps("BringInTexturePage", "SelectIcon1");
+		// Background: a catalogue texture applied (the one previewed before it released), one more tile
+		// across, more shine, the colour under the finger.
+		Taps("BringInTexturePage", "SelectIcon2");
+		Texture preview = ball.renderer.materials[1].mainTexture;
+		Taps("SelectIcon1");
 		LanePlay.Tap("PurchaseBtn");
+		Engine.Step();
+		Assert.False(preview);
 		Taps("BringInSubmenu", "BaseTextureTileIncX", "MoreSpec");
 		Engine.SetMouse(new Vector3(430, 320), true);
 		Engine.Run(0.05f);
@@ -82,6 +87,40 @@ public class CustomBallTests
 		CustomBallMgr e = OpenEditor("BowlingBall_Custom2");
 		Taps("BringInOverlay", "BringInSubmenu", "LessAlpha", "MoreSpec", "Reset");
 		Assert.Equal((1f, 0.5f), (e.CurCustomBall.DecalAlpha, e.CurCustomBall.DecalSpec));
+	}
+
+	[Fact]
+	public void ZoomingInOnABackgroundWithNoImageIsRefusedAndColourPickingStillWorks()
+	{
+		Shop(0);
+		CustomBallMgr e = OpenEditor("BowlingBall_Custom2");
+		LanePlay.Tap("ZoomToggle");
+		Assert.True(e.NoTextureDialog.active);
+		Taps("CloseDecalDialog");
+		Engine.SetMouse(new Vector3(430, 320), true);
+		Engine.Run(0.05f);
+		Engine.SetMouse(new Vector3(430, 320), false);
+		Assert.Equal(Color.red, e.CurCustomBall.renderer.materials[1].color);
+	}
+
+	[Fact]
+	public void ACatalogueOfFiveStickersShowsTheFifthOnASecondPage()
+	{
+		Shop(0);
+		// A data file with a fifth sticker, read when the menu starts again.
+		PlayerPrefs.SetString("DecalItem_5", "Moon");
+		PlayerPrefs.SetString("DecalItem_5_Value", "Items/Decals/Decal_Moon");
+		Engine.LoadLevel(MenuScene.Name);
+		Engine.Step();
+		Taps("ProShop");
+		CustomBallMgr e = OpenEditor("BowlingBall_Custom1");
+		Taps("BringInDecalPage");
+		Assert.Equal("1/2", e.CurPageText.Text);
+		LanePlay.Tap("NextPageBtn");
+		Assert.Equal(("2/2", "DecalItem_5", ""), (e.CurPageText.Text, e.PageIcons[0].name, e.PageIcons[1].name));
+		Taps("SelectIcon1");
+		Assert.Equal("Items/Decals/Decal_Moon", e.CurCustomBall.DecalTex);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]

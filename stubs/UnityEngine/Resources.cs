@@ -94,5 +94,6 @@ namespace UnityEngine
 		}
 		public AssetBundle assetBundle { get { return null; } }
 		public void LoadImageIntoTexture(Texture2D tex) { if (data != null) tex.LoadImage(data); }
+		public void Dispose() { data = null; }
 	}
 }
