@@ -2920,6 +2920,7 @@ public class CustomBallMgr : MonoBehaviour
 	
 	virtual public void SelectIcon1(){
 		
+		if (PageIcons[0].name == string.Empty) return;
 		bool unlocked=false;		
 		int cost = (int)PlayerPrefs.GetFloat(PageIcons[0].name + "_Cost");		
 		ItemName = PageIcons[0].name;
@@ -2967,6 +2968,7 @@ public class CustomBallMgr : MonoBehaviour
 	
 	virtual public void SelectIcon2()
 	{
+		if (PageIcons[1].name == string.Empty) return;
 		bool unlocked=false;
 		int cost = (int)PlayerPrefs.GetFloat(PageIcons[1].name + "_Cost");
 		ItemName = PageIcons[1].name;
@@ -3013,6 +3015,7 @@ public class CustomBallMgr : MonoBehaviour
 	
 	virtual public void SelectIcon3()
 	{
+		if (PageIcons[2].name == string.Empty) return;
 		bool unlocked=false;
 		int cost = (int)PlayerPrefs.GetFloat(PageIcons[2].name + "_Cost");
 		ItemName = PageIcons[2].name;
@@ -3127,6 +3130,7 @@ public class CustomBallMgr : MonoBehaviour
 	
 	virtual public void SelectIcon4()
 	{
+		if (PageIcons[3].name == string.Empty) return;
 		bool unlocked=false;
 		int cost = (int)PlayerPrefs.GetFloat(PageIcons[3].name + "_Cost");
 		ItemName = PageIcons[3].name;
@@ -3256,7 +3260,7 @@ public class CustomBallMgr : MonoBehaviour
 		for (int i = 0; i < 4; ++i)
 		{
 			// A last page with fewer than four items leaves the rest of its icon slots empty and
-			// unnamed. With 6 items and index 4, it shows indices 4 and 5.
+			// unnamed, and SelectIcon ignores them. With 6 items and index 4, it shows indices 4 and 5.
 			if (i + index >= CurPrefab.Length) { PageIcons[i].name = string.Empty; continue; }
 			CurPrefab[i + index].transform.parent = PageIcons[i].transform;
 			CurPrefab[i + index].transform.localPosition = new Vector3(0, 0, 50);

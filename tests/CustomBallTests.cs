@@ -118,7 +118,7 @@ public class CustomBallTests
 		Assert.Equal("1/2", e.CurPageText.Text);
 		LanePlay.Tap("NextPageBtn");
 		Assert.Equal(("2/2", "DecalItem_5", ""), (e.CurPageText.Text, e.PageIcons[0].name, e.PageIcons[1].name));
-		Taps("SelectIcon1");
+		Taps("SelectIcon1", "SelectIcon2");
 		Assert.Equal("Items/Decals/Decal_Moon", e.CurCustomBall.DecalTex);
 		Assert.Empty(Engine.Exceptions);
 	}
