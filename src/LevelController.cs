@@ -261,46 +261,38 @@ public class LevelController : MonoBehaviour
 		HighLightButton.transform.position = OptionsButtons[0].transform.position;
 		// The highlight is placed over the chosen option button and pushed 10 units back in z,
 		// presumably behind it.
-		float val = HighLightButton.transform.position.z + ((float)10);
+		float z = HighLightButton.transform.position.z + 10;
 		Vector3 temp = HighLightButton.transform.position;
-		float val2;
-		temp.z = val2 = val;
-		Vector3 val3;
-		HighLightButton.transform.position = val3 = temp;
+		temp.z = z;
+		HighLightButton.transform.position = temp;
 	}
 
 	public virtual void HLBtn2()
 	{
 		HighLightButton.transform.position = OptionsButtons[1].transform.position;
-		float val = HighLightButton.transform.position.z + ((float)10);
+		float z = HighLightButton.transform.position.z + 10;
 		Vector3 temp = HighLightButton.transform.position;
-		float val2;
-		temp.z = val2 = val;
-		Vector3 val3;
-		HighLightButton.transform.position = val3 = temp;
+		temp.z = z;
+		HighLightButton.transform.position = temp;
 	}
 
 	public virtual void HLBtn3()
 	{
 		HighLightButton.transform.position = OptionsButtons[2].transform.position;
-		float val = HighLightButton.transform.position.z + ((float)10);
+		float z = HighLightButton.transform.position.z + 10;
 		Vector3 temp = HighLightButton.transform.position;
-		float val2;
-		temp.z = val2 = val;
-		Vector3 val3;
-		HighLightButton.transform.position = val3 = temp;
+		temp.z = z;
+		HighLightButton.transform.position = temp;
 	}
 
 	public virtual void HLBtn4()
 	{
 		LocalyticsBinding.startSession("Help_Screen");
 		HighLightButton.transform.position = OptionsButtons[3].transform.position;
-		float val = HighLightButton.transform.position.z + ((float)10);
+		float z = HighLightButton.transform.position.z + 10;
 		Vector3 temp = HighLightButton.transform.position;
-		float val2;
-		temp.z = val2 = val;
-		Vector3 val3;
-		HighLightButton.transform.position = val3 = temp;
+		temp.z = z;
+		HighLightButton.transform.position = temp;
 	}
 
 	/// <summary>
@@ -682,21 +674,13 @@ public class LevelController : MonoBehaviour
 			}
 			if ((bool)ScoreCardLastText)
 			{
-				iTween.Stop(((Component)ScoreCardLastText).gameObject);
-				float num = ((float)1);
-				Vector3 localScale = ((Component)ScoreCardLastText).transform.localScale;
-				float val;
-				Vector3 val2;
-				float x;
-				localScale.x = x = num;
-				Vector3 val3;
-				((Component)ScoreCardLastText).transform.localScale = val3 = localScale;
-				float val4 = (float)1;
-				val2 = ((Component)ScoreCardLastText).transform.localScale;
-				float y;
-				val2.y = y = val4;
-				Vector3 val5;
-				((Component)ScoreCardLastText).transform.localScale = val5 = val2;
+				iTween.Stop(ScoreCardLastText.gameObject);
+				Vector3 localScale = ScoreCardLastText.transform.localScale;
+				localScale.x = 1;
+				ScoreCardLastText.transform.localScale = localScale;
+				localScale = ScoreCardLastText.transform.localScale;
+				localScale.y = 1;
+				ScoreCardLastText.transform.localScale = localScale;
 			}
 		}
 		// The scale-in animation only plays on a full update during play, not at game over or
@@ -894,35 +878,22 @@ public class LevelController : MonoBehaviour
 		int index = array[i];
 		GameObject gameObject = EndScoreCards[index];
 		gameObject.SetActiveRecursively(true);
-		int num = 0;
 		Vector3 localPosition = gameObject.transform.localPosition;
-		float val;
-		Vector3 val2;
-		int num2;
-		Vector3 val3;
-		Vector3 val4;
-		int num3;
-		Vector3 val5;
-		localPosition.z = val = num;
-		gameObject.transform.localPosition = val2 = localPosition;
-		num2 = 160;
-		val3 = gameObject.transform.localPosition;
-		float val6;
-		val3.y = val6 = num2;
-		gameObject.transform.localPosition = val4 = val3;
-		num3 = -600;
-		val5 = gameObject.transform.localPosition;
-		float val7;
-		val5.x = val7 = num3;
-		gameObject.transform.localPosition = val4 = val5;
-		GameObject gameObject2 = gameObject;
+		localPosition.z = 0;
+		gameObject.transform.localPosition = localPosition;
+		localPosition = gameObject.transform.localPosition;
+		localPosition.y = 160;
+		gameObject.transform.localPosition = localPosition;
+		localPosition = gameObject.transform.localPosition;
+		localPosition.x = -600;
+		gameObject.transform.localPosition = localPosition;
 		Hashtable val8 = new Hashtable();
 		((System.Collections.Hashtable)val8).Add((object)"x", (object)0);
 		((System.Collections.Hashtable)val8).Add((object)"islocal", (object)true);
 		((System.Collections.Hashtable)val8).Add((object)"delay", (object)0.1f);
 		((System.Collections.Hashtable)val8).Add((object)"time", (object)1);
 		((System.Collections.Hashtable)val8).Add((object)"easetype", (object)"spring");
-		iTween.MoveTo(gameObject2, val8);
+		iTween.MoveTo(gameObject, val8);
 	}
 
 	public virtual void BringInOtherCards()
@@ -937,35 +908,22 @@ public class LevelController : MonoBehaviour
 			gameObject.SetActiveRecursively(true);
 			// Ranked cards stack 60 units apart from y = 160, each in front of the last by 10 in
 			// z, and enter one second apart.
-			int num = j * -10;
 			Vector3 localPosition = gameObject.transform.localPosition;
-			float val;
-			Vector3 val2;
-			int num2;
-			Vector3 val3;
-			Vector3 val4;
-			int num3;
-			Vector3 val5;
-			localPosition.z = val = num;
-			gameObject.transform.localPosition = val2 = localPosition;
-			num2 = 160 - j * 60;
-			val3 = gameObject.transform.localPosition;
-			float val6;
-			val3.y = val6 = num2;
-			gameObject.transform.localPosition = val4 = val3;
-			num3 = -600;
-			val5 = gameObject.transform.localPosition;
-			float val7;
-			val5.x = val7 = num3;
-			gameObject.transform.localPosition = val4 = val5;
-			GameObject gameObject2 = gameObject;
+			localPosition.z = j * -10;
+			gameObject.transform.localPosition = localPosition;
+			localPosition = gameObject.transform.localPosition;
+			localPosition.y = 160 - j * 60;
+			gameObject.transform.localPosition = localPosition;
+			localPosition = gameObject.transform.localPosition;
+			localPosition.x = -600;
+			gameObject.transform.localPosition = localPosition;
 			Hashtable val8 = new Hashtable();
 			((System.Collections.Hashtable)val8).Add((object)"x", (object)0);
 			((System.Collections.Hashtable)val8).Add((object)"islocal", (object)true);
 			((System.Collections.Hashtable)val8).Add((object)"delay", (object)(j * 1));
 			((System.Collections.Hashtable)val8).Add((object)"time", (object)1);
 			((System.Collections.Hashtable)val8).Add((object)"easetype", (object)"spring");
-			iTween.MoveTo(gameObject2, val8);
+			iTween.MoveTo(gameObject, val8);
 		}
 	}
 
@@ -992,12 +950,9 @@ public class LevelController : MonoBehaviour
 		// With four players, the golden pin total text is moved far off screen, y = -5000.
 		if (PlayerCount == 4)
 		{
-			int num2 = -5000;
-			Vector3 position = ((Component)EndTotalGoldPinsInfoText).transform.position;
-			float y;
-			position.y = y = num2;
-			Vector3 val2;
-			((Component)EndTotalGoldPinsInfoText).transform.position = val2 = position;
+			Vector3 position = EndTotalGoldPinsInfoText.transform.position;
+			position.y = -5000;
+			EndTotalGoldPinsInfoText.transform.position = position;
 		}
 		AchievementMgr.GoldPinsAchievement(num);
 		SubmitHighScore();
@@ -1406,12 +1361,9 @@ public class LevelController : MonoBehaviour
 			setState("GameOver");
 			return;
 		}
-		int num4 = 65;
 		Vector3 localPosition = SpinBase.transform.localPosition;
-		float y;
-		Vector3 val11;
-		localPosition.y = y = num4;
-		SpinBase.transform.localPosition = val11 = localPosition;
+		localPosition.y = 65;
+		SpinBase.transform.localPosition = localPosition;
 		setState("ResetFrame");
 		EnableSmoothFollowLocked();
 	}
@@ -1512,12 +1464,9 @@ public class LevelController : MonoBehaviour
 		}
 		// true redraws the card without frame totals, since the frame is still open.
 		UpdateDisplayCard(true);
-		int num2 = 65;
 		Vector3 localPosition = SpinBase.transform.localPosition;
-		float y;
-		Vector3 val8;
-		localPosition.y = y = num2;
-		SpinBase.transform.localPosition = val8 = localPosition;
+		localPosition.y = 65;
+		SpinBase.transform.localPosition = localPosition;
 		Message("ClearRecording");
 		PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
 		Message("PinsResetPlayer");
@@ -2223,33 +2172,29 @@ public class LevelController : MonoBehaviour
 
 	public virtual void ScaleLeft()
 	{
-		int val = -1;
 		Vector3 localScale = SpinMeter.transform.localScale;
-		float x;
-		localScale.x = x = val;
+		localScale.x = -1;
 		SpinMeter.transform.localScale = localScale;
 	}
 
 	public virtual void ScaleRight()
 	{
-		int val = 1;
 		Vector3 localScale = SpinMeter.transform.localScale;
-		float x;
-		localScale.x = x = val;
+		localScale.x = 1;
 		SpinMeter.transform.localScale = localScale;
 	}
 
 	/// <summary>
-	/// Adds spin scaled by GPSpinFactor and clamps the total to 0..3000. val is the fill fraction
+	/// Adds spin scaled by GPSpinFactor and clamps the total to 0..3000. fill is the fill fraction
 	/// 0..1 that drives the bar length, its colour and the 2x/3x thresholds.
 	/// </summary>
 	public virtual void UpdateSpinFactor(float SpinAdd)
 	{
-		int num = (int)GPSpinTotal;
+		int oldWholeTotal = (int)GPSpinTotal;
 		GPSpinTotal += SpinAdd * GPSpinFactor;
 		GPSpinTotal = Mathf.Clamp(GPSpinTotal, (float)0, (float)3000);
-		float val = GPSpinTotal / ((float)3000);
-		int num2 = (int)GPSpinTotal;
+		float fill = GPSpinTotal / 3000;
+		int wholeTotal = (int)GPSpinTotal;
 		// An empty meter collapses the bar and returns before rotating the dial or emitting
 		// particles.
 		if (GPSpinTotal == (float)0)
@@ -2260,34 +2205,31 @@ public class LevelController : MonoBehaviour
 			return;
 		}
 		SpinMeter.transform.Rotate(0, 0, 500 * GPSpinFactor * Time.deltaTime * SpinMeter.transform.localScale.x);
-		bool emit;
 		// The first bar emits only on frames where the whole-number total changed and is above 1,
 		// so it goes quiet while the total is steady.
-		SpinMeterParticleBar.emit = (emit = num != num2 && num2 > 1);
-		bool emit2;
+		SpinMeterParticleBar.emit = oldWholeTotal != wholeTotal && wholeTotal > 1;
 		// The second bar emits only between the ends of the range, and stops once the meter is
 		// full at 3000.
-		SpinMeterParticleBar2.emit = (emit2 = !(GPSpinTotal <= (float)1) && !(GPSpinTotal >= (float)3000));
+		SpinMeterParticleBar2.emit = !(GPSpinTotal <= 1) && !(GPSpinTotal >= 3000);
 		// PlayerReachedBar1 and PlayerReachedBar2 make each threshold fire once per throw. They
 		// are cleared in ResetFrameHelper and ResetPlayerHelper.
-		if (!PlayerReachedBar1 && !(val < 0.5f))
+		if (!PlayerReachedBar1 && !(fill < 0.5f))
 		{
 			PlayerReachedBar1 = true;
 			Invoke("PopMeterx2", 0.25f);
 			UnityEngine.Object.Instantiate(SpinMeterParticle, ((Component)GPMultiText).transform.position + new Vector3((float)-5, (float)5, (float)0), ((Component)this).transform.rotation);
 		}
-		if (!PlayerReachedBar2 && !(val < (float)1))
+		if (!PlayerReachedBar2 && !(fill < 1))
 		{
 			PlayerReachedBar2 = true;
 			Invoke("PopMeterx3", 0.25f);
 			UnityEngine.Object.Instantiate(SpinMeterParticle, ((Component)GPMultiText).transform.position, ((Component)this).transform.rotation);
 		}
-		GPSpinBar.renderer.material.color = Color.Lerp(SpinMeterStartColor, SpinMeterEndColor, val);
+		GPSpinBar.renderer.material.color = Color.Lerp(SpinMeterStartColor, SpinMeterEndColor, fill);
 		// The scale is negated so the bar grows along negative z. A value of 0.5 gives z = -0.5.
-		float val2 = val * -1;
+		float barZ = fill * -1;
 		Vector3 localScale2 = GPSpinBar.transform.localScale;
-		float z2;
-		localScale2.z = z2 = val2;
+		localScale2.z = barZ;
 		GPSpinBar.transform.localScale = localScale2;
 	}
 
@@ -2495,10 +2437,8 @@ public class LevelController : MonoBehaviour
 		for (int i = 0; i < PlayerCount; i++)
 		{
 			GameObject gameObject = EndScoreCards[i];
-			int val = 0;
 			Vector3 localPosition = gameObject.transform.localPosition;
-			float x;
-			localPosition.x = x = val;
+			localPosition.x = 0;
 			gameObject.transform.localPosition = localPosition;
 		}
 	}
@@ -2701,19 +2641,16 @@ public class LevelController : MonoBehaviour
 		// flattened to zero depth.
 		if (SpinBase.transform.localPosition.y == 65)
 		{
-			int val = 0;
 			Vector3 localScale = SpinPlate.transform.localScale;
-			float z;
-			localScale.z = z = val;
+			localScale.z = 0;
 			SpinPlate.transform.localScale = localScale;
 			return;
 		}
 		// The plate's depth follows how far SpinBase is from its rest height of 65. At y = -265
 		// the z scale becomes (65 - -265) * -1 = -330.
-		float num = (float)(65 - SpinBase.transform.localPosition.y) * -1f;
+		float depth = (65 - SpinBase.transform.localPosition.y) * -1f;
 		Vector3 localScale2 = SpinPlate.transform.localScale;
-		float z2;
-		localScale2.z = z2 = num;
+		localScale2.z = depth;
 		SpinPlate.transform.localScale = localScale2;
 	}
 
@@ -2722,18 +2659,12 @@ public class LevelController : MonoBehaviour
 		Color color = SpinMeter.renderer.material.color;
 		color.a = (float)0;
 		SpinMeter.renderer.material.color = color;
-		int num2 = 65;
 		Vector3 localPosition = SpinBase.transform.localPosition;
-		float y;
-		Vector3 val6;
-		localPosition.y = y = num2;
-		SpinBase.transform.localPosition = val6 = localPosition;
-		int num3 = -185;
+		localPosition.y = 65;
+		SpinBase.transform.localPosition = localPosition;
 		Vector3 localPosition2 = SpinPanel.transform.localPosition;
-		float y2;
-		Vector3 val7;
-		localPosition2.y = y2 = num3;
-		SpinPanel.transform.localPosition = val7 = localPosition2;
+		localPosition2.y = -185;
+		SpinPanel.transform.localPosition = localPosition2;
 	}
 
 	public virtual void MoveMeterOut()
@@ -2804,20 +2735,12 @@ public class LevelController : MonoBehaviour
 	{
 		CheckSocialLogIns();
 		Time.timeScale = 2f;
-		int val;
 		Vector3 localPosition = SocialDialog.transform.localPosition;
-		int num;
-		Vector3 val2;
-		float val3;
-		localPosition.x = val3 = (float)(val = 0);
-		Vector3 val4;
-		SocialDialog.transform.localPosition = val4 = localPosition;
-		num = -400;
-		val2 = SocialDialog.transform.localPosition;
-		float val5;
-		val2.y = val5 = num;
-		Vector3 val6;
-		SocialDialog.transform.localPosition = val6 = val2;
+		localPosition.x = 0;
+		SocialDialog.transform.localPosition = localPosition;
+		localPosition = SocialDialog.transform.localPosition;
+		localPosition.y = -400;
+		SocialDialog.transform.localPosition = localPosition;
 		SocialTextColor();
 		SocialDetailTextColor();
 		UserBkg.collider.enabled = true;
