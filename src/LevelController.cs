@@ -455,7 +455,7 @@ public class LevelController : MonoBehaviour
 		Frame frame = null;
 		int j = 0;
 		int frameIndex = 0;
-		SpriteText scorecardname = (SpriteText)((Component)ScorePanel.transform.Find("ScoreCardName")).GetComponent("SpriteText");
+		SpriteText scorecardname = (SpriteText)ScorePanel.transform.Find("ScoreCardName").GetComponent("SpriteText");
 		scorecardname.Text = currentPlayerCard.PlayerName;
 		if (getState() == "GameOver")
 		{
@@ -485,8 +485,8 @@ public class LevelController : MonoBehaviour
 			if (frame.ScoreIndex.Count > 0)
 			{
 				int scoreindex = frame.ScoreIndex[0];
-				((Component)frame.CardFrame[1]).transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
-				((Component)frame.CardFrame[2]).transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+				frame.CardFrame[1].transform.localScale = new Vector3(1, 1, 1);
+				frame.CardFrame[2].transform.localScale = new Vector3(1, 1, 1);
 				// Frame 10 shows up to three balls, each in its own slot. A second ball that
 				// completes 10 after a non-strike first ball is a spare.
 				if (frame.LastFrame)
@@ -494,7 +494,7 @@ public class LevelController : MonoBehaviour
 					frame.CardFrame[1].Text = string.Empty;
 					frame.CardFrame[2].Text = string.Empty;
 					frame.CardFrame[3].Text = string.Empty;
-					((Component)frame.CardFrame[3]).transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+					frame.CardFrame[3].transform.localScale = new Vector3(1, 1, 1);
 					for (j = 0; j < frame.ScoreIndex.Count; j++)
 					{
 						scoreindex = frame.ScoreIndex[j];
@@ -694,54 +694,54 @@ public class LevelController : MonoBehaviour
 		// OnPunchScaleComplete then eases it back to 1.
 		if (ScoreCardLastText.Text == "X")
 		{
-			((Component)ScoreCardLastText).transform.localScale = new Vector3((float)0, (float)0, (float)0);
-			GameObject val6 = ((Component)ScoreCardLastText).gameObject;
+			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
+			GameObject val6 = ScoreCardLastText.gameObject;
 			Hashtable val7 = new Hashtable();
 			((System.Collections.Hashtable)val7).Add((object)"scale", (object)new Vector3(((float)3), ((float)3), ((float)3)));
 			((System.Collections.Hashtable)val7).Add((object)"delay", (object)6);
 			((System.Collections.Hashtable)val7).Add((object)"time", (object)0.25f);
 			((System.Collections.Hashtable)val7).Add((object)"easetype", (object)"linear");
 			((System.Collections.Hashtable)val7).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val7).Add((object)"oncompletetarget", (object)((Component)this).gameObject);
+			((System.Collections.Hashtable)val7).Add((object)"oncompletetarget", (object)gameObject);
 			iTween.ScaleTo(val6, val7);
 		}
 		else if (ScoreCardLastText.Text == "/")
 		{
-			((Component)ScoreCardLastText).transform.localScale = new Vector3((float)0, (float)0, (float)0);
-			GameObject val8 = ((Component)ScoreCardLastText).gameObject;
+			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
+			GameObject val8 = ScoreCardLastText.gameObject;
 			Hashtable val9 = new Hashtable();
 			((System.Collections.Hashtable)val9).Add((object)"scale", (object)new Vector3(2.5f, 2.5f, 2.5f));
 			((System.Collections.Hashtable)val9).Add((object)"delay", (object)4);
 			((System.Collections.Hashtable)val9).Add((object)"time", (object)0.25f);
 			((System.Collections.Hashtable)val9).Add((object)"easetype", (object)"linear");
 			((System.Collections.Hashtable)val9).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val9).Add((object)"oncompletetarget", (object)((Component)this).gameObject);
+			((System.Collections.Hashtable)val9).Add((object)"oncompletetarget", (object)gameObject);
 			iTween.ScaleTo(val8, val9);
 		}
 		else if (ScoreCardLastText.Text == "-")
 		{
-			((Component)ScoreCardLastText).transform.localScale = new Vector3((float)0, (float)0, (float)0);
-			GameObject val10 = ((Component)ScoreCardLastText).gameObject;
+			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
+			GameObject val10 = ScoreCardLastText.gameObject;
 			Hashtable val11 = new Hashtable();
 			((System.Collections.Hashtable)val11).Add((object)"scale", (object)new Vector3(((float)2), ((float)2), ((float)2)));
 			((System.Collections.Hashtable)val11).Add((object)"delay", (object)4);
 			((System.Collections.Hashtable)val11).Add((object)"time", (object)0.25f);
 			((System.Collections.Hashtable)val11).Add((object)"easetype", (object)"linear");
 			((System.Collections.Hashtable)val11).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val11).Add((object)"oncompletetarget", (object)((Component)this).gameObject);
+			((System.Collections.Hashtable)val11).Add((object)"oncompletetarget", (object)gameObject);
 			iTween.ScaleTo(val10, val11);
 		}
 		else
 		{
-			((Component)ScoreCardLastText).transform.localScale = new Vector3((float)0, (float)0, (float)0);
-			GameObject val12 = ((Component)ScoreCardLastText).gameObject;
+			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
+			GameObject val12 = ScoreCardLastText.gameObject;
 			Hashtable val13 = new Hashtable();
 			((System.Collections.Hashtable)val13).Add((object)"scale", (object)new Vector3(1.5f, 1.5f, 1.5f));
 			((System.Collections.Hashtable)val13).Add((object)"delay", (object)4);
 			((System.Collections.Hashtable)val13).Add((object)"time", (object)0.25f);
 			((System.Collections.Hashtable)val13).Add((object)"easetype", (object)"linear");
 			((System.Collections.Hashtable)val13).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val13).Add((object)"oncompletetarget", (object)((Component)this).gameObject);
+			((System.Collections.Hashtable)val13).Add((object)"oncompletetarget", (object)gameObject);
 			iTween.ScaleTo(val12, val13);
 		}
 	}
@@ -773,12 +773,12 @@ public class LevelController : MonoBehaviour
 		{
 			GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[LastPlayer].GoldenPins, string.Empty);
 			GPFrameText.Text = "0";
-			GameObject gameObject = ((Component)GPTotalText).gameObject;
+			GameObject gameObject = GPTotalText.gameObject;
 			Hashtable val = new Hashtable();
 			((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(1.5f, 1.5f, 1.5f));
 			((System.Collections.Hashtable)val).Add((object)"time", (object)0.5f);
 			iTween.PunchScale(gameObject, val);
-			GameObject gameObject2 = ((Component)GPFrameText).gameObject;
+			GameObject gameObject2 = GPFrameText.gameObject;
 			Hashtable val2 = new Hashtable();
 			((System.Collections.Hashtable)val2).Add((object)"amount", (object)new Vector3(0.8f, 0.8f, 0.8f));
 			((System.Collections.Hashtable)val2).Add((object)"time", (object)0.5f);
@@ -813,7 +813,7 @@ public class LevelController : MonoBehaviour
 	{
 		if ((bool)ScoreCardLastText)
 		{
-			GameObject val = ((Component)ScoreCardLastText).gameObject;
+			GameObject val = ScoreCardLastText.gameObject;
 			Hashtable val2 = new Hashtable();
 			((System.Collections.Hashtable)val2).Add((object)"scale", (object)new Vector3(((float)1), ((float)1), ((float)1)));
 			((System.Collections.Hashtable)val2).Add((object)"time", (object)0.5f);
@@ -1049,7 +1049,7 @@ public class LevelController : MonoBehaviour
 		SpriteText spritetext;
 		for (i = 0; i < 10; i++)
 		{
-			gameObject = ((Component)sc.transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreFrame_", i + 1))).gameObject;
+			gameObject = sc.transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreFrame_", i + 1)).gameObject;
 			spritetext = (SpriteText)gameObject.GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 0 && (bool)pc.FrameData[i].CardFrame[0])
 			{
@@ -1060,7 +1060,7 @@ public class LevelController : MonoBehaviour
 				pc.FrameData[i].CardFrame.Add(spritetext);
 			}
 			spritetext.Text = string.Empty;
-			spritetext = (SpriteText)((Component)gameObject.transform.Find("Set_1")).GetComponent("SpriteText");
+			spritetext = (SpriteText)gameObject.transform.Find("Set_1").GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 1 && (bool)pc.FrameData[i].CardFrame[1])
 			{
 				pc.FrameData[i].CardFrame[1] = spritetext;
@@ -1070,7 +1070,7 @@ public class LevelController : MonoBehaviour
 				pc.FrameData[i].CardFrame.Add(spritetext);
 			}
 			spritetext.Text = string.Empty;
-			spritetext = (SpriteText)((Component)gameObject.transform.Find("Set_2")).GetComponent("SpriteText");
+			spritetext = (SpriteText)gameObject.transform.Find("Set_2").GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 2 && (bool)pc.FrameData[i].CardFrame[2])
 			{
 				pc.FrameData[i].CardFrame[2] = spritetext;
@@ -1082,7 +1082,7 @@ public class LevelController : MonoBehaviour
 			spritetext.Text = string.Empty;
 			if ((bool)gameObject.transform.Find("Set_3"))
 			{
-				spritetext = (SpriteText)((Component)gameObject.transform.Find("Set_3")).GetComponent("SpriteText");
+				spritetext = (SpriteText)gameObject.transform.Find("Set_3").GetComponent("SpriteText");
 				if (pc.FrameData[i].CardFrame.Count > 3 && (bool)pc.FrameData[i].CardFrame[3])
 				{
 					pc.FrameData[i].CardFrame[3] = spritetext;
@@ -1093,12 +1093,12 @@ public class LevelController : MonoBehaviour
 				}
 				spritetext.Text = string.Empty;
 			}
-			spritetext = (SpriteText)((Component)sc.transform.Find("ScoreCardName")).GetComponent("SpriteText");
+			spritetext = (SpriteText)sc.transform.Find("ScoreCardName").GetComponent("SpriteText");
 			// Name and golden pins are read from CurrentPlayer, not from pc. GameOverScoreCards
 			// sets CurrentPlayer to each seat before calling in.
 			spritetext.Text = PlayerData[CurrentPlayer].PlayerName;
 		}
-		SpriteText gpSpriteText = (SpriteText)((Component)sc.transform.Find("GoldPinTotal")).GetComponent("SpriteText");
+		SpriteText gpSpriteText = (SpriteText)sc.transform.Find("GoldPinTotal").GetComponent("SpriteText");
 		gpSpriteText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[CurrentPlayer].GoldenPins, string.Empty);
 		// Every call adds this player's golden pins to the global earned total, so calling it more
 		// than once per player counts them again.
@@ -1178,10 +1178,10 @@ public class LevelController : MonoBehaviour
 		}
 		SetLevelSettings();
 		HideRewardText();
-		((Component)Player).transform.parent = ((Component)this).transform;
-		((Component)PanelMgr).transform.parent = ((Component)this).transform;
+		Player.transform.parent = transform;
+		PanelMgr.transform.parent = transform;
 		PinSetup = (PinController)GameObject.Find("PinSetup").GetComponent("PinController");
-		((Component)PinSetup).transform.parent = ((Component)this).transform;
+		PinSetup.transform.parent = transform;
 		Replay1Mgr = (CamController)GameObject.Find("Replay1").GetComponent("CamController");
 		Replay2Mgr = (CamController)GameObject.Find("Replay2").GetComponent("CamController");
 		IntroMgr = (CamController)GameObject.Find("Intro").GetComponent("CamController");
@@ -1206,14 +1206,14 @@ public class LevelController : MonoBehaviour
 		CommentatorMgr commentatorMgr = (CommentatorMgr)GameObject.Find("Commentators").GetComponent("CommentatorMgr");
 		if ((bool)commentatorMgr)
 		{
-			((Component)commentatorMgr).gameObject.transform.parent = ((Component)this).transform;
+			commentatorMgr.gameObject.transform.parent = transform;
 			commentatorMgr.Init();
 		}
 		setState("InitGame");
 		Vector3 localScale = SpinPlate.transform.localScale;
 		localScale.z = (float)0;
 		SpinPlate.transform.localScale = localScale;
-		((Component)BallSelectionMgr).gameObject.SetActiveRecursively(false);
+		BallSelectionMgr.gameObject.SetActiveRecursively(false);
 		for (int i = 0; i < Panels.Length; i++)
 		{
 			Panels[i].SetActiveRecursively(false);
@@ -1255,7 +1255,7 @@ public class LevelController : MonoBehaviour
 		GameObject levelSettingsObject = GameObject.Find("LevelSettings");
 		if ((bool)levelSettingsObject)
 		{
-			levelSettingsObject.transform.parent = ((Component)this).transform;
+			levelSettingsObject.transform.parent = transform;
 		}
 		changeCubemaps();
 		LastPlayer = CurrentPlayer;
@@ -1310,10 +1310,10 @@ public class LevelController : MonoBehaviour
 		localScale.z = (float)0;
 		GPSpinBar.transform.localScale = localScale;
 		GPMultiText.Text = "1x";
-		((Component)GPFrameText).transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		((Component)GPMultiText).transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		ScoreCardGPText.transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
-		((Component)GoldpinTotal).transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+		GPFrameText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		GPMultiText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		ScoreCardGPText.transform.localScale = new Vector3(1, 1, 1);
+		GoldpinTotal.transform.localScale = new Vector3(1, 1, 1);
 		camTimeComplete = (float)-1;
 		GPSpinFactor = (float)0;
 		GPSpinTotal = (float)0;
@@ -1354,7 +1354,7 @@ public class LevelController : MonoBehaviour
 		}
 		if ((bool)ScoreCardLastText)
 		{
-			((Component)ScoreCardLastText).transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+			ScoreCardLastText.transform.localScale = new Vector3(1, 1, 1);
 		}
 		if (CheckPlayerGameOver())
 		{
@@ -1425,8 +1425,8 @@ public class LevelController : MonoBehaviour
 		((System.Collections.Hashtable)val).Add((object)"time", (object)((float)0));
 		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
 		iTween.FadeTo(spinMeter, val);
-		((Component)GPFrameText).transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		((Component)GPMultiText).transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		GPFrameText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		GPMultiText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		Vector3 localScale = GPSpinBar.transform.localScale;
 		localScale.z = (float)0;
 		GPSpinBar.transform.localScale = localScale;
@@ -1441,7 +1441,7 @@ public class LevelController : MonoBehaviour
 		PlayerReachedBar2 = false;
 		HidePins = false;
 		camTimeComplete = (float)-1;
-		ScoreCardGPText.transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+		ScoreCardGPText.transform.localScale = new Vector3(1, 1, 1);
 		StopSpecSound("Gutter_SND");
 		if (IsSplit)
 		{
@@ -1455,7 +1455,7 @@ public class LevelController : MonoBehaviour
 		Time.timeScale = ((float)2);
 		if ((bool)ScoreCardLastText)
 		{
-			((Component)ScoreCardLastText).transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+			ScoreCardLastText.transform.localScale = new Vector3(1, 1, 1);
 		}
 		if (CheckPlayerGameOver())
 		{
@@ -1508,7 +1508,7 @@ public class LevelController : MonoBehaviour
 	/// </summary>
 	public virtual void Message(string func)
 	{
-		((Component)this).gameObject.BroadcastMessage(func, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage(func, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void ballSelect()
@@ -1529,7 +1529,7 @@ public class LevelController : MonoBehaviour
 		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Go to state: ", s), " from "), curState));
 		prevState = curState;
 		curState = s;
-		((Component)this).BroadcastMessage(curState, SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage(curState, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual string getState()
@@ -1551,14 +1551,14 @@ public class LevelController : MonoBehaviour
 		{
 			array2[i].gameObject.BroadcastMessage("PlaySound", "Music", SendMessageOptions.DontRequireReceiver);
 		}
-		((Component)this).gameObject.BroadcastMessage("PlaySound", "Music", SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("PlaySound", "Music", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void playSound(string snd)
 	{
 		if (PlayerPrefs.GetInt("SOUND") != 0)
 		{
-			((Component)this).gameObject.BroadcastMessage("PlaySound", snd, SendMessageOptions.DontRequireReceiver);
+			gameObject.BroadcastMessage("PlaySound", snd, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -1566,18 +1566,18 @@ public class LevelController : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("SOUND") != 0)
 		{
-			((Component)this).gameObject.BroadcastMessage("PlayRandomSound", snd, SendMessageOptions.DontRequireReceiver);
+			gameObject.BroadcastMessage("PlayRandomSound", snd, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
 	public virtual void StopAllSounds()
 	{
-		((Component)this).gameObject.BroadcastMessage("StopSound", string.Empty, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("StopSound", string.Empty, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void StopSpecSound(string snd)
 	{
-		((Component)this).gameObject.BroadcastMessage("StopSound", snd, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("StopSound", snd, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void StopBallRollingSound()
@@ -1587,7 +1587,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void StopCrowdRollingSound()
 	{
-		((Component)this).gameObject.BroadcastMessage("StopSound", "Crowd_Rolling", SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("StopSound", "Crowd_Rolling", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void playStrike()
@@ -1623,25 +1623,25 @@ public class LevelController : MonoBehaviour
 
 	public virtual void playGutterball()
 	{
-		((Component)this).gameObject.BroadcastMessage("Play", "Gutterball", SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("Play", "Gutterball", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void changeCubemaps()
 	{
 		if ((bool)SphereMap)
 		{
-			((Component)this).gameObject.BroadcastMessage("changeTexture", SphereMap, SendMessageOptions.DontRequireReceiver);
+			gameObject.BroadcastMessage("changeTexture", SphereMap, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
 	public virtual void playCrowdSound()
 	{
-		((Component)this).gameObject.BroadcastMessage("PlayRandomSound", "CrowdTrigger_SND", SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("PlayRandomSound", "CrowdTrigger_SND", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void playCheerSound()
 	{
-		((Component)this).gameObject.BroadcastMessage("PlayRandomSound", "Cheer_SND", SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("PlayRandomSound", "Cheer_SND", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void determineScore()
@@ -1722,7 +1722,7 @@ public class LevelController : MonoBehaviour
 			SwitchPlayer();
 		}
 		BallController bowlingball = PlayerController.BallCtrl;
-		TransformRecord bTrans = (TransformRecord)((Component)bowlingball).GetComponent("TransformRecord");
+		TransformRecord bTrans = (TransformRecord)bowlingball.GetComponent("TransformRecord");
 		bowlingball.IgnoreCollider = true;
 		ReplayFrames = 5;
 		if ((bool)bTrans)
@@ -1755,7 +1755,7 @@ public class LevelController : MonoBehaviour
 	{
 		yield return new WaitForSeconds((float)1);
 		BallController bowlingball = PlayerController.BallCtrl;
-		TransformRecord bTrans = (TransformRecord)((Component)bowlingball).GetComponent("TransformRecord");
+		TransformRecord bTrans = (TransformRecord)bowlingball.GetComponent("TransformRecord");
 		bowlingball.IgnoreCollider = true;
 		ReplayFrames = 5;
 		if ((bool)bTrans)
@@ -1793,7 +1793,7 @@ public class LevelController : MonoBehaviour
 	{
 		yield return new WaitForSeconds((float)1);
 		BallController bowlingball = PlayerController.BallCtrl;
-		TransformRecord bTrans = (TransformRecord)((Component)bowlingball).GetComponent("TransformRecord");
+		TransformRecord bTrans = (TransformRecord)bowlingball.GetComponent("TransformRecord");
 		bowlingball.IgnoreCollider = true;
 		ReplayFrames = 5;
 		if ((bool)bTrans)
@@ -1937,31 +1937,29 @@ public class LevelController : MonoBehaviour
 
 	public virtual void FadeInSplitText()
 	{
-		((Component)SplitType).renderer.enabled = true;
-		GameObject gameObject = ((Component)SplitType).gameObject;
+		SplitType.renderer.enabled = true;
 		Hashtable val = new Hashtable();
 		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);
 		((System.Collections.Hashtable)val).Add((object)"time", (object)0.5f);
 		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		iTween.FadeTo(gameObject, val);
+		iTween.FadeTo(SplitType.gameObject, val);
 		Invoke("FadeOutText", ((float)3));
 	}
 
 	public virtual void FadeOutText()
 	{
-		GameObject gameObject = ((Component)SplitType).gameObject;
 		Hashtable val = new Hashtable();
 		((System.Collections.Hashtable)val).Add((object)"alpha", (object)0);
 		((System.Collections.Hashtable)val).Add((object)"time", (object)1);
 		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
 		((System.Collections.Hashtable)val).Add((object)"oncomplete", (object)"DisableText");
-		((System.Collections.Hashtable)val).Add((object)"oncompletetarget", (object)((Component)this).gameObject);
-		iTween.FadeTo(gameObject, val);
+		((System.Collections.Hashtable)val).Add((object)"oncompletetarget", (object)gameObject);
+		iTween.FadeTo(SplitType.gameObject, val);
 	}
 
 	public virtual void DisableText()
 	{
-		((Component)SplitType).renderer.enabled = false;
+		SplitType.renderer.enabled = false;
 	}
 
 	public virtual IEnumerator Continue()
@@ -2049,7 +2047,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void IntroTransition()
 	{
-		IntroMgr.SetCurrentCamera((float)-1, ((Component)this).gameObject, "ResetPlayerHelper");
+		IntroMgr.SetCurrentCamera(-1, gameObject, "ResetPlayerHelper");
 		PanelMgr.Dismiss();
 	}
 
@@ -2061,19 +2059,19 @@ public class LevelController : MonoBehaviour
 
 	public virtual void DisableSmoothFollowLocked()
 	{
-		SmoothFollowLocked followLocked = (SmoothFollowLocked)((Component)Camera.main).GetComponent("SmoothFollowLocked");
+		SmoothFollowLocked followLocked = (SmoothFollowLocked)Camera.main.GetComponent("SmoothFollowLocked");
 		if ((bool)followLocked)
 		{
-			((Behaviour)followLocked).enabled = false;
+			followLocked.enabled = false;
 		}
 	}
 
 	public virtual void EnableSmoothFollowLocked()
 	{
-		SmoothFollowLocked followLocked = (SmoothFollowLocked)((Component)Camera.main).GetComponent("SmoothFollowLocked");
+		SmoothFollowLocked followLocked = (SmoothFollowLocked)Camera.main.GetComponent("SmoothFollowLocked");
 		if ((bool)followLocked)
 		{
-			((Behaviour)followLocked).enabled = true;
+			followLocked.enabled = true;
 		}
 	}
 
@@ -2082,7 +2080,7 @@ public class LevelController : MonoBehaviour
 		Message("Replay");
 		PanelMgr.BringInImmediate("Replay_Panel");
 		PlayerBall.BroadcastMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
-		((Component)this).gameObject.BroadcastMessage("ReplayRecordingFromIndex", StartReplayFrame, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("ReplayRecordingFromIndex", StartReplayFrame, SendMessageOptions.DontRequireReceiver);
 		Replay1Mgr.SetCurrentCamera((float)ReplayFrames);
 	}
 
@@ -2090,7 +2088,7 @@ public class LevelController : MonoBehaviour
 	{
 		Message("Replay");
 		PlayerBall.BroadcastMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
-		((Component)this).gameObject.BroadcastMessage("ReplayRecordingFromIndex", StartReplayFrame, SendMessageOptions.DontRequireReceiver);
+		gameObject.BroadcastMessage("ReplayRecordingFromIndex", StartReplayFrame, SendMessageOptions.DontRequireReceiver);
 		Replay2Mgr.SetCurrentCamera((float)ReplayFrames);
 	}
 
@@ -2112,7 +2110,7 @@ public class LevelController : MonoBehaviour
 		setState("ScoreCard");
 		detectPinsOnUpdate = false;
 		Time.timeScale = ((float)2);
-		TransitionMgr.SetCurrentCamera((float)-1, ((Component)this).gameObject, "ResetFrameHelper");
+		TransitionMgr.SetCurrentCamera(-1, gameObject, "ResetFrameHelper");
 		PanelMgr.BringIn("Score_Panel");
 		ShowScoreCardGoldenPins();
 	}
@@ -2217,13 +2215,13 @@ public class LevelController : MonoBehaviour
 		{
 			PlayerReachedBar1 = true;
 			Invoke("PopMeterx2", 0.25f);
-			UnityEngine.Object.Instantiate(SpinMeterParticle, ((Component)GPMultiText).transform.position + new Vector3((float)-5, (float)5, (float)0), ((Component)this).transform.rotation);
+			UnityEngine.Object.Instantiate(SpinMeterParticle, GPMultiText.transform.position + new Vector3(-5, 5, 0), transform.rotation);
 		}
 		if (!PlayerReachedBar2 && !(fill < 1))
 		{
 			PlayerReachedBar2 = true;
 			Invoke("PopMeterx3", 0.25f);
-			UnityEngine.Object.Instantiate(SpinMeterParticle, ((Component)GPMultiText).transform.position, ((Component)this).transform.rotation);
+			UnityEngine.Object.Instantiate(SpinMeterParticle, GPMultiText.transform.position, transform.rotation);
 		}
 		GPSpinBar.renderer.material.color = Color.Lerp(SpinMeterStartColor, SpinMeterEndColor, fill);
 		// The scale is negated so the bar grows along negative z. A value of 0.5 gives z = -0.5.
@@ -2236,23 +2234,21 @@ public class LevelController : MonoBehaviour
 	public virtual void PopMeterx2()
 	{
 		GPMultiText.Text = "2x";
-		((Component)this).gameObject.BroadcastMessage("PlaySound", "SpinMeter1_SND", SendMessageOptions.DontRequireReceiver);
-		GameObject gameObject = ((Component)GPMultiText).gameObject;
+		gameObject.BroadcastMessage("PlaySound", "SpinMeter1_SND", SendMessageOptions.DontRequireReceiver);
 		Hashtable val = new Hashtable();
 		((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(((float)2), ((float)2), ((float)2)));
 		((System.Collections.Hashtable)val).Add((object)"time", (object)1.25f);
-		iTween.PunchScale(gameObject, val);
+		iTween.PunchScale(GPMultiText.gameObject, val);
 	}
 
 	public virtual void PopMeterx3()
 	{
 		GPMultiText.Text = "3x";
-		((Component)this).gameObject.BroadcastMessage("PlaySound", "SpinMeter2_SND", SendMessageOptions.DontRequireReceiver);
-		GameObject gameObject = ((Component)GPMultiText).gameObject;
+		gameObject.BroadcastMessage("PlaySound", "SpinMeter2_SND", SendMessageOptions.DontRequireReceiver);
 		Hashtable val = new Hashtable();
 		((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(((float)2), ((float)2), ((float)2)));
 		((System.Collections.Hashtable)val).Add((object)"time", (object)1.25f);
-		iTween.PunchScale(gameObject, val);
+		iTween.PunchScale(GPMultiText.gameObject, val);
 	}
 
 	public virtual void GameOver()
@@ -2458,7 +2454,7 @@ public class LevelController : MonoBehaviour
 			LastGPinKnockdownCount *= val;
 			PlayerData[CurrentPlayer].GoldenPins = PlayerData[CurrentPlayer].GoldenPins + LastGPinKnockdownCount;
 			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
-			GameObject gameObject = ((Component)GPFrameText).gameObject;
+			GameObject gameObject = GPFrameText.gameObject;
 			Hashtable val3 = new Hashtable();
 			((System.Collections.Hashtable)val3).Add((object)"amount", (object)new Vector3((float)val, (float)val, (float)val));
 			((System.Collections.Hashtable)val3).Add((object)"time", (object)1.25f);
@@ -2496,7 +2492,7 @@ public class LevelController : MonoBehaviour
 		if (val > num)
 		{
 			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(val, string.Empty);
-			GameObject gameObject = ((Component)GPFrameText).gameObject;
+			GameObject gameObject = GPFrameText.gameObject;
 			Hashtable val2 = new Hashtable();
 			((System.Collections.Hashtable)val2).Add((object)"amount", (object)new Vector3(1.1f, 1.1f, 1.1f));
 			((System.Collections.Hashtable)val2).Add((object)"time", (object)1.25f);
@@ -2525,7 +2521,7 @@ public class LevelController : MonoBehaviour
 		if (GPFrameText.Text != Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty))
 		{
 			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
-			GameObject gameObject = ((Component)GPFrameText).gameObject;
+			GameObject gameObject = GPFrameText.gameObject;
 			Hashtable val = new Hashtable();
 			((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(((float)2), ((float)2), ((float)2)));
 			((System.Collections.Hashtable)val).Add((object)"time", (object)1.25f);
@@ -2540,7 +2536,7 @@ public class LevelController : MonoBehaviour
 		if (fullScreenChanged != Screen.fullScreen)
 		{
 			fullScreenChanged = Screen.fullScreen;
-			((Component)this).gameObject.BroadcastMessage("PositionOnScreen");
+			gameObject.BroadcastMessage("PositionOnScreen");
 		}
 		if (getState() == "GameOver" || getState() == "Menu")
 		{
@@ -2760,22 +2756,22 @@ public class LevelController : MonoBehaviour
 		((System.Collections.Hashtable)val9).Add((object)"easetype", (object)"linear");
 		((System.Collections.Hashtable)val9).Add((object)"ignoretimescale", (object)true);
 		iTween.FadeTo(gameObject2, val9);
-		TwitterAndroidManager.requestFailedEvent += new Action<string>(((LevelController)this).T_Postfailed);
+		TwitterAndroidManager.requestFailedEvent += T_Postfailed;
 		TwitterAndroidManager.requestSucceededEvent += T_Post;
 		TwitterAndroidManager.loginDidSucceedEvent += T_Login;
-		TwitterAndroidManager.loginDidFailEvent += new Action<string>(((LevelController)this).T_Postfailed);
-		FacebookManager.loginFailedEvent += new Action<string>(((LevelController)this).F_LoginFailed);
-		FacebookManager.loginSucceededEvent += new Action(((LevelController)this).F_Login);
+		TwitterAndroidManager.loginDidFailEvent += T_Postfailed;
+		FacebookManager.loginFailedEvent += F_LoginFailed;
+		FacebookManager.loginSucceededEvent += F_Login;
 	}
 
 	public virtual void HideSocialEntry()
 	{
-		TwitterAndroidManager.requestFailedEvent -= new Action<string>(((LevelController)this).T_Postfailed);
+		TwitterAndroidManager.requestFailedEvent -= T_Postfailed;
 		TwitterAndroidManager.requestSucceededEvent -= T_Post;
 		TwitterAndroidManager.loginDidSucceedEvent -= T_Login;
-		TwitterAndroidManager.loginDidFailEvent -= new Action<string>(((LevelController)this).T_Postfailed);
-		FacebookManager.loginSucceededEvent -= new Action(((LevelController)this).F_Login);
-		FacebookManager.loginFailedEvent -= new Action<string>(((LevelController)this).F_LoginFailed);
+		TwitterAndroidManager.loginDidFailEvent -= T_Postfailed;
+		FacebookManager.loginSucceededEvent -= F_Login;
+		FacebookManager.loginFailedEvent -= F_LoginFailed;
 		UserBkg.collider.enabled = false;
 		OutputText.Text = string.Empty;
 		OutputDetailText.Text = string.Empty;
@@ -2871,7 +2867,7 @@ public class LevelController : MonoBehaviour
 		{
 			Debug.Log("FacebookHelper");
 			UpdateOutput();
-			Facebook.instance.postMessage(Output, new Action<string, object>(((LevelController)this).FB_PostMessage));
+			Facebook.instance.postMessage(Output, FB_PostMessage);
 		}
 		else
 		{
@@ -2898,7 +2894,7 @@ public class LevelController : MonoBehaviour
 		if (!(error != (string)null))
 		{
 			UpdateOutput();
-			Facebook.instance.postMessage(Output, new Action<string, object>(((LevelController)this).FB_PostMessage));
+			Facebook.instance.postMessage(Output, FB_PostMessage);
 		}
 	}
 
@@ -3016,24 +3012,24 @@ public class LevelController : MonoBehaviour
 
 	public virtual void SocialDetailTextColor()
 	{
-		iTween.Stop(((Component)OutputDetailText).gameObject);
-		((Component)OutputDetailText).gameObject.renderer.material.color = Color.gray;
+		iTween.Stop(OutputDetailText.gameObject);
+		OutputDetailText.gameObject.renderer.material.color = Color.gray;
 	}
 
 	public virtual void SocialTextColor()
 	{
-		iTween.Stop(((Component)OutputText).gameObject);
-		((Component)OutputText).gameObject.renderer.material.color = Color.gray;
+		iTween.Stop(OutputText.gameObject);
+		OutputText.gameObject.renderer.material.color = Color.gray;
 	}
 
 	public virtual void SocialFadeDetailTextOut()
 	{
-		iTween.FadeTo(((Component)OutputDetailText).gameObject, (float)0, 1f);
+		iTween.FadeTo(OutputDetailText.gameObject, 0, 1f);
 	}
 
 	public virtual void SocialFadeTextOut()
 	{
-		iTween.FadeTo(((Component)OutputText).gameObject, (float)0, 1f);
+		iTween.FadeTo(OutputText.gameObject, 0, 1f);
 	}
 
 	public virtual void SocialEmail()
