@@ -937,16 +937,16 @@ public class LevelController : MonoBehaviour
 			UpdateDisplayCard(false);
 		}
 		int[] array = BringInRank();
-		int num = 0;
+		int earnedPins = 0;
 		i = 0;
 		for (; i < PlayerCount; i++)
 		{
 			int index = array[i];
-			num += PlayerData[index].GoldenPins;
+			earnedPins += PlayerData[index].GoldenPins;
 		}
-		int val = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
-		EndTotalGoldPinsInfoText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Regex.Replace(Boo.Lang.Runtime.RuntimeServices.op_Addition(num, string.Empty), "(\\d)(?=(\\d{3})+$)", "$1,"), " Golden Pins Earned");
-		EndPromptInfo.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("You have ", Regex.Replace(Boo.Lang.Runtime.RuntimeServices.op_Addition(val, string.Empty), "(\\d)(?=(\\d{3})+$)", "$1,")), " golden pins to spend!");
+		int spendablePins = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
+		EndTotalGoldPinsInfoText.Text = Regex.Replace(earnedPins + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,") + " Golden Pins Earned";
+		EndPromptInfo.Text = "You have " + Regex.Replace(spendablePins + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,") + " golden pins to spend!";
 		// With four players, the golden pin total text is moved far off screen, y = -5000.
 		if (PlayerCount == 4)
 		{
@@ -954,7 +954,7 @@ public class LevelController : MonoBehaviour
 			position.y = -5000;
 			EndTotalGoldPinsInfoText.transform.position = position;
 		}
-		AchievementMgr.GoldPinsAchievement(num);
+		AchievementMgr.GoldPinsAchievement(earnedPins);
 		SubmitHighScore();
 	}
 
@@ -1827,9 +1827,9 @@ public class LevelController : MonoBehaviour
 		AchievementMgr.StrikeAchievement(PlayerData[CurrentPlayer].StrikeStreak);
 		// Per-user stats are keyed by the stored CurrentPlayer ID, which SwitchPlayer keeps in
 		// step with the player whose turn it is.
-		int val = PlayerPrefs.GetInt("CurrentPlayer");
-		int val2 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val), "stStrikesTotal"));
-		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val), "stStrikesTotal"), val2 + 1);
+		int userId = PlayerPrefs.GetInt("CurrentPlayer");
+		int strikes = PlayerPrefs.GetInt("User_" + userId + "stStrikesTotal");
+		PlayerPrefs.SetInt("User_" + userId + "stStrikesTotal", strikes + 1);
 		PlayerBall.BroadcastMessage("TurnOffParticles", SendMessageOptions.DontRequireReceiver);
 		PlayerPrefs.SetInt("StrikeTotal", 0);
 		PlayerData[CurrentPlayer].NumStrikes = PlayerData[CurrentPlayer].NumStrikes + 1;
@@ -1881,22 +1881,22 @@ public class LevelController : MonoBehaviour
 	{
 		IsSplit = true;
 		PlayReward("Split");
-		int val = PlayerPrefs.GetInt("stSplitTotal") + 1;
-		PlayerPrefs.SetInt("stSplitTotal", val);
-		int val2 = PlayerPrefs.GetInt("CurrentPlayer");
-		int val3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val2), "stSplitTotal"));
-		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val2), "stSplitTotal"), val3 + 1);
+		int splitTotal = PlayerPrefs.GetInt("stSplitTotal") + 1;
+		PlayerPrefs.SetInt("stSplitTotal", splitTotal);
+		int userId = PlayerPrefs.GetInt("CurrentPlayer");
+		int userSplits = PlayerPrefs.GetInt("User_" + userId + "stSplitTotal");
+		PlayerPrefs.SetInt("User_" + userId + "stSplitTotal", userSplits + 1);
 	}
 
 	public virtual void SPLIT710()
 	{
 		IsSplit = true;
 		PlayReward("Split");
-		int val = PlayerPrefs.GetInt("stSplitTotal") + 1;
-		PlayerPrefs.SetInt("stSplitTotal", val);
-		int val2 = PlayerPrefs.GetInt("CurrentPlayer");
-		int val3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val2), "stSplitTotal"));
-		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val2), "stSplitTotal"), val3 + 1);
+		int splitTotal = PlayerPrefs.GetInt("stSplitTotal") + 1;
+		PlayerPrefs.SetInt("stSplitTotal", splitTotal);
+		int userId = PlayerPrefs.GetInt("CurrentPlayer");
+		int userSplits = PlayerPrefs.GetInt("User_" + userId + "stSplitTotal");
+		PlayerPrefs.SetInt("User_" + userId + "stSplitTotal", userSplits + 1);
 	}
 
 	public virtual IEnumerator Spare()
@@ -1906,19 +1906,19 @@ public class LevelController : MonoBehaviour
 		HidePins = true;
 		AchievementMgr.SpareAchievement();
 		PlayerData[CurrentPlayer].NumSpares = PlayerData[CurrentPlayer].NumSpares + 1;
-		int val = PlayerPrefs.GetInt("CurrentPlayer");
-		int val2 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val), "stSparesTotal"));
-		PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val), "stSparesTotal"), val2 + 1);
+		int userId = PlayerPrefs.GetInt("CurrentPlayer");
+		int spares = PlayerPrefs.GetInt("User_" + userId + "stSparesTotal");
+		PlayerPrefs.SetInt("User_" + userId + "stSparesTotal", spares + 1);
 		playSpare();
 		PlayerBall.BroadcastMessage("TurnOffParticles", SendMessageOptions.DontRequireReceiver);
 		if (IsSplit)
 		{
 			Message("SPLITPICKUP");
 			AchievementMgr.SplitAchievement(SplitName);
-			int val3 = PlayerPrefs.GetInt("stSplitPicksTotal") + 1;
-			PlayerPrefs.SetInt("stSplitPicksTotal", val3);
-			int val4 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val), "stSplitPicksTotal"));
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val), "stSplitPicksTotal"), val4 + 1);
+			int splitPicks = PlayerPrefs.GetInt("stSplitPicksTotal") + 1;
+			PlayerPrefs.SetInt("stSplitPicksTotal", splitPicks);
+			int userSplitPicks = PlayerPrefs.GetInt("User_" + userId + "stSplitPicksTotal");
+			PlayerPrefs.SetInt("User_" + userId + "stSplitPicksTotal", userSplitPicks + 1);
 		}
 		else
 		{
@@ -1965,15 +1965,15 @@ public class LevelController : MonoBehaviour
 	public virtual IEnumerator Continue()
 	{
 		Debug.Log("Continue");
-		string ss = string.Empty;
+		string split = string.Empty;
 		// Splits are only checked after the first ball of a frame, BaseCurrentSet == 1.
 		if (PlayerData[CurrentPlayer].BaseCurrentSet == 1)
 		{
-			ss = PinSetup.CheckForSplits();
+			split = PinSetup.CheckForSplits();
 		}
-		if (ss != string.Empty)
+		if (split != string.Empty)
 		{
-			if (ss == "SPLIT710")
+			if (split == "SPLIT710")
 			{
 				Message("SPLIT710");
 				SplitType.Text = "7-10 Split";
@@ -1981,11 +1981,11 @@ public class LevelController : MonoBehaviour
 			else
 			{
 				Message("SPLIT");
-				SplitType.Text = ss;
+				SplitType.Text = split;
 			}
 			SplitName = SplitType.Text;
 			// A generic "Split" result gets the reward but no fade-in name text.
-			if (ss != "Split")
+			if (split != "Split")
 			{
 				FadeInSplitText();
 			}
@@ -2286,8 +2286,8 @@ public class LevelController : MonoBehaviour
 			GameObject LSetting = GameObject.Find("LevelSettings");
 			if ((bool)LSetting)
 			{
-				LevelSettings lc = (LevelSettings)LSetting.GetComponent("LevelSettings");
-				cub.changeTexture(lc.SphereMap);
+				LevelSettings levelSettings = (LevelSettings)LSetting.GetComponent("LevelSettings");
+				cub.changeTexture(levelSettings.SphereMap);
 			}
 			else if ((bool)SphereMap)
 			{
@@ -2447,51 +2447,51 @@ public class LevelController : MonoBehaviour
 			// Spin multiplier from the meter total, which is clamped to 0..3000. 0 to 1499 gives
 			// 1x, 1500 to 2999 gives 2x and exactly 3000 gives 3x, matching the "2x" and "3x" pops
 			// at half and full meter.
-			int val = (int)(GPSpinTotal / (float)1500 + 1);
+			int spinMultiplier = (int)(GPSpinTotal / 1500 + 1);
 			// Multiplies the pins already set by ScoreGoldenPins. For example, 2 golden pins on a
 			// strike give 2 * 10 = 20, and at 2x spin that becomes 40 added to the player's golden
 			// pins.
-			LastGPinKnockdownCount *= val;
+			LastGPinKnockdownCount *= spinMultiplier;
 			PlayerData[CurrentPlayer].GoldenPins = PlayerData[CurrentPlayer].GoldenPins + LastGPinKnockdownCount;
 			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
 			GameObject gameObject = GPFrameText.gameObject;
 			Hashtable val3 = new Hashtable();
-			((System.Collections.Hashtable)val3).Add((object)"amount", (object)new Vector3((float)val, (float)val, (float)val));
+			((System.Collections.Hashtable)val3).Add((object)"amount", (object)new Vector3(spinMultiplier, spinMultiplier, spinMultiplier));
 			((System.Collections.Hashtable)val3).Add((object)"time", (object)1.25f);
 			iTween.PunchScale(gameObject, val3);
-			if (val == 3 && framestate == "Strike")
+			if (spinMultiplier == 3 && framestate == "Strike")
 			{
 				AchievementMgr.AwardAchievement("spin_x_3", ((float)100));
 			}
-			else if (val == 2 && framestate == "Strike")
+			else if (spinMultiplier == 2 && framestate == "Strike")
 			{
 				AchievementMgr.AwardAchievement("spin_x_2", ((float)100));
 			}
-			else if (val == 3 && framestate == "Spare")
+			else if (spinMultiplier == 3 && framestate == "Spare")
 			{
 				AchievementMgr.AwardAchievement("spin_spare_3X", ((float)100));
 			}
-			else if (val == 2 && framestate == "Spare")
+			else if (spinMultiplier == 2 && framestate == "Spare")
 			{
 				AchievementMgr.AwardAchievement("spin_spare_2X", ((float)100));
 			}
 		}
 		// Unlike the integer multiplier above, this keeps the fraction. A total of 750 adds 1.5 to
 		// the stored spin statistic.
-		float val4 = GPSpinTotal / ((float)1500) + 1f;
-		int val5 = PlayerPrefs.GetInt("CurrentPlayer");
-		float val6 = PlayerPrefs.GetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val5), "stSpinTotal"));
-		PlayerPrefs.SetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", val5), "stSpinTotal"), val6 + val4);
+		float fractionalMultiplier = GPSpinTotal / 1500 + 1f;
+		int userId = PlayerPrefs.GetInt("CurrentPlayer");
+		float spinTotal = PlayerPrefs.GetFloat("User_" + userId + "stSpinTotal");
+		PlayerPrefs.SetFloat("User_" + userId + "stSpinTotal", spinTotal + fractionalMultiplier);
 		CloseMeter();
 	}
 
 	public virtual void DoFastScoreGP()
 	{
-		int num = UnityScript.Lang.UnityBuiltins.parseInt(GPFrameText.Text);
-		int val = PinSetup.QuickGPCheck();
-		if (val > num)
+		int shownCount = UnityScript.Lang.UnityBuiltins.parseInt(GPFrameText.Text);
+		int quickCount = PinSetup.QuickGPCheck();
+		if (quickCount > shownCount)
 		{
-			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(val, string.Empty);
+			GPFrameText.Text = quickCount + string.Empty;
 			GameObject gameObject = GPFrameText.gameObject;
 			Hashtable val2 = new Hashtable();
 			((System.Collections.Hashtable)val2).Add((object)"amount", (object)new Vector3(1.1f, 1.1f, 1.1f));
@@ -2505,17 +2505,17 @@ public class LevelController : MonoBehaviour
 		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreGoldenPins ", framestate), " "), LastPinKnockdownCount));
 		// Frame multiplier for golden pins: 10 for a strike, 5 for a spare, 1 otherwise. The spin
 		// multiplier is applied later in ScoreSpinGP.
-		int num = 1;
+		int frameMultiplier = 1;
 		if (framestate == "Strike")
 		{
-			num *= 10;
+			frameMultiplier *= 10;
 		}
 		else if (framestate == "Spare")
 		{
-			num *= 5;
+			frameMultiplier *= 5;
 		}
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Frame Multiplier ", num));
-		LastGPinKnockdownCount = PinSetup.GoldPinsKnockedDown() * num;
+		Debug.Log("Frame Multiplier " + frameMultiplier);
+		LastGPinKnockdownCount = PinSetup.GoldPinsKnockedDown() * frameMultiplier;
 		// Only punches the text when the shown value changes, so repeated calls with the same
 		// count do not restart the animation.
 		if (GPFrameText.Text != Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty))
