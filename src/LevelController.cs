@@ -2873,8 +2873,8 @@ public class LevelController : MonoBehaviour
 		{
 			// Without a valid session, this only asks for login. The post happens on a later
 			// submit.
-			string[] array2 = new string[8] { "publish_actions", "user_games_activity", "photo_upload", "status_update", "share_item", "create_note", "publish_stream", "video_upload" };
-			FacebookAndroid.loginWithRequestedPermissions(array2);
+			string[] permissions = new string[8] { "publish_actions", "user_games_activity", "photo_upload", "status_update", "share_item", "create_note", "publish_stream", "video_upload" };
+			FacebookAndroid.loginWithRequestedPermissions(permissions);
 		}
 	}
 
@@ -2921,9 +2921,8 @@ public class LevelController : MonoBehaviour
 	/// </summary>
 	public virtual void FB_PostScore(bool error)
 	{
-		bool flag = true;
 		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("FB_PostScore: ", error));
-		if (error != flag)
+		if (error != true)
 		{
 			F_Postfailed("Unable to post score");
 		}
