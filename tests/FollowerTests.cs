@@ -13,7 +13,7 @@ public class FollowerTests
 		FollowTransform follower = null;
 		ScaleMatch floor = null;
 		SmoothFollowLocked cam = null;
-		cg mover = null;
+		MoveToObject mover = null;
 		Engine.BuildScene(() =>
 		{
 			target = new GameObject("Target");
@@ -30,7 +30,7 @@ public class FollowerTests
 			cam.transform.position = new Vector3(0, 50, 0);
 			marker = new GameObject("Spot");
 			marker.transform.position = new Vector3(1, 2, 3);
-			mover = Add<cg>("Mover");
+			mover = Add<MoveToObject>("Mover");
 			mover.Object = "Spot";
 		});
 		Engine.Step();

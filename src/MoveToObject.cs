@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityScript.Lang;
 
 [System.Serializable]
-public class cg : UnityEngine.MonoBehaviour
+public class MoveToObject : UnityEngine.MonoBehaviour
 {
 	public virtual void Start ()
 	{
@@ -27,7 +27,7 @@ public class cg : UnityEngine.MonoBehaviour
 
 	public virtual void MoveMe ()
 	{
-		var /* UnityEngine.GameObject */ objFrom = UnityEngine.GameObject.Find(this.Object);
+		UnityEngine.GameObject objFrom = UnityEngine.GameObject.Find(this.Object);
 		if ( objFrom )
     	{
         	transform.position = objFrom.transform.position;
@@ -39,7 +39,7 @@ public class cg : UnityEngine.MonoBehaviour
 		return;
 	}
 
-	public cg ()
+	public MoveToObject ()
 	{
 		// Defaults to moving on Start; if both flags are set, MoveMe runs in Awake and again in
 		// Start.
