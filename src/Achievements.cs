@@ -9,7 +9,7 @@ using System.Collections;
 [Serializable]
 public class Achievements : MonoBehaviour {
 	
-	public string tTag;
+	public string GameTag;
 	
 	public GameObject Badge;
 	public SpriteText BadgeText;
@@ -62,9 +62,9 @@ public class Achievements : MonoBehaviour {
 	}
 
 	public virtual void Start () {
-		tTag = PlayerPrefs.GetString("gameTag");
+		GameTag = PlayerPrefs.GetString("gameTag");
 		
-		Debug.Log("ACHIEVEMENT: tTag " +tTag);
+		Debug.Log("ACHIEVEMENT: tTag " +GameTag);
 	}
 
 	public virtual void LaunchAchievements () {
@@ -222,7 +222,7 @@ public class Achievements : MonoBehaviour {
 		// Game Center gets every report, including partial and repeated ones, with the stored game
 		// tag appended to the id.
 		if(Application.platform == RuntimePlatform.IPhonePlayer ) {
-			GameCenterBinding.reportAchievement( achievementid+tTag, percentdone );
+			GameCenterBinding.reportAchievement( achievementid+GameTag, percentdone );
 		}
 		
 	// Once an id is stored as 1 it is never displayed again; partial progress is never stored, so
@@ -269,7 +269,7 @@ public class Achievements : MonoBehaviour {
 	/// colon are ignored.
 	/// </summary>
 	private void ParseLanguage () {
-		var tf	= (TextAsset)Resources.Load("AppData", typeof(TextAsset)) as TextAsset;
+		var tf	= (TextAsset)Resources.Load("AppData", typeof(TextAsset));
 		string[] lines = tf.text.Split("\n"[0]);
 		var i	= 0;
 		
@@ -333,9 +333,9 @@ public class Achievements : MonoBehaviour {
 	public virtual void ParseAchievementNames () {
 		Debug.Log("Building Achievements:");
 		
-		var tf	= (TextAsset)Resources.Load("AchievementNames", typeof(TextAsset)) as TextAsset;
-		var tfd	= (TextAsset)Resources.Load("AchievementEarned", typeof(TextAsset)) as TextAsset;
-		var tfnd	= (TextAsset)Resources.Load("AchievementNotEarned", typeof(TextAsset)) as TextAsset;
+		var tf	= (TextAsset)Resources.Load("AchievementNames", typeof(TextAsset));
+		var tfd	= (TextAsset)Resources.Load("AchievementEarned", typeof(TextAsset));
+		var tfnd	= (TextAsset)Resources.Load("AchievementNotEarned", typeof(TextAsset));
 		
 		
 		string[] lines = tf.text.Split("\n"[0]);
