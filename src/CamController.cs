@@ -20,7 +20,7 @@ public class CamController : MonoBehaviour
 
 	public CamController()
 	{
-		Length = (float)5;
+		Length = 5;
 		CallbackMethod = string.Empty;
 	}
 
@@ -39,12 +39,12 @@ public class CamController : MonoBehaviour
 		PrevCam = Camera.main;
 		if ((bool)PrevCam)
 		{
-			((Behaviour)PrevCam).enabled = false;
+			PrevCam.enabled = false;
 		}
-		((Behaviour)((Component)this).camera).enabled = true;
+		camera.enabled = true;
 		CallbackTarget = callbackTarget;
 		CallbackMethod = callbackMethod;
-		Invoke("EndCam", frames == (float)-1 ? Length : frames);
+		Invoke("EndCam", frames == -1 ? Length : frames);
 	}
 
 	public virtual void EndCam()
@@ -65,12 +65,12 @@ public class CamController : MonoBehaviour
 	{
 		CancelInvoke("EndCam");
 		CallbackTarget = null;
-		if (((Behaviour)((Component)this).camera).enabled)
+		if (camera.enabled)
 		{
-			((Behaviour)((Component)this).camera).enabled = false;
+			camera.enabled = false;
 			if ((bool)PrevCam)
 			{
-				((Behaviour)PrevCam).enabled = true;
+				PrevCam.enabled = true;
 			}
 		}
 	}
