@@ -28,8 +28,8 @@ public class Badge : MonoBehaviour {
 		Desc.CalcSize();
 		
 		//0.00, 0.04, 0.36, 1.00
-		Bar.renderer.material.color = new Color((float)0, 0.043137256f, 0.3647059f, (float)1);
-		Icon.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, (float)1);
+		Bar.renderer.material.color = new Color(0, 0.043137256f, 0.3647059f, 1);
+		Icon.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1);
 		
 	}
 	
@@ -37,7 +37,7 @@ public class Badge : MonoBehaviour {
 	/// Replaces the icon with the blank texture and shows the not-earned text.
 	/// </summary>
 	public virtual void GrayOut () {
-		Bar.renderer.material.color = new Color(0.2f, 0.2f, 0.2f, (float)1);
+		Bar.renderer.material.color = new Color(0.2f, 0.2f, 0.2f, 1);
 		Icon.renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/blank", typeof(Texture2D));
 		
 		Desc.Text = NonEarnedInfo;

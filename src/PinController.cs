@@ -58,8 +58,8 @@ public class PinController : MonoBehaviour
 	public PinController()
 	{
 		GoldenPins = new string[0];
-		DownAngle = (float)45;
-		DropDistance = (float)10;
+		DownAngle = 45;
+		DropDistance = 10;
 	}
 
 	public virtual void Awake()
@@ -70,7 +70,7 @@ public class PinController : MonoBehaviour
 		StoodAtStart = new bool[10];
 		for (int i = 0; i < 10; i++)
 		{
-			Pins[i] = ((Component)this).transform.Find("Pin_" + (i + 1)).gameObject;
+			Pins[i] = transform.Find("Pin_" + (i + 1)).gameObject;
 			StartPositions[i] = Pins[i].transform.localPosition;
 			StartRotations[i] = Pins[i].transform.localRotation;
 			StoodAtStart[i] = true;

@@ -44,8 +44,8 @@ public class PlayerController : MonoBehaviour
 
 	public PlayerController()
 	{
-		DragThreshold = (float)10;
-		FullPowerSpeed = (float)2;
+		DragThreshold = 10;
+		FullPowerSpeed = 2;
 	}
 
 	public virtual void Start()
