@@ -50,14 +50,13 @@ public class PowerUpBomb : MonoBehaviour
 		// -1 means the bomb has not gone off; Replay uses it to decide whether to play the effect
 		// again.
 		this.EffectTime = -1f;
-		this.AttachOffset = new Vector3((float)0, (float)17, (float)0);
+		this.AttachOffset = new Vector3(0, 17, 0);
 	}
 
 	public virtual void Start()
 	{
 		Debug.Log("PowerUp Bomb Attached");
-		object obj = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/BombAttachment", typeof(GameObject)), this.transform.position, this.transform.rotation);
-		this.Attachment = ((obj as GameObject));
+		this.Attachment = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/BombAttachment", typeof(GameObject)), this.transform.position, this.transform.rotation);
 		this.BallCtrl = (BallController)this.GetComponent("BallController");
 		// The attachment takes the ball's materials, its own set material, or the ball's main
 		// material, in that order.
@@ -81,7 +80,7 @@ public class PowerUpBomb : MonoBehaviour
 	public virtual void Rolling()
 	{
 		// The one-second delay stops the throwing press itself from setting off the bomb.
-		this.Invoke("PowerUpReady", (float)1);
+		this.Invoke("PowerUpReady", 1);
 	}
 
 	public virtual void PowerUpReady()
@@ -118,7 +117,7 @@ public class PowerUpBomb : MonoBehaviour
 			this.BallCtrl.LevelControl.StopCrowdRollingSound();
 			// The ball stops and scoring waits one second so the pins can scatter first.
 			this.BallCtrl.rigidbody.Sleep();
-			this.Invoke("DoScoring", (float)1);
+			this.Invoke("DoScoring", 1);
 		}
 	}
 
@@ -169,33 +168,29 @@ public class PowerUpBomb : MonoBehaviour
 		this.BallCtrl.enabled = false;
 		this.BallCtrl.LevelControl.playSound("Bomb_SND");
 		this.Attachment.SetActiveRecursively(false);
-		object obj = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/FX_Bomb_Cloud", typeof(GameObject)), this.transform.position, Quaternion.identity);
-		this.Particle1 = (obj as GameObject);
-		object obj2 = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/FX_Bomb_Flash", typeof(GameObject)), this.transform.position, Quaternion.identity);
-		this.Particle2 = (obj2 as GameObject);
-		GameObject gameObject = Camera.main.gameObject;
-		iTween.ShakePosition(gameObject, new Hash { { "x", 10 }, { "y", 10 }, { "time", 2 } });
+		this.Particle1 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/FX_Bomb_Cloud", typeof(GameObject)), this.transform.position, Quaternion.identity);
+		this.Particle2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/FX_Bomb_Flash", typeof(GameObject)), this.transform.position, Quaternion.identity);
+		iTween.ShakePosition(Camera.main.gameObject, new Hash { { "x", 10 }, { "y", 10 }, { "time", 2 } });
 	}
 
 	public virtual void Explode()
 	{
-		int @int = PlayerPrefs.GetInt("CurrentPlayer");
-		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("User_", @int), "stPowerUpsUsed"));
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("User_", @int), "stPowerUpsUsed"), num + 1);
+		int currentPlayer = PlayerPrefs.GetInt("CurrentPlayer");
+		int powerUpsUsed = PlayerPrefs.GetInt("User_" + currentPlayer + "stPowerUpsUsed");
+		PlayerPrefs.SetInt("User_" + currentPlayer + "stPowerUpsUsed", powerUpsUsed + 1);
 		Vector3 position = this.transform.position;
-		int int2 = PlayerPrefs.GetInt("PowerUpBomb");
+		int bombs = PlayerPrefs.GetInt("PowerUpBomb");
 		// The count never goes below zero, even if it was already 0.
-		PlayerPrefs.SetInt("PowerUpBomb", Mathf.Max(int2 - 1, 0));
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Pins");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		PlayerPrefs.SetInt("PowerUpBomb", Mathf.Max(bombs - 1, 0));
+		GameObject[] pins = GameObject.FindGameObjectsWithTag("Pins");
+		for (int i = 0; i < pins.Length; i++)
 		{
 			// Pins found by tag may already be destroyed or lack a rigidbody; those are skipped.
-			if ((bool)(UnityEngine.Object)array2[i])
+			if ((bool)pins[i])
 			{
-				if ((bool)(UnityEngine.Object)array2[i].rigidbody)
+				if ((bool)pins[i].rigidbody)
 				{
-					array2[i].rigidbody.AddExplosionForce(this.explosionPower, position, this.explosionRad, this.explosionLift);
+					pins[i].rigidbody.AddExplosionForce(this.explosionPower, position, this.explosionRad, this.explosionLift);
 				}
 			}
 		}
