@@ -69,23 +69,20 @@ public class PowerBallMgr : MonoBehaviour
 	public virtual void Start()
 	{
 		Debug.Log("****** START *****");
-		GameObject gameObject = this.PowerUpPanel;
-		iTween.MoveTo(gameObject, new Hash { { "x", this.PowerBtn.transform.position.x - 100 }, { "time", 0 }, { "easetype", "linear" } });
+		iTween.MoveTo(this.PowerUpPanel, new Hash { { "x", this.PowerBtn.transform.position.x - 100 }, { "time", 0 }, { "easetype", "linear" } });
 		this.SetCounters();
 	}
 
 	public virtual void AddBombPowerUp()
 	{
-		int @int = PlayerPrefs.GetInt("PowerUpBomb");
+		int owned = PlayerPrefs.GetInt("PowerUpBomb");
 		// Selecting uses up nothing here; the count is only checked so the player owns at least
 		// one.
-		if (@int > 0)
+		if (owned > 0)
 		{
 			this.SelectPowerUp("PowerUpBomb");
 			this.AddPowerUp();
 			this.PowerTextHelp.Text = "Tap to detonate";
-			// The fetched component is not used further.
-			PowerUpBomb powerUpBomb = (PowerUpBomb)this.Player.BowlingBall.GetComponent("PowerUpBomb");
 		}
 		else
 		{
@@ -100,13 +97,12 @@ public class PowerBallMgr : MonoBehaviour
 
 	public virtual void AddSplitPowerUp()
 	{
-		int @int = PlayerPrefs.GetInt("PowerUpSplit");
-		if (@int > 0)
+		int owned = PlayerPrefs.GetInt("PowerUpSplit");
+		if (owned > 0)
 		{
 			this.SelectPowerUp("PowerUpSplit");
 			this.AddPowerUp();
 			this.PowerTextHelp.Text = "Tap to split";
-			PowerUpSplit powerUpSplit = (PowerUpSplit)this.Player.BowlingBall.GetComponent("PowerUpSplit");
 		}
 		else
 		{
@@ -120,13 +116,12 @@ public class PowerBallMgr : MonoBehaviour
 
 	public virtual void AddSteerPowerUp()
 	{
-		int @int = PlayerPrefs.GetInt("PowerUpSteer");
-		if (@int > 0)
+		int owned = PlayerPrefs.GetInt("PowerUpSteer");
+		if (owned > 0)
 		{
 			this.SelectPowerUp("PowerUpSteer");
 			this.AddPowerUp();
 			this.PowerTextHelp.Text = "Tap to enlarge";
-			PowerUpSteer powerUpSteer = (PowerUpSteer)this.Player.BowlingBall.GetComponent("PowerUpSteer");
 		}
 		else
 		{
@@ -140,16 +135,16 @@ public class PowerBallMgr : MonoBehaviour
 
 	public virtual void SetCounters()
 	{
-		this.BombCounter.Text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("PowerUpBomb"), string.Empty);
-		this.SplitCounter.Text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("PowerUpSplit"), string.Empty);
-		this.SteerCounter.Text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("PowerUpSteer"), string.Empty);
+		this.BombCounter.Text = PlayerPrefs.GetInt("PowerUpBomb") + string.Empty;
+		this.SplitCounter.Text = PlayerPrefs.GetInt("PowerUpSplit") + string.Empty;
+		this.SteerCounter.Text = PlayerPrefs.GetInt("PowerUpSteer") + string.Empty;
 	}
 
 	public virtual void SetInGameCounters()
 	{
-		this.GameBombCounter.Text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("PowerUpBomb"), string.Empty);
-		this.GameSplitCounter.Text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("PowerUpSplit"), string.Empty);
-		this.GameSteerCounter.Text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("PowerUpSteer"), string.Empty);
+		this.GameBombCounter.Text = PlayerPrefs.GetInt("PowerUpBomb") + string.Empty;
+		this.GameSplitCounter.Text = PlayerPrefs.GetInt("PowerUpSplit") + string.Empty;
+		this.GameSteerCounter.Text = PlayerPrefs.GetInt("PowerUpSteer") + string.Empty;
 	}
 
 	public virtual void SetPricing()
@@ -262,9 +257,8 @@ public class PowerBallMgr : MonoBehaviour
 	public virtual void PlayPurchaseEffect()
 	{
 		int num = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
-		this.GoldpinTotal.Text = Regex.Replace(RuntimeServices.op_Addition(num, string.Empty), "(\\d)(?=(\\d{3})+$)", "$1,");
-		GameObject gameObject = this.GoldpinTotal.gameObject;
-		iTween.PunchScale(gameObject, new Hash { { "amount", new Vector3(0.5f, 0.5f, 0.5f) }, { "time", 0.5f }, { "ignoretimescale", true } });
+		this.GoldpinTotal.Text = Regex.Replace(num + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
+		iTween.PunchScale(this.GoldpinTotal.gameObject, new Hash { { "amount", new Vector3(0.5f, 0.5f, 0.5f) }, { "time", 0.5f }, { "ignoretimescale", true } });
 	}
 
 	public virtual void DisableHelpText()
@@ -278,8 +272,7 @@ public class PowerBallMgr : MonoBehaviour
 		if ((this.PowerTextHelp.Text != string.Empty))
 		{
 			this.PowerTextHelp.renderer.enabled = true;
-			GameObject gameObject = this.PowerTextHelp.gameObject;
-			iTween.FadeTo(gameObject, new Hash { { "alpha", 1 }, { "time", 0.25f }, { "ignoretimescale", true } });
+			iTween.FadeTo(this.PowerTextHelp.gameObject, new Hash { { "alpha", 1 }, { "time", 0.25f }, { "ignoretimescale", true } });
 		}
 	}
 
@@ -314,35 +307,34 @@ public class PowerBallMgr : MonoBehaviour
 	{
 		Debug.Log("RemoveCurrent Powerup");
 		this.PowerTextHelp.Text = string.Empty;
-		GameObject gameObject = this.PowerTextHelp.gameObject;
 		// The fade ends by calling DisableHelpText on this manager, so the text is hidden after it
 		// goes transparent.
-		iTween.FadeTo(gameObject, new Hash { { "alpha", 0 }, { "time", 0.5f }, { "ignoretimescale", true }, { "oncomplete", "DisableHelpText" }, { "oncompletetarget", this.gameObject } });
-		string @string = PlayerPrefs.GetString("CurrentPowerUp");
+		iTween.FadeTo(this.PowerTextHelp.gameObject, new Hash { { "alpha", 0 }, { "time", 0.5f }, { "ignoretimescale", true }, { "oncomplete", "DisableHelpText" }, { "oncompletetarget", this.gameObject } });
+		string powerUp = PlayerPrefs.GetString("CurrentPowerUp");
 		// With nothing selected the help text still fades, but no component is removed.
-		if ((@string == string.Empty))
+		if ((powerUp == string.Empty))
 		{
 			return;
 		}
 		// The key is cleared before the component is destroyed, so a repeat call returns early.
 		PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
-		if ((UnityEngine.Object)this.Player.BowlingBall.GetComponent(@string))
+		if (this.Player.BowlingBall.GetComponent(powerUp))
 		{
-			UnityEngine.Object.Destroy(this.Player.BowlingBall.GetComponent(@string));
+			UnityEngine.Object.Destroy(this.Player.BowlingBall.GetComponent(powerUp));
 		}
 	}
 
 	public virtual void AddPowerUp()
 	{
-		string @string = PlayerPrefs.GetString("CurrentPowerUp");
-		if ((@string == string.Empty))
+		string powerUp = PlayerPrefs.GetString("CurrentPowerUp");
+		if ((powerUp == string.Empty))
 		{
 			return;
 		}
 		// Only adds the component if it is missing, so repeated selection never stacks two copies.
-		if ((UnityEngine.Object)this.Player.BowlingBall.GetComponent(@string) == (UnityEngine.Object)null)
+		if (this.Player.BowlingBall.GetComponent(powerUp) == null)
 		{
-			this.Player.BowlingBall.AddComponent(@string);
+			this.Player.BowlingBall.AddComponent(powerUp);
 		}
 		// The short delay lets the tap that chose the power-up finish before the panel slides out.
 		this.Invoke("ClosePowerUpPanel", 0.1f);
@@ -362,8 +354,8 @@ public class PowerBallMgr : MonoBehaviour
 	public virtual void Rolling()
 	{
 		this.ClosePowerUpPanel();
-		string @string = PlayerPrefs.GetString("CurrentPowerUp");
-		if ((@string == string.Empty))
+		string powerUp = PlayerPrefs.GetString("CurrentPowerUp");
+		if ((powerUp == string.Empty))
 		{
 			this.DisableHelpText();
 		}
@@ -387,12 +379,12 @@ public class PowerBallMgr : MonoBehaviour
 			}
 			this.SetCounters();
 			this.SetInGameCounters();
-			string @string = PlayerPrefs.GetString("CurrentPowerUp");
+			string powerUp = PlayerPrefs.GetString("CurrentPowerUp");
 			// Reopening the panel removes a power-up already attached to the ball, so the player
 			// chooses again.
-			if ((UnityEngine.Object)this.Player.BowlingBall.GetComponent(@string))
+			if (this.Player.BowlingBall.GetComponent(powerUp))
 			{
-				UnityEngine.Object.Destroy(this.Player.BowlingBall.GetComponent(@string));
+				UnityEngine.Object.Destroy(this.Player.BowlingBall.GetComponent(powerUp));
 				this.PowerTextHelp.Text = string.Empty;
 				this.DisableHelpText();
 				PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
@@ -400,14 +392,10 @@ public class PowerBallMgr : MonoBehaviour
 			this.PanelIn = true;
 			// The panel first jumps 100 units left of the button, then springs into place over one
 			// second.
-			Vector3 vector = this.PowerUpPanel.transform.position;
-			float num = this.PowerBtn.transform.position.x - 100;
-	        float num2;
-	        vector.x = (num2 = num);
-	        Vector3 vector2;
-	        this.PowerUpPanel.transform.position = (vector2 = vector);
-			GameObject gameObject = this.PowerUpPanel;
-			iTween.MoveTo(gameObject, new Hash { { "x", this.PowerBtn.transform.position.x }, { "time", 1 }, { "easetype", "spring" } });
+			Vector3 panelPosition = this.PowerUpPanel.transform.position;
+			panelPosition.x = this.PowerBtn.transform.position.x - 100;
+			this.PowerUpPanel.transform.position = panelPosition;
+			iTween.MoveTo(this.PowerUpPanel, new Hash { { "x", this.PowerBtn.transform.position.x }, { "time", 1 }, { "easetype", "spring" } });
 		}
 	}
 
@@ -416,8 +404,7 @@ public class PowerBallMgr : MonoBehaviour
 		this.PanelIn = false;
 		// Stops any running slide so the close move does not fight an open move still in progress.
 		iTween.Stop(this.PowerUpPanel);
-		GameObject gameObject = this.PowerUpPanel;
-		iTween.MoveTo(gameObject, new Hash { { "x", this.PowerBtn.transform.position.x - 100 }, { "time", 1 }, { "easetype", "spring" } });
+		iTween.MoveTo(this.PowerUpPanel, new Hash { { "x", this.PowerBtn.transform.position.x - 100 }, { "time", 1 }, { "easetype", "spring" } });
 	}
 
 	public virtual void Main()
