@@ -50,9 +50,9 @@ public class LocalHighscore : MonoBehaviour
 		string[] templevels = textlevel.Split("\n"[0]);
 		int index = 0;
 
-		Levels = new string[Extensions.get_length(templevels)];
-		LevelsName = new string[Extensions.get_length(templevels)];
-		for(index = 0; index < Extensions.get_length(templevels); index++)
+		Levels = new string[templevels.Length];
+		LevelsName = new string[templevels.Length];
+		for(index = 0; index < templevels.Length; index++)
 		{
 			string[] temp1 = templevels[index].Split(":"[0]);
 			string[] temp2 = temp1[1].Split(","[0]);
@@ -75,14 +75,14 @@ public class LocalHighscore : MonoBehaviour
 			Debug.Log("Clearing daily score table");
 			for(int i = 0; i < Levels.Length; i++)
 			{
-				string levelName = RuntimeServices.op_Addition(Levels[i], "D");
+				string levelName = Levels[i] + "D";
 
 				// Fixed 10 here, so daily tables beyond ten ranks are not cleared if
 				// HighScoreCount grows.
 				for(int j = 0; j < 10; j++)
 				{
-					PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(j,"Score"), levelName),0);
-					PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(j,"ScoreName"), levelName),string.Empty);
+					PlayerPrefs.SetInt(j + "Score" + levelName,0);
+					PlayerPrefs.SetString(j + "ScoreName" + levelName,string.Empty);
 				}
 			}
 			PlayerPrefs.SetInt("CurrentDay",curday);
@@ -94,22 +94,22 @@ public class LocalHighscore : MonoBehaviour
 		Debug.Log("Clearing all time score table");
 		for(int i = 0; i < Levels.Length; i++)
 		{
-			string levelName = RuntimeServices.op_Addition(Levels[i],"A");
+			string levelName = Levels[i] + "A";
 			int j = 0;
 
 			// These two lanes have their own flag per index, so presets are seeded for them even
 			// after the shared flag was set.
 			if(Levels[i] == "06_Lotus_Lane" || Levels[i] == "07_Ice_Dragon")
 			{
-				if(!PlayerPrefs.HasKey(RuntimeServices.op_Addition("DefautScoresSet",i)) || PlayerPrefs.GetInt(RuntimeServices.op_Addition("DefautScoresSet",i)) != 1)
+				if(!PlayerPrefs.HasKey("DefautScoresSet" + i) || PlayerPrefs.GetInt("DefautScoresSet" + i) != 1)
 				{
 					j = 0;
 					for(; j < HighScoreCount; j++)
 					{
-						PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(j,"Score"), levelName),GetPresetScore(j));
-						PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(j,"ScoreName"), levelName),GetPreset(j));
+						PlayerPrefs.SetInt(j + "Score" + levelName,GetPresetScore(j));
+						PlayerPrefs.SetString(j + "ScoreName" + levelName,GetPreset(j));
 					}
-					PlayerPrefs.SetInt(RuntimeServices.op_Addition("DefautScoresSet",i),1);
+					PlayerPrefs.SetInt("DefautScoresSet" + i,1);
 				}
 			}
 			else
@@ -119,8 +119,8 @@ public class LocalHighscore : MonoBehaviour
 					j = 0;
 					for(; j < HighScoreCount; j++)
 					{
-						PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(j,"Score"), levelName),GetPresetScore(j));
-						PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(j,"ScoreName"), levelName),GetPreset(j));
+						PlayerPrefs.SetInt(j + "Score" + levelName,GetPresetScore(j));
+						PlayerPrefs.SetString(j + "ScoreName" + levelName,GetPreset(j));
 					}
 				}
 			}
@@ -148,15 +148,15 @@ public class LocalHighscore : MonoBehaviour
 
 		for(int i = 0; i < HighScoreCount; i++)
 		{
-			if(PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"),table)))
+			if(PlayerPrefs.HasKey(i + "Score" + table))
 			{
 				// Strict less-than places a new score below existing equal scores.
-				if(PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"),table)) < tempScore)
+				if(PlayerPrefs.GetInt(i + "Score" + table) < tempScore)
 				{
-					tempScore2 = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"),table));
-					tempName2 = PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"ScoreName"),table));
-					PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"),table),tempScore);
-					PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"ScoreName"),table),tempName);
+					tempScore2 = PlayerPrefs.GetInt(i + "Score" + table);
+					tempName2 = PlayerPrefs.GetString(i + "ScoreName" + table);
+					PlayerPrefs.SetInt(i + "Score" + table,tempScore);
+					PlayerPrefs.SetString(i + "ScoreName" + table,tempName);
 					tempScore = tempScore2;
 					tempName = tempName2;
 
@@ -166,8 +166,8 @@ public class LocalHighscore : MonoBehaviour
 			}
 			else
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"),table),tempScore);
-				PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"ScoreName"),table),tempName);
+				PlayerPrefs.SetInt(i + "Score" + table,tempScore);
+				PlayerPrefs.SetString(i + "ScoreName" + table,tempName);
 				// A missing key is filled with the carried entry, and the rest are then padded
 				// with 0 and an empty name.
 				tempScore = 0;
@@ -175,7 +175,7 @@ public class LocalHighscore : MonoBehaviour
 			}
 		}
 
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Submit All Time Local Highscore: ", name), " "), score), " "), table), " hl:"), highestscore));
+		Debug.Log("Submit All Time Local Highscore: " + name + " " + score + " " + table + " hl:" + highestscore);
 
 		return highestscore;
 	}
@@ -280,8 +280,8 @@ public class LocalHighscore : MonoBehaviour
 	public void BuildHighScore(SpriteText namefield, SpriteText scorefield)
 	{
 		string levelName = Levels[CurHighScore];
-		string levelID = RuntimeServices.op_Addition(levelName, ModeDisplay);
-		string highlight = PlayerPrefs.GetString(RuntimeServices.op_Addition("ScoreHighlights",ModeDisplay));
+		string levelID = levelName + ModeDisplay;
+		string highlight = PlayerPrefs.GetString("ScoreHighlights" + ModeDisplay);
 
 		int[] HighLights = new int[HighScoreCount];
 		// Highlights only apply when the stored highlight lane matches the one shown; the list is
@@ -289,12 +289,12 @@ public class LocalHighscore : MonoBehaviour
 		if(levelName == PlayerPrefs.GetString("ScoreHighlightsLevel") && highlight != string.Empty)
 		{
 			string[] tmpID = highlight.Split(","[0]);
-			for(int i = 0; i < Extensions.get_length(tmpID); i++)
+			for(int i = 0; i < tmpID.Length; i++)
 			{
 				if(!string.IsNullOrEmpty(tmpID[i]))
 				{
 					int id = UnityBuiltins.parseInt(tmpID[i]);
-					print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(highlight," "), id));
+					print(highlight + " " + id);
 					if(id >= 0 && id < HighScoreCount)	
 						HighLights[id] = 1;
 				}
@@ -306,7 +306,7 @@ public class LocalHighscore : MonoBehaviour
 		scorefield.Text = string.Empty;
 
 		// An empty top name is the cleared-day marker, so the whole table shows a placeholder.
-		if(PlayerPrefs.HasKey(RuntimeServices.op_Addition("0Score", levelID)) && PlayerPrefs.GetString(RuntimeServices.op_Addition("0ScoreName", levelID)) == string.Empty)
+		if(PlayerPrefs.HasKey("0Score" + levelID) && PlayerPrefs.GetString("0ScoreName" + levelID) == string.Empty)
 		{
 			namefield.Text = "No scores today.";
 		}
@@ -314,8 +314,8 @@ public class LocalHighscore : MonoBehaviour
 		{
 			for(int i = 0; i < HighScoreCount; i++)
 			{
-				if(PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"), levelID))
-					&& PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"ScoreName"), levelID)) != string.Empty)
+				if(PlayerPrefs.HasKey(i + "Score" + levelID)
+					&& PlayerPrefs.GetString(i + "ScoreName" + levelID) != string.Empty)
 				{
 					if(HighLights[i] != 0)
 					{
@@ -327,13 +327,13 @@ public class LocalHighscore : MonoBehaviour
 						scorefield.Text = RuntimeServices.op_Addition(scorefield.Text , Color.white);
 					}
 
-					scorefield.Text = RuntimeServices.op_Addition(scorefield.Text , RuntimeServices.op_Addition(PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"Score"), levelID)), "\n"));
+					scorefield.Text = scorefield.Text + PlayerPrefs.GetInt(i + "Score" + levelID) + "\n";
 
 					// Ranks 10 and up take two digits, so one fewer space keeps the names aligned.
 					if(i >= 9)
-						namefield.Text = RuntimeServices.op_Addition(namefield.Text , RuntimeServices.op_Addition(RuntimeServices.op_Addition(i + 1, ". "), RuntimeServices.op_Addition(PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"ScoreName"), levelID)), "\n")));
+						namefield.Text = namefield.Text + (i + 1) + ". " + PlayerPrefs.GetString(i + "ScoreName" + levelID) + "\n";
 					else
-						namefield.Text = RuntimeServices.op_Addition(namefield.Text , RuntimeServices.op_Addition(RuntimeServices.op_Addition(i + 1, ".   "), RuntimeServices.op_Addition(PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(i,"ScoreName"), levelID)), "\n")));
+						namefield.Text = namefield.Text + (i + 1) + ".   " + PlayerPrefs.GetString(i + "ScoreName" + levelID) + "\n";
 				}	
 			}
 		}
