@@ -186,40 +186,40 @@ public class LocalHighscore : MonoBehaviour
 		// 9, so "Dude" never appears.
 		index = UnityEngine.Random.Range(0, 9);
 
-		string _switch910 = index.ToString();
-		if (_switch910 == "0")
+		string indexText = index.ToString();
+		if (indexText == "0")
 		{
 			return "Lebowski";
 		}
-		else if (_switch910 == "1")
+		else if (indexText == "1")
 		{
 			return "Skunk";
 		}
-		else if (_switch910 == "2")
+		else if (indexText == "2")
 		{
 			return "PinSmasher";
 		}
-		else if (_switch910 == "3")
+		else if (indexText == "3")
 		{
 			return "RollerKid";
 		}
-		else if (_switch910 == "4")
+		else if (indexText == "4")
 		{
 			return "Captain Gutter";
 		}
-		else if (_switch910 == "5")
+		else if (indexText == "5")
 		{
 			return "Badman";
 		}
-		else if (_switch910 == "6")
+		else if (indexText == "6")
 		{
 			return "Jonas";
 		}
-		else if (_switch910 == "7")
+		else if (indexText == "7")
 		{
 			return "Helena";
 		}
-		else if (_switch910 == "8")
+		else if (indexText == "8")
 		{
 			return "Otto";
 		}
@@ -234,40 +234,40 @@ public class LocalHighscore : MonoBehaviour
 	/// </summary>
 	public int GetPresetScore(int index)
 	{
-		string _switch911 = index.ToString();
-		if (_switch911 == "0")
+		string indexText = index.ToString();
+		if (indexText == "0")
 		{
 			return 100;
 		}
-		else if (_switch911 == "1")
+		else if (indexText == "1")
 		{
 			return 90;
 		}
-		else if (_switch911 == "2")
+		else if (indexText == "2")
 		{
 			return 80;
 		}
-		else if (_switch911 == "3")
+		else if (indexText == "3")
 		{
 			return 70;
 		}
-		else if (_switch911 == "4")
+		else if (indexText == "4")
 		{
 			return 60;
 		}
-		else if (_switch911 == "5")
+		else if (indexText == "5")
 		{
 			return 50;
 		}
-		else if (_switch911 == "6")
+		else if (indexText == "6")
 		{
 			return 40;
 		}
-		else if (_switch911 == "7")
+		else if (indexText == "7")
 		{
 			return 30;
 		}
-		else if (_switch911 == "8")
+		else if (indexText == "8")
 		{
 			return 20;
 		}
