@@ -34,14 +34,14 @@ public class Mineshaftevel : UnityEngine.MonoBehaviour
 		{
 			this.CartRolling = true;
 			this.Cart.transform.transform.localPosition = new UnityEngine.Vector3(-315f, 115f, 10f);
-			var num = UnityEngine.Random.Range(0.5f, 1f);
+			var timeFactor = UnityEngine.Random.Range(0.5f, 1f);
 			var hash = new Boo.Lang.Hash();
 			hash.Add("position", new UnityEngine.Vector3(425f, -311f, -47f));
 			hash.Add("delay", 0.1f);
 			hash.Add("islocal", true);
 			// The random factor 0.5 to 1 gives a run of 2 to 4 seconds, for example 0.75 gives 3
 			// seconds.
-			hash.Add("time", 4 * num);
+			hash.Add("time", 4 * timeFactor);
 			hash.Add("easetype", "linear");
 			// iTween calls CartReady by name on oncompletetarget, so renaming that method stops
 			// the cart from ever rolling again.
