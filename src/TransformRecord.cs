@@ -183,7 +183,6 @@ public class TransformRecord : MonoBehaviour {
 	}
 	
 	public virtual void  ReplayRecordingFromIndex ( int pos  ){
-		var self = this;
 		ReplayStartIndex = pos;
 		
 		CancelInvoke("Replay");
@@ -202,7 +201,7 @@ public class TransformRecord : MonoBehaviour {
 		Replaying = true;
 		
 		CancelInvoke ("Replay");
-		self.Replay();
+		Replay();
 		
 	}
 	
