@@ -31,9 +31,6 @@ public virtual void Start(){
 Debug.Log("PowerUp Big Attached");
 BallCtrl = (BallController) GetComponent("BallController");
 	
-	int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
-	string stLastBall =  PlayerPrefs.GetString("User_"+CurrentUser+"stLastBall");
-	
 	Attachment = Instantiate( Resources.Load("Prefabs/Inflator" , typeof(GameObject) ) ,  this.transform.position , Quaternion.identity  )as GameObject; 
 	
 			// Stored so the inflation can be reset in OnDestroy and Replay.

@@ -20,8 +20,6 @@ public class SpawnOnCollision : MonoBehaviour
 			if(collision.relativeVelocity.magnitude >= MinMagnitude)
 			{
 				ContactPoint contact = collision.contacts[0];
-				var rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
-				Vector3 position = contact.point;
 				// Spawned at the first contact point with no rotation.
 				Instantiate(Spawn, contact.point, Quaternion.identity);
 			}
