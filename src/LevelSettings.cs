@@ -46,7 +46,7 @@ public class LevelSettings : MonoBehaviour
         // GetQualityLevel is an index into QualitySettings.names, so the two always refer to the
         // same list.
         string qname = names[i];
-        Debug.Log(RuntimeServices.op_Addition("Quality Level ", qname));
+        Debug.Log("Quality Level " + qname);
     }
 
     /// <summary>

@@ -152,7 +152,7 @@ public class PlayerCard
             else if (BaseCurrentSet == 2)
                 PlayerGameOver = true;
             if (PlayerGameOver)
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player ", PlayerName), " game over."));
+                Debug.Log("Player " + PlayerName + " game over.");
         }
         return PlayerGameOver;
     }
