@@ -17,11 +17,11 @@ public class particleClick : MonoBehaviour
 		{
 			if (exactHit)
 			{
-				var ray = (Camera.main as Camera).ScreenPointToRay(Input.mousePosition);
+				var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit = new RaycastHit();
 				// With exactHit the click must strike this collider within 400 units, not just any
 				// bounds Unity used to send OnMouseDown.
-				if ((((GetComponent(typeof(Collider)) as Collider)).collider as Collider).Raycast(ray, out hit, 400f))
+				if ((GetComponent(typeof(Collider)) as Collider).collider.Raycast(ray, out hit, 400f))
 				{
 					((particle.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter).GetComponent(typeof(MeshFilter)) as MeshFilter).mesh = (GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
 					// The prefab's emitter mesh and scale are overwritten before instantiating, so
