@@ -97,7 +97,7 @@ public class BallController : MonoBehaviour
 		currentTR.DestroyCollider = false;
 		// Saved so ResetBall can undo any scaling applied during a roll.
 		DefaultScale = transform.localScale;
-		if((bool)gameObject.GetComponent("CustomBall")) {
+		if(gameObject.GetComponent("CustomBall")) {
 			CustomBallRef = gameObject.GetComponent("CustomBall") as CustomBall;
 			CustomBallRef.InitCustomBall();
 			CustomBallRef.ScaleParticles(1);
@@ -110,7 +110,7 @@ public class BallController : MonoBehaviour
 			}
 		}
 		CForce = gameObject.GetComponent(typeof(ConstantForce)) as ConstantForce;
-		if((bool)ShadowRef) {
+		if(ShadowRef) {
 			Shadow = Instantiate(ShadowRef, transform.position, Quaternion.identity) as GameObject;
 			Quaternion shadowRotation = Shadow.transform.rotation;
 			// Sets the quaternion components straight rather than through Euler angles, giving (1,

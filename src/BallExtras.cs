@@ -13,7 +13,7 @@ public class BallExtras : MonoBehaviour
 	public void CleanUp() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					Destroy(ExtraObjects[i]);
 				}
 			}
@@ -33,7 +33,7 @@ public class BallExtras : MonoBehaviour
 	public void Hide() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					// Active state is set on each whole effect hierarchy, so children go inactive
 					// along with their root.
 					ExtraObjects[i].SetActiveRecursively(false);
@@ -44,7 +44,7 @@ public class BallExtras : MonoBehaviour
 	public void UnHide() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					ExtraObjects[i].SetActiveRecursively(true);
 				}
 			}
@@ -53,7 +53,7 @@ public class BallExtras : MonoBehaviour
 	public void MatchLayer() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					// Keeps the effects on the ball's layer so they are drawn by the same camera.
 					ExtraObjects[i].layer = gameObject.layer;
 				}
@@ -63,7 +63,7 @@ public class BallExtras : MonoBehaviour
 	public void ScaleParticles(float scale) {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					// Message goes to every child, and one without a receiver is skipped without
 					// error.
 					ExtraObjects[i].BroadcastMessage("ScaleParticleEmitter", scale, SendMessageOptions.DontRequireReceiver);
@@ -77,7 +77,7 @@ public class BallExtras : MonoBehaviour
 	public void ResetParticles() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					ExtraObjects[i].BroadcastMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
 				}
 			}
@@ -86,7 +86,7 @@ public class BallExtras : MonoBehaviour
 	public void TurnOffParticles() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					// SendMessage reaches only the root object of each effect, not its children.
 					ExtraObjects[i].SendMessage("ParticlesTurnOff", SendMessageOptions.DontRequireReceiver);
 				}
@@ -96,7 +96,7 @@ public class BallExtras : MonoBehaviour
 	public void TurnOnParticles() {
 		if(ExtraObjects != null) {
 			for(int i = 0; i < ExtraObjects.Length; i++) {
-				if((bool)ExtraObjects[i]) {
+				if(ExtraObjects[i]) {
 					ExtraObjects[i].SendMessage("ParticlesTurnOn", SendMessageOptions.DontRequireReceiver);
 				}
 			}

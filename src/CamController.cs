@@ -37,7 +37,7 @@ public class CamController : MonoBehaviour
 	{
 		StopAllCams();
 		PrevCam = Camera.main;
-		if ((bool)PrevCam)
+		if (PrevCam)
 		{
 			PrevCam.enabled = false;
 		}
@@ -52,7 +52,7 @@ public class CamController : MonoBehaviour
 		GameObject target = CallbackTarget;
 		string method = CallbackMethod;
 		StopCam();
-		if ((bool)target)
+		if (target)
 		{
 			target.SendMessage(method);
 		}
@@ -68,7 +68,7 @@ public class CamController : MonoBehaviour
 		if (camera.enabled)
 		{
 			camera.enabled = false;
-			if ((bool)PrevCam)
+			if (PrevCam)
 			{
 				PrevCam.enabled = true;
 			}

@@ -64,7 +64,7 @@ public class PlayerController : MonoBehaviour
 		string ballName = PlayerPrefs.GetString("User_" + id + "stLastBall");
 		if (!BowlingBall || ballName != BallName)
 		{
-			if ((bool)BowlingBall)
+			if (BowlingBall)
 			{
 				Destroy(BowlingBall);
 			}
@@ -204,7 +204,7 @@ public class PlayerController : MonoBehaviour
 	{
 		RecordingSet = true;
 		SmoothFollowLocked follow = (SmoothFollowLocked)Camera.main.GetComponent("SmoothFollowLocked");
-		if ((bool)follow)
+		if (follow)
 		{
 			follow.StopFollow(false);
 		}
@@ -224,7 +224,7 @@ public class PlayerController : MonoBehaviour
 	public virtual void TargetFollow(Transform target)
 	{
 		SmoothFollowLocked follow = (SmoothFollowLocked)Camera.main.GetComponent("SmoothFollowLocked");
-		if ((bool)follow)
+		if (follow)
 		{
 			follow.SetTarget(target);
 		}
@@ -233,6 +233,6 @@ public class PlayerController : MonoBehaviour
 	public virtual bool GetTargetFollowLocked()
 	{
 		SmoothFollowLocked follow = (SmoothFollowLocked)Camera.main.GetComponent("SmoothFollowLocked");
-		return (bool)follow && follow.IsLockedOn();
+		return follow && follow.IsLockedOn();
 	}
 }

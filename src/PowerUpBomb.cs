@@ -66,7 +66,7 @@ public class PowerUpBomb : MonoBehaviour
 		}
 		else
 		{
-			if ((bool)this.BallCtrl.AttachmentMaterial)
+			if (this.BallCtrl.AttachmentMaterial)
 			{
 				this.Attachment.renderer.material = this.BallCtrl.AttachmentMaterial;
 			}
@@ -149,13 +149,13 @@ public class PowerUpBomb : MonoBehaviour
 
 	public virtual void DestroyParticles()
 	{
-		if ((bool)this.Particle1)
+		if (this.Particle1)
 		{
 			this.Particle1.particleEmitter.enabled = false;
 			this.Particle1.SetActiveRecursively(false);
 			UnityEngine.Object.Destroy(this.Particle1);
 		}
-		if ((bool)this.Particle2)
+		if (this.Particle2)
 		{
 			this.Particle2.particleEmitter.enabled = false;
 			this.Particle2.SetActiveRecursively(false);
@@ -186,9 +186,9 @@ public class PowerUpBomb : MonoBehaviour
 		for (int i = 0; i < pins.Length; i++)
 		{
 			// Pins found by tag may already be destroyed or lack a rigidbody; those are skipped.
-			if ((bool)pins[i])
+			if (pins[i])
 			{
-				if ((bool)pins[i].rigidbody)
+				if (pins[i].rigidbody)
 				{
 					pins[i].rigidbody.AddExplosionForce(this.explosionPower, position, this.explosionRad, this.explosionLift);
 				}
