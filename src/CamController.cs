@@ -24,16 +24,16 @@ public class CamController : MonoBehaviour
 		CallbackMethod = string.Empty;
 	}
 
-	public virtual void SetCurrentCamera(float frames)
+	public virtual void SetCurrentCamera(float seconds)
 	{
-		SetCurrentCamera(frames, null, string.Empty);
+		SetCurrentCamera(seconds, null, string.Empty);
 	}
 
 	/// <summary>
-	/// Makes this camera the one in use for frames seconds (Length for -1), then sends callbackMethod
+	/// Makes this camera the one in use for the given seconds (Length for -1), then sends callbackMethod
 	/// to callbackTarget. Any other CamController's camera stops first.
 	/// </summary>
-	public virtual void SetCurrentCamera(float frames, GameObject callbackTarget, string callbackMethod)
+	public virtual void SetCurrentCamera(float seconds, GameObject callbackTarget, string callbackMethod)
 	{
 		StopAllCams();
 		PrevCam = Camera.main;
@@ -44,7 +44,7 @@ public class CamController : MonoBehaviour
 		camera.enabled = true;
 		CallbackTarget = callbackTarget;
 		CallbackMethod = callbackMethod;
-		Invoke("EndCam", frames == -1 ? Length : frames);
+		Invoke("EndCam", seconds == -1 ? Length : seconds);
 	}
 
 	public virtual void EndCam()
