@@ -190,15 +190,15 @@ public class BallController : MonoBehaviour
 	/// Launches like fireBall but sets TestBall, which stops all Update processing, so this ball
 	/// never ends a roll by itself.
 	/// </summary>
-	public void testBall(float mag, Vector3 A) {
+	public void testBall(float mag, Vector3 direction) {
 		HorDistance = transform.position.x;
-		float S2 = mag * Speed;
+		float force = mag * Speed;
 		Angle = 0;
 		rigidbody.useGravity = true;
 		rigidbody.isKinematic = false;
 		// Force goes opposite to the given direction and ignores its y part; the size is mag *
 		// Speed, e.g. 0.5 * 50000 = 25000.
-		rigidbody.AddForce(A.x * S2 * -1, 0, A.z * S2 * -1, ForceMode.Acceleration);
+		rigidbody.AddForce(direction.x * force * -1, 0, direction.z * force * -1, ForceMode.Acceleration);
 		TestBall = true;
 	}
 	public void ResetBall() {
@@ -213,7 +213,7 @@ public class BallController : MonoBehaviour
 		InitHit = false;
 		transform.localScale = DefaultScale;
 	}
-	public void fireBall(float mag, Vector3 A) {
+	public void fireBall(float mag, Vector3 direction) {
 		// Fired keeps a second launch out until ResetBall, a gutter or stop-plane hit or a stop on the
 		// lane clears it.
 		if(Fired || !LevelControl || UI_Ball || name != "BowlingBall") {
@@ -225,29 +225,29 @@ public class BallController : MonoBehaviour
 		Fired = true;
 		// Reparented under the level so it moves with the level's transform during the roll.
 		transform.parent = LevelControl.transform;
-		float S1 = mag * Speed;
+		float force = mag * Speed;
 		Angle = 0;
 		// Removes mouse following so the player's input no longer moves the launched ball.
 		Destroy(gameObject.GetComponent("FollowMouse"));
 		rigidbody.useGravity = true;
 		rigidbody.isKinematic = false;
 		CamWidth = Screen.width / 2f;
-		rigidbody.AddForce(A.x * S1 * -1, 0, A.z * S1 * -1, ForceMode.Acceleration);
+		rigidbody.AddForce(direction.x * force * -1, 0, direction.z * force * -1, ForceMode.Acceleration);
 	}
-	public void spinBall(float T) {
+	public void spinBall(float curve) {
 		if(UI_Ball || !LevelControl || name != "BowlingBall") {
 			return;
 		}
 		// Only the sign picks the left or right display; zero changes neither but still sets
 		// GPSpinFactor to 0.
-		if(T < 0) {
+		if(curve < 0) {
 			LevelControl.ScaleLeft();
 		}
-		else if(T > 0) {
+		else if(curve > 0) {
 			LevelControl.ScaleRight();
 		}
-		LevelControl.GPSpinFactor = Mathf.Abs(T);
-		rigidbody.AddTorque(0, 0, T * Spin * SysSpin, ForceMode.Acceleration);
+		LevelControl.GPSpinFactor = Mathf.Abs(curve);
+		rigidbody.AddTorque(0, 0, curve * Spin * SysSpin, ForceMode.Acceleration);
 	}
 	public void Replay() {
 		enabled = true;
@@ -315,11 +315,11 @@ public class BallController : MonoBehaviour
 		}
 		if(Fired && PlayedContact && CasualMode) {
 			float D = 1;
-			float TS;
+			float tiltForce;
 			// With the iPhone tilted, acceleration.y of 0.5 at 60 fps gives 0.0167 * 400 * 0.5 ≈
 			// 3.3 units/s of x velocity per frame.
-			TS = Time.deltaTime * IOSTurnScale * D * iPhoneInput.acceleration.y;
-gameObject.rigidbody.AddForce(TS, 0, 0, ForceMode.VelocityChange);
+			tiltForce = Time.deltaTime * IOSTurnScale * D * iPhoneInput.acceleration.y;
+gameObject.rigidbody.AddForce(tiltForce, 0, 0, ForceMode.VelocityChange);
 		}
 	}
 	public void LateUpdate() {
