@@ -86,30 +86,30 @@ public class PlayerCard
         Sets.Add(iscore);
         // CurrentSet is the index of this ball in Sets, which must stay in step with Sets.Count -
         // 1.
-        var tieState = FrameData[CurrentFrame].AddScoreSet(CurrentSet);
+        var frameState = FrameData[CurrentFrame].AddScoreSet(CurrentSet);
         CurrentSet++;
         BaseCurrentSet++;
-        if (tieState != "Continue")
+        if (frameState != "Continue")
         {
-            if (tieState == "FrameOver")
+            if (frameState == "FrameOver")
                 OpenFrameStreak++;
             else
                 OpenFrameStreak = 0;
-            if (tieState == "Strike" || tieState == "Spare")
+            if (frameState == "Strike" || frameState == "Spare")
                 NonOpenFrameStreak++;
             else
                 NonOpenFrameStreak = 0;
         }
-        if (tieState == "Strike")
+        if (frameState == "Strike")
             StrikeStreak++;
-        else if (tieState != "Continue")
+        else if (frameState != "Continue")
             StrikeStreak = 0;
         if (iscore == 0)
             MissStreak++;
         else
             MissStreak = 0;
         UpdateAllFrames();
-        return tieState;
+        return frameState;
     }
     
     /// <summary>
