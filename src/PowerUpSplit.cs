@@ -181,9 +181,6 @@ int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
 	}
 	
 	public virtual void FinishSlice() {
-		 // once is always true, so these comparisons test firstSlice and GetTargetFollowLocked
-		 // against true.
-		 bool once = true;
 		 Instantiate(Resources.Load("Prefabs/FX_Slice_Flash" , typeof(GameObject)), transform.position, Quaternion.identity);
 		 Split = true;
 		 gameObject.BroadcastMessage("Hide" , SendMessageOptions.DontRequireReceiver);
@@ -201,7 +198,7 @@ int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
 		 
 		// Physics is handed to the copies only on the first slice; a replay reuses the stored
 		// transforms instead.
-		if(firstSlice != once){
+		if(!firstSlice){
 		 
 		 	Ball1.rigidbody.useGravity = true;
 	    	Ball2.rigidbody.useGravity = true;
@@ -224,7 +221,7 @@ int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
 			((Rigidbody) Ball2.GetComponent(typeof(Rigidbody))).rigidbody.velocity = new Vector3(15 , 0 , BallCtrl.rigidbody.velocity.z);
 			((Rigidbody) Ball3.GetComponent(typeof(Rigidbody))).rigidbody.velocity = new Vector3(0 , 0 , BallCtrl.rigidbody.velocity.z);
 			// The camera follows the middle ball only if follow was already locked.
-			if(BallCtrl.Player.GetTargetFollowLocked()==once)
+			if(BallCtrl.Player.GetTargetFollowLocked())
 				BallCtrl.Player.TargetFollow(Ball3.transform);
 			firstSlice = true;
 		}
