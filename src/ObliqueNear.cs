@@ -41,9 +41,9 @@ public class ObliqueNear : MonoBehaviour
         Vector3 normal = modelview.MultiplyVector(-Vector3.up);
         normal.Normalize();
         // plane[0]*x+plane[1]*y+plane[2]*z+plane[3]*1 = 0
-        Vector4 planet = normal;
-        planet.w = -Vector3.Dot(normal, point);
+        Vector4 clipPlane = normal;
+        clipPlane.w = -Vector3.Dot(normal, point);
 
-        camera.projectionMatrix = CalculateObliqueMatrix(projection, planet);
+        camera.projectionMatrix = CalculateObliqueMatrix(projection, clipPlane);
     }
 }
