@@ -60,12 +60,12 @@ public class LevelSettings : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
         while (enumerator.MoveNext())
         {
-            object obj2 = enumerator.Current;
-            if(!(obj2 is Transform))
-            	obj2 = RuntimeServices.Coerce(obj2, typeof(Transform));
+            object current = enumerator.Current;
+            if(!(current is Transform))
+            	current = RuntimeServices.Coerce(current, typeof(Transform));
             // Children of a Transform enumerate as Transforms, so the coercion should not be
             // needed in practice.
-            Transform child = (Transform) obj2;
+            Transform child = (Transform) current;
             SetLayerRecursively(child.gameObject, newLayer);
             UnityRuntimeServices.Update(enumerator, child);
         }

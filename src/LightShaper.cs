@@ -54,11 +54,11 @@ public class LightShaper : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Group.transform);
         while (enumerator.MoveNext())
         {
-            object obj = enumerator.Current;
-            if(!(obj is Transform))
-            	obj = RuntimeServices.Coerce(obj, typeof(Transform));
-            Transform childTransform = (Transform) obj;
-            UnityRuntimeServices.Update(enumerator, obj);
+            object current = enumerator.Current;
+            if(!(current is Transform))
+            	current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform childTransform = (Transform) current;
+            UnityRuntimeServices.Update(enumerator, current);
 
             print(childTransform.gameObject);
             Lights[count] = childTransform.gameObject;
