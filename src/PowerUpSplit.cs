@@ -240,7 +240,7 @@ int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
 	    if(Input.GetMouseButton(0)) // WHEN THE USER CLICKS !!!!!!!!!!!!!!!!!!
 	    {
 	        EffectTime = Time.time;
-	        Explosion( );
+	        UsePowerUp( );
 	        DoEffect( );
 	        effectDone = true;
 	    }
@@ -281,7 +281,7 @@ int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
 	}
 	
 	// Powerup Used
-	public virtual void Explosion() {
+	public virtual void UsePowerUp() {
 		// Three balls are now in play for the player.
 		BallCtrl.Player.InPlayBalls = 3;
 		BallCtrl.StopSpinCalc();

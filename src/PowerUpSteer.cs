@@ -116,7 +116,7 @@ BallCtrl = (BallController) GetComponent("BallController");
 	    if(Input.GetMouseButton(0)) // WHEN THE USER CLICKS !!!!!!!!!!!!!!!!!!
 	    {
 	        EffectTime = Time.time;
-	        Explosion( );
+	        UsePowerUp( );
 	        DoEffect( );
 	        effectDone = true;
 	    }
@@ -146,7 +146,7 @@ BallCtrl = (BallController) GetComponent("BallController");
 	}
 	
 	// Powerup Used
-	public virtual void Explosion() {
+	public virtual void UsePowerUp() {
 		int uses = PlayerPrefs.GetInt("PowerUpSteer");
 		// The stored count is clamped so it never goes below zero.
 		PlayerPrefs.SetInt("PowerUpSteer" ,uses - 1 < 0 ? 0: uses - 1);
