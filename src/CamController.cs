@@ -20,31 +20,31 @@ public class CamController : MonoBehaviour
 
 	public CamController()
 	{
-		Length = (float)5;
+		Length = 5;
 		CallbackMethod = string.Empty;
 	}
 
-	public virtual void SetCurrentCamera(float frames)
+	public virtual void SetCurrentCamera(float seconds)
 	{
-		SetCurrentCamera(frames, null, string.Empty);
+		SetCurrentCamera(seconds, null, string.Empty);
 	}
 
 	/// <summary>
-	/// Makes this camera the one in use for frames seconds (Length for -1), then sends callbackMethod
+	/// Makes this camera the one in use for the given seconds (Length for -1), then sends callbackMethod
 	/// to callbackTarget. Any other CamController's camera stops first.
 	/// </summary>
-	public virtual void SetCurrentCamera(float frames, GameObject callbackTarget, string callbackMethod)
+	public virtual void SetCurrentCamera(float seconds, GameObject callbackTarget, string callbackMethod)
 	{
 		StopAllCams();
 		PrevCam = Camera.main;
-		if ((bool)PrevCam)
+		if (PrevCam)
 		{
-			((Behaviour)PrevCam).enabled = false;
+			PrevCam.enabled = false;
 		}
-		((Behaviour)((Component)this).camera).enabled = true;
+		camera.enabled = true;
 		CallbackTarget = callbackTarget;
 		CallbackMethod = callbackMethod;
-		Invoke("EndCam", frames == (float)-1 ? Length : frames);
+		Invoke("EndCam", seconds == -1 ? Length : seconds);
 	}
 
 	public virtual void EndCam()
@@ -52,7 +52,7 @@ public class CamController : MonoBehaviour
 		GameObject target = CallbackTarget;
 		string method = CallbackMethod;
 		StopCam();
-		if ((bool)target)
+		if (target)
 		{
 			target.SendMessage(method);
 		}
@@ -65,12 +65,12 @@ public class CamController : MonoBehaviour
 	{
 		CancelInvoke("EndCam");
 		CallbackTarget = null;
-		if (((Behaviour)((Component)this).camera).enabled)
+		if (camera.enabled)
 		{
-			((Behaviour)((Component)this).camera).enabled = false;
-			if ((bool)PrevCam)
+			camera.enabled = false;
+			if (PrevCam)
 			{
-				((Behaviour)PrevCam).enabled = true;
+				PrevCam.enabled = true;
 			}
 		}
 	}

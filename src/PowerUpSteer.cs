@@ -31,9 +31,6 @@ public virtual void Start(){
 Debug.Log("PowerUp Big Attached");
 BallCtrl = (BallController) GetComponent("BallController");
 	
-	int CurrentUser = PlayerPrefs.GetInt("CurrentPlayer");
-	string stLastBall =  PlayerPrefs.GetString("User_"+CurrentUser+"stLastBall");
-	
 	Attachment = Instantiate( Resources.Load("Prefabs/Inflator" , typeof(GameObject) ) ,  this.transform.position , Quaternion.identity  )as GameObject; 
 	
 			// Stored so the inflation can be reset in OnDestroy and Replay.
@@ -119,7 +116,7 @@ BallCtrl = (BallController) GetComponent("BallController");
 	    if(Input.GetMouseButton(0)) // WHEN THE USER CLICKS !!!!!!!!!!!!!!!!!!
 	    {
 	        EffectTime = Time.time;
-	        Explosion( );
+	        UsePowerUp( );
 	        DoEffect( );
 	        effectDone = true;
 	    }
@@ -149,7 +146,7 @@ BallCtrl = (BallController) GetComponent("BallController");
 	}
 	
 	// Powerup Used
-	public virtual void Explosion() {
+	public virtual void UsePowerUp() {
 		int uses = PlayerPrefs.GetInt("PowerUpSteer");
 		// The stored count is clamped so it never goes below zero.
 		PlayerPrefs.SetInt("PowerUpSteer" ,uses - 1 < 0 ? 0: uses - 1);
