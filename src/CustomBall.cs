@@ -241,7 +241,7 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator InitCamDecalTexture(MonoBehaviour behaviour, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("InitCamDecal ", i), " "), behaviour));
+		Debug.Log(RuntimeServices.op_Addition("InitCamDecal " + i + " ", behaviour));
 		if ((bool)behaviour)
 		{
 			LoadCamDecal(behaviour, i);
@@ -251,7 +251,7 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator InitCamMainTexture(MonoBehaviour behaviour, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("InitCamTextures ", i), " "), behaviour));
+		Debug.Log(RuntimeServices.op_Addition("InitCamTextures " + i + " ", behaviour));
 		if ((bool)behaviour)
 		{
 			LoadCamTexture(behaviour, i);
@@ -275,7 +275,7 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator DebugCamTexture(MonoBehaviour behaviour, string path, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition("DebugCamTexture ", i));
+		Debug.Log("DebugCamTexture " + i);
 		switch (i)
 		{
 			case 1:
@@ -302,9 +302,9 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator LoadCamTexture(MonoBehaviour behaviour, int i)
 	{
-		string text = RuntimeServices.op_Addition("TextureSlot_", i - 1);
+		string text = "TextureSlot_" + (i - 1);
 		string path = PlayerPrefs.GetString(text);
-		string path2 = RuntimeServices.op_Addition("file://", path);
+		string path2 = "file://" + path;
 		switch (i)
 		{
 			case 1:
@@ -335,11 +335,11 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public static IEnumerator LoadCamDecal(MonoBehaviour behaviour, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("LoadCamDecal ", i), " "), behaviour));
-		string text = RuntimeServices.op_Addition("DecalSlot_", i - 1);
+		Debug.Log(RuntimeServices.op_Addition("LoadCamDecal " + i + " ", behaviour));
+		string text = "DecalSlot_" + (i - 1);
 		string path = PlayerPrefs.GetString(text);
-		string text2 = RuntimeServices.op_Addition("file://", path);
-		Debug.Log(RuntimeServices.op_Addition("path : ", text2));
+		string text2 = "file://" + path;
+		Debug.Log("path : " + text2);
 		switch (i)
 		{
 			case 1:
@@ -536,7 +536,7 @@ public class CustomBall : MonoBehaviour
 
 	public static void initFailed(string error)
 	{
-		Debug.Log(RuntimeServices.op_Addition("textureLoadFailed: ", error));
+		Debug.Log("textureLoadFailed: " + error);
 	}
 
 	public virtual void Awake()
@@ -551,46 +551,46 @@ public class CustomBall : MonoBehaviour
 	public virtual void InitCustomBall()
 	{
 		FXExtras = base.GetComponent("BallExtras") as BallExtras;
-		CustomName = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Name"), CustomName);
-		Speed = UnityBuiltins.parseInt(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Speed"), RuntimeServices.op_Addition(Speed, string.Empty)));
-		Spin = UnityBuiltins.parseInt(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Spin"), RuntimeServices.op_Addition(Spin, string.Empty)));
-		Bouncy = UnityBuiltins.parseInt(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Bouncy"), RuntimeServices.op_Addition(Bouncy, string.Empty)));
-		MainResource = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "MainResource"), MainResource);
-		MainRepeat = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "MainRepeat"), MainRepeat);
-		MainTex = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainTex"), MainTex);
-		MainSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainSpec"), RuntimeServices.op_Addition(MainSpec, string.Empty)));
-		MainReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainReflection"), RuntimeServices.op_Addition(MainReflection, string.Empty)));
-		MainTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainTileX"), RuntimeServices.op_Addition(MainTile.x, string.Empty)));
-		MainTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainTileY"), RuntimeServices.op_Addition(MainTile.y, string.Empty)));
-		MainOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainOffsetX"), RuntimeServices.op_Addition(MainOffset.x, string.Empty)));
-		MainOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainOffsetY"), RuntimeServices.op_Addition(MainOffset.y, string.Empty)));
-		MainColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainColorR"), RuntimeServices.op_Addition(MainColor.r, string.Empty)));
-		MainColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainColorG"), RuntimeServices.op_Addition(MainColor.g, string.Empty)));
-		MainColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainColorB"), RuntimeServices.op_Addition(MainColor.b, string.Empty)));
-		Bling = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Bling"), Bling);
-		FX = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "FX"), FX);
-		DecalResource = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "DecalResource"), DecalResource);
-		DecalRepeat = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "DecalRepeat"), DecalRepeat);
-		DecalTex = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalTex"), DecalTex);
-		DecalMask = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalMask"), DecalMask);
-		DecalSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalSpec"), RuntimeServices.op_Addition(DecalSpec, string.Empty)));
-		DecalAlpha = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalAlpha"), RuntimeServices.op_Addition(DecalAlpha, string.Empty)));
-		DecalReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalReflection"), RuntimeServices.op_Addition(DecalReflection, string.Empty)));
-		DecalTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalTileX"), RuntimeServices.op_Addition(DecalTile.x, string.Empty)));
-		DecalTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalTileY"), RuntimeServices.op_Addition(DecalTile.y, string.Empty)));
-		DecalOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalOffsetX"), RuntimeServices.op_Addition(DecalOffset.x, string.Empty)));
-		DecalOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalOffsetY"), RuntimeServices.op_Addition(DecalOffset.y, string.Empty)));
-		DecalMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetX"), RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty)));
-		DecalMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetY"), RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty)));
-		DecalRepeatTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileX"), RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty)));
-		DecalRepeatTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileY"), RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty)));
-		DecalRepeatOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetX"), RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty)));
-		DecalRepeatOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetY"), RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty)));
-		DecalRepeatMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetX"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty)));
-		DecalRepeatMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetY"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty)));
-		DecalColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalColorR"), RuntimeServices.op_Addition(DecalColor.r, string.Empty)));
-		DecalColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalColorG"), RuntimeServices.op_Addition(DecalColor.g, string.Empty)));
-		DecalColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalColorB"), RuntimeServices.op_Addition(DecalColor.b, string.Empty)));
+		CustomName = PlayerPrefs.GetString(BallID + "Name", CustomName);
+		Speed = UnityBuiltins.parseInt(PlayerPrefs.GetString(BallID + "Speed", Speed + string.Empty));
+		Spin = UnityBuiltins.parseInt(PlayerPrefs.GetString(BallID + "Spin", Spin + string.Empty));
+		Bouncy = UnityBuiltins.parseInt(PlayerPrefs.GetString(BallID + "Bouncy", Bouncy + string.Empty));
+		MainResource = PlayerPrefs.GetInt(BallID + "MainResource", MainResource);
+		MainRepeat = PlayerPrefs.GetInt(BallID + "MainRepeat", MainRepeat);
+		MainTex = PlayerPrefs.GetString(BallID + "MainTex", MainTex);
+		MainSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainSpec", RuntimeServices.op_Addition(MainSpec, string.Empty)));
+		MainReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainReflection", RuntimeServices.op_Addition(MainReflection, string.Empty)));
+		MainTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainTileX", RuntimeServices.op_Addition(MainTile.x, string.Empty)));
+		MainTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainTileY", RuntimeServices.op_Addition(MainTile.y, string.Empty)));
+		MainOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainOffsetX", RuntimeServices.op_Addition(MainOffset.x, string.Empty)));
+		MainOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainOffsetY", RuntimeServices.op_Addition(MainOffset.y, string.Empty)));
+		MainColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainColorR", RuntimeServices.op_Addition(MainColor.r, string.Empty)));
+		MainColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainColorG", RuntimeServices.op_Addition(MainColor.g, string.Empty)));
+		MainColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainColorB", RuntimeServices.op_Addition(MainColor.b, string.Empty)));
+		Bling = PlayerPrefs.GetString(BallID + "Bling", Bling);
+		FX = PlayerPrefs.GetString(BallID + "FX", FX);
+		DecalResource = PlayerPrefs.GetInt(BallID + "DecalResource", DecalResource);
+		DecalRepeat = PlayerPrefs.GetInt(BallID + "DecalRepeat", DecalRepeat);
+		DecalTex = PlayerPrefs.GetString(BallID + "DecalTex", DecalTex);
+		DecalMask = PlayerPrefs.GetString(BallID + "DecalMask", DecalMask);
+		DecalSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalSpec", RuntimeServices.op_Addition(DecalSpec, string.Empty)));
+		DecalAlpha = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalAlpha", RuntimeServices.op_Addition(DecalAlpha, string.Empty)));
+		DecalReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalReflection", RuntimeServices.op_Addition(DecalReflection, string.Empty)));
+		DecalTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalTileX", RuntimeServices.op_Addition(DecalTile.x, string.Empty)));
+		DecalTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalTileY", RuntimeServices.op_Addition(DecalTile.y, string.Empty)));
+		DecalOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalOffsetX", RuntimeServices.op_Addition(DecalOffset.x, string.Empty)));
+		DecalOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalOffsetY", RuntimeServices.op_Addition(DecalOffset.y, string.Empty)));
+		DecalMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalMaskOffsetX", RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty)));
+		DecalMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalMaskOffsetY", RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty)));
+		DecalRepeatTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatTileX", RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty)));
+		DecalRepeatTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatTileY", RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty)));
+		DecalRepeatOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatOffsetX", RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty)));
+		DecalRepeatOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatOffsetY", RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty)));
+		DecalRepeatMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatMaskOffsetX", RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty)));
+		DecalRepeatMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatMaskOffsetY", RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty)));
+		DecalColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalColorR", RuntimeServices.op_Addition(DecalColor.r, string.Empty)));
+		DecalColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalColorG", RuntimeServices.op_Addition(DecalColor.g, string.Empty)));
+		DecalColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalColorB", RuntimeServices.op_Addition(DecalColor.b, string.Empty)));
 		// The loaded state becomes the undo point for ResetCustomBall before the materials are
 		// rebuilt.
 		SaveToTemp();
@@ -646,7 +646,7 @@ public class CustomBall : MonoBehaviour
 				base.renderer.materials[1].mainTexture = null;
 				// Choosing no texture also clears this ball's stored photo path. Otherwise a later
 				// switch back to a photo would reload the old one.
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex), string.Empty);
+				PlayerPrefs.SetString("TextureSlot_" + BallIDIndex, string.Empty);
 			}
 			else
 			{
@@ -659,16 +659,16 @@ public class CustomBall : MonoBehaviour
 		{
 			base.renderer.materials[1].mainTexture = TextureSlots[BallIDIndex];
 		}
-		else if (PlayerPrefs.GetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex)) == string.Empty)
+		else if (PlayerPrefs.GetString("TextureSlot_" + BallIDIndex) == string.Empty)
 		{
 			MainResource = 0;
 			MainTex = "None";
 			base.renderer.materials[1].mainTexture = null;
-			PlayerPrefs.SetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex), string.Empty);
+			PlayerPrefs.SetString("TextureSlot_" + BallIDIndex, string.Empty);
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(BallIDIndex, " "), PlayerPrefs.GetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex))));
+			Debug.Log(BallIDIndex + " " + PlayerPrefs.GetString("TextureSlot_" + BallIDIndex));
 			// Set before the coroutine starts, so LoadTextureSlot knows which ball to repaint when
 			// the download finishes.
 			CurrentContext = this;
@@ -927,7 +927,7 @@ public class CustomBall : MonoBehaviour
 			if (DecalTex == "None")
 			{
 				base.renderer.materials[0].mainTexture = null;
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("DecalSlot_", BallIDIndex), string.Empty);
+				PlayerPrefs.SetString("DecalSlot_" + BallIDIndex, string.Empty);
 			}
 			else
 			{
@@ -938,7 +938,7 @@ public class CustomBall : MonoBehaviour
 		{
 			base.renderer.materials[0].mainTexture = DecalSlots[BallIDIndex];
 		}
-		else if (PlayerPrefs.GetString(RuntimeServices.op_Addition("DecalSlot_", BallIDIndex)) == string.Empty)
+		else if (PlayerPrefs.GetString("DecalSlot_" + BallIDIndex) == string.Empty)
 		{
 			DecalResource = 0;
 			DecalTex = "None";
@@ -1102,10 +1102,10 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void DoFirstTimeCheck()
 	{
-		if (!PlayerPrefs.HasKey(RuntimeServices.op_Addition(BallID, "CustomInit1")))
+		if (!PlayerPrefs.HasKey(BallID + "CustomInit1"))
 		{
 			SaveCustomBall();
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "CustomInit1"), 1);
+			PlayerPrefs.SetInt(BallID + "CustomInit1", 1);
 		}
 	}
 
@@ -1139,48 +1139,48 @@ public class CustomBall : MonoBehaviour
 	public virtual void SaveCustomBall()
 	{
 		Debug.Log("Save Ball Settings");
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Name"), CustomName);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Speed"), RuntimeServices.op_Addition(Speed, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Spin"), RuntimeServices.op_Addition(Spin, string.Empty));
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "MainResource"), MainResource);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "MainRepeat"), MainRepeat);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "DecalRepeat"), DecalRepeat);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainTex"), MainTex);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainSpec"), RuntimeServices.op_Addition(MainSpec, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainReflection"), RuntimeServices.op_Addition(MainReflection, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainTileX"), RuntimeServices.op_Addition(MainTile.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainTileY"), RuntimeServices.op_Addition(MainTile.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainOffsetX"), RuntimeServices.op_Addition(MainOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainOffsetY"), RuntimeServices.op_Addition(MainOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainColorR"), RuntimeServices.op_Addition(MainColor.r, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainColorG"), RuntimeServices.op_Addition(MainColor.g, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainColorB"), RuntimeServices.op_Addition(MainColor.b, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Bling"), Bling);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "FX"), FX);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Bouncy"), RuntimeServices.op_Addition(Bouncy, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Speed"), RuntimeServices.op_Addition(Speed, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Spin"), RuntimeServices.op_Addition(Spin, string.Empty));
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "DecalResource"), DecalResource);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalMask"), RuntimeServices.op_Addition(DecalMask, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalTex"), RuntimeServices.op_Addition(DecalTex, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalSpec"), RuntimeServices.op_Addition(DecalSpec, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalAlpha"), RuntimeServices.op_Addition(DecalAlpha, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalReflection"), RuntimeServices.op_Addition(DecalReflection, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalTileX"), RuntimeServices.op_Addition(DecalTile.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalTileY"), RuntimeServices.op_Addition(DecalTile.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalOffsetX"), RuntimeServices.op_Addition(DecalOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalOffsetY"), RuntimeServices.op_Addition(DecalOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetX"), RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetY"), RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileX"), RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileY"), RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetX"), RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetY"), RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetX"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetY"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalColorR"), RuntimeServices.op_Addition(DecalColor.r, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalColorG"), RuntimeServices.op_Addition(DecalColor.g, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalColorB"), RuntimeServices.op_Addition(DecalColor.b, string.Empty));
+		PlayerPrefs.SetString(BallID + "Name", CustomName);
+		PlayerPrefs.SetString(BallID + "Speed", Speed + string.Empty);
+		PlayerPrefs.SetString(BallID + "Spin", Spin + string.Empty);
+		PlayerPrefs.SetInt(BallID + "MainResource", MainResource);
+		PlayerPrefs.SetInt(BallID + "MainRepeat", MainRepeat);
+		PlayerPrefs.SetInt(BallID + "DecalRepeat", DecalRepeat);
+		PlayerPrefs.SetString(BallID + "MainTex", MainTex);
+		PlayerPrefs.SetString(BallID + "MainSpec", RuntimeServices.op_Addition(MainSpec, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainReflection", RuntimeServices.op_Addition(MainReflection, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainTileX", RuntimeServices.op_Addition(MainTile.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainTileY", RuntimeServices.op_Addition(MainTile.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainOffsetX", RuntimeServices.op_Addition(MainOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainOffsetY", RuntimeServices.op_Addition(MainOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainColorR", RuntimeServices.op_Addition(MainColor.r, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainColorG", RuntimeServices.op_Addition(MainColor.g, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainColorB", RuntimeServices.op_Addition(MainColor.b, string.Empty));
+		PlayerPrefs.SetString(BallID + "Bling", Bling);
+		PlayerPrefs.SetString(BallID + "FX", FX);
+		PlayerPrefs.SetString(BallID + "Bouncy", Bouncy + string.Empty);
+		PlayerPrefs.SetString(BallID + "Speed", Speed + string.Empty);
+		PlayerPrefs.SetString(BallID + "Spin", Spin + string.Empty);
+		PlayerPrefs.SetInt(BallID + "DecalResource", DecalResource);
+		PlayerPrefs.SetString(BallID + "DecalMask", DecalMask + string.Empty);
+		PlayerPrefs.SetString(BallID + "DecalTex", DecalTex + string.Empty);
+		PlayerPrefs.SetString(BallID + "DecalSpec", RuntimeServices.op_Addition(DecalSpec, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalAlpha", RuntimeServices.op_Addition(DecalAlpha, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalReflection", RuntimeServices.op_Addition(DecalReflection, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalTileX", RuntimeServices.op_Addition(DecalTile.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalTileY", RuntimeServices.op_Addition(DecalTile.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalOffsetX", RuntimeServices.op_Addition(DecalOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalOffsetY", RuntimeServices.op_Addition(DecalOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalMaskOffsetX", RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalMaskOffsetY", RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatTileX", RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatTileY", RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatOffsetX", RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatOffsetY", RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatMaskOffsetX", RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatMaskOffsetY", RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalColorR", RuntimeServices.op_Addition(DecalColor.r, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalColorG", RuntimeServices.op_Addition(DecalColor.g, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalColorB", RuntimeServices.op_Addition(DecalColor.b, string.Empty));
 		// A successful save also moves the undo point, so a later reset returns to the saved
 		// state.
 		TempCustomName = CustomName;
