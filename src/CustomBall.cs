@@ -147,7 +147,7 @@ public class CustomBall : MonoBehaviour
 
 	private PositionConstraint BlingPS;
 
-	private PositionConstraint PS;
+	private PositionConstraint FXPS;
 
 	/// <summary>
 	/// The defaults here are used wherever a ball has no saved PlayerPrefs entry.
@@ -302,28 +302,28 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator LoadCamTexture(MonoBehaviour behaviour, int i)
 	{
-		string text = "TextureSlot_" + (i - 1);
-		string path = PlayerPrefs.GetString(text);
-		string path2 = "file://" + path;
+		string key = "TextureSlot_" + (i - 1);
+		string path = PlayerPrefs.GetString(key);
+		string url = "file://" + path;
 		switch (i)
 		{
 			case 1:
-				behaviour.StartCoroutine(initTextureLoaded1(path2));
+				behaviour.StartCoroutine(initTextureLoaded1(url));
 				break;
 			case 2:
-				behaviour.StartCoroutine(initTextureLoaded2(path2));
+				behaviour.StartCoroutine(initTextureLoaded2(url));
 				break;
 			case 3:
-				behaviour.StartCoroutine(initTextureLoaded3(path2));
+				behaviour.StartCoroutine(initTextureLoaded3(url));
 				break;
 			case 4:
-				behaviour.StartCoroutine(initTextureLoaded4(path2));
+				behaviour.StartCoroutine(initTextureLoaded4(url));
 				break;
 			case 5:
-				behaviour.StartCoroutine(initTextureLoaded5(path2));
+				behaviour.StartCoroutine(initTextureLoaded5(url));
 				break;
 			case 6:
-				behaviour.StartCoroutine(initTextureLoaded6(path2));
+				behaviour.StartCoroutine(initTextureLoaded6(url));
 				break;
 		}
 		return UnityRuntimeServices.EmptyEnumerator;
@@ -336,29 +336,29 @@ public class CustomBall : MonoBehaviour
 	public static IEnumerator LoadCamDecal(MonoBehaviour behaviour, int i)
 	{
 		Debug.Log(RuntimeServices.op_Addition("LoadCamDecal " + i + " ", behaviour));
-		string text = "DecalSlot_" + (i - 1);
-		string path = PlayerPrefs.GetString(text);
-		string text2 = "file://" + path;
-		Debug.Log("path : " + text2);
+		string key = "DecalSlot_" + (i - 1);
+		string path = PlayerPrefs.GetString(key);
+		string url = "file://" + path;
+		Debug.Log("path : " + url);
 		switch (i)
 		{
 			case 1:
-				behaviour.StartCoroutine(initDecalLoaded1(text2));
+				behaviour.StartCoroutine(initDecalLoaded1(url));
 				break;
 			case 2:
-				behaviour.StartCoroutine(initDecalLoaded2(text2));
+				behaviour.StartCoroutine(initDecalLoaded2(url));
 				break;
 			case 3:
-				behaviour.StartCoroutine(initDecalLoaded3(text2));
+				behaviour.StartCoroutine(initDecalLoaded3(url));
 				break;
 			case 4:
-				behaviour.StartCoroutine(initDecalLoaded4(text2));
+				behaviour.StartCoroutine(initDecalLoaded4(url));
 				break;
 			case 5:
-				behaviour.StartCoroutine(initDecalLoaded5(text2));
+				behaviour.StartCoroutine(initDecalLoaded5(url));
 				break;
 			case 6:
-				behaviour.StartCoroutine(initDecalLoaded6(text2));
+				behaviour.StartCoroutine(initDecalLoaded6(url));
 				break;
 		}
 		return UnityRuntimeServices.EmptyEnumerator;
@@ -744,7 +744,7 @@ public class CustomBall : MonoBehaviour
 			UnityEngine.Object.Destroy(FXExtras.ExtraObjects[0]);
 			FXExtras.ExtraObjects[0] = null;
 		}
-		Vector3 vector = default(Vector3);
+		Vector3 worldScale = default(Vector3);
 		// Both "None" and an empty string mean no effect.
 		if (FXExtras.ExtraObjects[0] == null && FX != "None" && FX != string.Empty)
 		{
@@ -753,25 +753,25 @@ public class CustomBall : MonoBehaviour
 			// every axis. The method returns early, so the parenting below is skipped for them.
 			if ((bool)FXExtras.ExtraObjects[0].GetComponent("PositionConstraint"))
 			{
-				PS = FXExtras.ExtraObjects[0].GetComponent("PositionConstraint") as PositionConstraint;
-				Vector3 localScale = PS.gameObject.transform.localScale;
+				FXPS = FXExtras.ExtraObjects[0].GetComponent("PositionConstraint") as PositionConstraint;
+				Vector3 localScale = FXPS.gameObject.transform.localScale;
 				localScale.x = 32f;
-				PS.gameObject.transform.localScale = localScale;
-				Vector3 localScale2 = PS.gameObject.transform.localScale;
+				FXPS.gameObject.transform.localScale = localScale;
+				Vector3 localScale2 = FXPS.gameObject.transform.localScale;
 				localScale2.y = 32f;
-				PS.gameObject.transform.localScale = localScale2;
-				Vector3 localScale3 = PS.gameObject.transform.localScale;
+				FXPS.gameObject.transform.localScale = localScale2;
+				Vector3 localScale3 = FXPS.gameObject.transform.localScale;
 				localScale3.z = 32f;
-				PS.gameObject.transform.localScale = localScale3;
+				FXPS.gameObject.transform.localScale = localScale3;
 				return;
 			}
 			// The world scale is captured before reparenting and written back as localScale
 			// afterwards. This keeps the prefab's authored size when it becomes a child of the
 			// ball.
-			vector = FXExtras.ExtraObjects[0].transform.lossyScale;
+			worldScale = FXExtras.ExtraObjects[0].transform.lossyScale;
 			// The original rotation is saved here and restored after reparenting. Its x, y and z
 			// are zeroed in the meantime.
-			Quaternion localRotation = FXExtras.ExtraObjects[0].transform.localRotation;
+			Quaternion originalRotation = FXExtras.ExtraObjects[0].transform.localRotation;
 			Quaternion localRotation2 = FXExtras.ExtraObjects[0].transform.localRotation;
 			localRotation2.x = 0f;
 			FXExtras.ExtraObjects[0].transform.localRotation = localRotation2;
@@ -782,9 +782,9 @@ public class CustomBall : MonoBehaviour
 			localRotation4.z = 0f;
 			FXExtras.ExtraObjects[0].transform.localRotation = localRotation4;
 			FXExtras.ExtraObjects[0].transform.parent = base.transform;
-			FXExtras.ExtraObjects[0].transform.localScale = vector;
+			FXExtras.ExtraObjects[0].transform.localScale = worldScale;
 			FXExtras.ExtraObjects[0].transform.localPosition = default(Vector3);
-			FXExtras.ExtraObjects[0].transform.localRotation = localRotation;
+			FXExtras.ExtraObjects[0].transform.localRotation = originalRotation;
 		}
 	}
 
@@ -798,7 +798,7 @@ public class CustomBall : MonoBehaviour
 			UnityEngine.Object.Destroy(FXExtras.ExtraObjects[1]);
 			FXExtras.ExtraObjects[1] = null;
 		}
-		Vector3 vector = default(Vector3);
+		Vector3 worldScale = default(Vector3);
 		if (FXExtras.ExtraObjects[1] == null && Bling != "None" && Bling != string.Empty)
 		{
 			FXExtras.ExtraObjects[1] = UnityEngine.Object.Instantiate(Resources.Load(Bling, typeof(GameObject))) as GameObject;
@@ -819,9 +819,9 @@ public class CustomBall : MonoBehaviour
 				BlingPS.gameObject.transform.localScale = localScale3;
 				return;
 			}
-			vector = FXExtras.ExtraObjects[1].transform.lossyScale;
+			worldScale = FXExtras.ExtraObjects[1].transform.lossyScale;
 			FXExtras.ExtraObjects[1].transform.parent = base.transform;
-			FXExtras.ExtraObjects[1].transform.localScale = vector;
+			FXExtras.ExtraObjects[1].transform.localScale = worldScale;
 			FXExtras.ExtraObjects[1].transform.localPosition = default(Vector3);
 		}
 	}
@@ -1058,11 +1058,11 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void ScaleFX(float scale)
 	{
-		if ((bool)PS)
+		if ((bool)FXPS)
 		{
-			PS.Parent = base.gameObject;
-			PS.gameObject.transform.parent = null;
-			PS.gameObject.transform.localScale = PS.gameObject.transform.localScale * scale;
+			FXPS.Parent = base.gameObject;
+			FXPS.gameObject.transform.parent = null;
+			FXPS.gameObject.transform.localScale = FXPS.gameObject.transform.localScale * scale;
 		}
 	}
 
@@ -1082,9 +1082,9 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void ForceUpdate()
 	{
-		if ((bool)PS)
+		if ((bool)FXPS)
 		{
-			PS.LateUpdate();
+			FXPS.LateUpdate();
 		}
 		if ((bool)BlingPS)
 		{
