@@ -154,7 +154,7 @@ public class CustomBallMgr : MonoBehaviour
 		
 		// The z position is set straight away, as well as being tweened, so the zoom controls sit
 		// at depth 8 from the current frame on.
-		int z = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z);
+		ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 		ZoomedIn = false;
 	}
 	
@@ -174,7 +174,7 @@ public class CustomBallMgr : MonoBehaviour
 		iTween.ScaleTo(ZoomBackPlate, iTween.Hash("x",1, "time", 0, "islocal", true));
 		iTween.ScaleTo(ZoomObjects, iTween.Hash("scale", new Vector3(1,1,1), "time", 0, "islocal", true));
 		
-		int z = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z);
+		ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 		
 		ZoomedIn = false;		
 	}
@@ -212,9 +212,9 @@ public class CustomBallMgr : MonoBehaviour
 			iTween.ScaleTo(ZoomObjects, iTween.Hash("scale", new Vector3(0.4f,0.4f,0.4f), "time", 1, "islocal", true));
 			iTween.ScaleTo(ZoomBackPlate, iTween.Hash("x",1.5f, "time", 0.25f, "islocal", true));
 		
-			int z = 3; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z);
-			int x = 0; ZoomToggleGroup.transform.localPosition = new Vector3(x, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
-			int y = 25; ZoomToggleGroup.transform.localPosition = new Vector3(ZoomToggleGroup.transform.localPosition.x, y, ZoomToggleGroup.transform.localPosition.z);
+			ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 3);
+			ZoomToggleGroup.transform.localPosition = new Vector3(0, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+			ZoomToggleGroup.transform.localPosition = new Vector3(ZoomToggleGroup.transform.localPosition.x, 25, ZoomToggleGroup.transform.localPosition.z);
 			OnFinishedZooming();
 				
 			// Accept is hidden while zoomed in, so the ball cannot be saved from the zoomed
@@ -239,7 +239,7 @@ public class CustomBallMgr : MonoBehaviour
 			ZoomToggle.SetToggleState(0);
 			CloseDecalZoom();
 			// Putting the toggle group at x -1000 parks it off screen before it tweens back in.
-			int z3 = -1000; ZoomToggleGroup.transform.localPosition = new Vector3(z3, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+			ZoomToggleGroup.transform.localPosition = new Vector3(-1000, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
 			iTween.MoveTo(ZoomToggleGroup, iTween.Hash("y", 25, "time", 1, "islocal", true));
 			AcceptBtn.gameObject.SetActiveRecursively(true);			
 			
@@ -249,16 +249,16 @@ public class CustomBallMgr : MonoBehaviour
 			{
 				// An x of 1000 moves the alpha and mask controls off screen, because the
 				// background layer has neither.
-				int z4 = 1000; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-				int z5 = 1000; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+				AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+				MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 				MaterialIndex = 1;
 			}
 			else
 			{
 				MaterialIndex = 0;
-				int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-				int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
-				int z6 = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z6);
+				AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+				MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+				ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 			}
 		}
 	}
@@ -267,7 +267,7 @@ public class CustomBallMgr : MonoBehaviour
 	{
 		ZoomToggle.SetToggleState(0);
 		CloseDecalZoom();
-		int z3 = -1000; ZoomToggleGroup.transform.localPosition = new Vector3(z3, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+		ZoomToggleGroup.transform.localPosition = new Vector3(-1000, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
 		iTween.MoveTo(ZoomToggleGroup, iTween.Hash("y", 25, "time", 1, "islocal", true));
 		AcceptBtn.gameObject.SetActiveRecursively(true);			
 		
@@ -275,16 +275,16 @@ public class CustomBallMgr : MonoBehaviour
 		
 		if (CurrentPanel == "Custom_Tab_bg")
 		{
-			int z4 = 1000; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-			int z5 = 1000; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+			AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+			MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 			MaterialIndex = 1;
 		}
 		else
 		{
 			MaterialIndex = 0;
-			int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-			int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
-			int z6 = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z6);
+			AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+			MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+			ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 		}
 	}
 	
@@ -2029,7 +2029,7 @@ public class CustomBallMgr : MonoBehaviour
 	{	
 		ZoomToggle.SetToggleState(0);
 		// The zoom toggle is reset and parked off screen each time a new ball comes in.
-		int z3 = -1000; ZoomToggleGroup.transform.localPosition = new Vector3(z3, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+		ZoomToggleGroup.transform.localPosition = new Vector3(-1000, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
 		
 		FindCenterPoint();
 		iTween.MoveTo(DisplayBallParent, iTween.Hash("x", CenterBallPoint.x, "easetype", "easeOutSin","time", 1.0f));
@@ -2066,8 +2066,8 @@ public class CustomBallMgr : MonoBehaviour
 		float z = ZoomHL.transform.localPosition.z + 5;
 		ZoomHL.transform.localPosition = new Vector3(ZoomHL.transform.localPosition.x, ZoomHL.transform.localPosition.y, z);
 		
-		int z3 = 1000; AlphaProp.transform.localPosition = new Vector3(z3, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
-		int z4 = 1000; MaskOptions.transform.localPosition = new Vector3(z4, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
+		MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		ReflectionHelpBtn.panel = "Custom_mirrorBGHelp";
 	}
@@ -2084,8 +2084,8 @@ public class CustomBallMgr : MonoBehaviour
 		
 		CurrentPanel = "Custom_Tab_bg";
 		
-		int z3 = 1000; AlphaProp.transform.localPosition = new Vector3(z3, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
-		int z4 = 1000; MaskOptions.transform.localPosition = new Vector3(z4, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
+		MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		UnlockTagText.Text = string.Empty;
 		
@@ -2111,8 +2111,8 @@ public class CustomBallMgr : MonoBehaviour
 		
 		UnlockTagText.Text = string.Empty;
 		
-		int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-		int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+		MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		ZoomHL.transform.localPosition = ZoomDecal.transform.localPosition;
 		float z = ZoomHL.transform.localPosition.z + 5;
@@ -2130,8 +2130,8 @@ public class CustomBallMgr : MonoBehaviour
 		
 		TitleText.Text = "Stickers";
 		
-		int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-		int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+		MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		MaterialIndex = 0;
 		
