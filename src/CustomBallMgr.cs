@@ -114,7 +114,7 @@ public class CustomBallMgr : MonoBehaviour
 		const bool on = true;		
 			
 		// The move toggles are ignored when the selected layer has no image.
-		if (CheckForDecal()) return;
+		if (CheckForNoDecal()) return;
 		
 		// The image and mask locks exclude each other: a lock only switches on while the other
 		// lock is off.
@@ -127,7 +127,7 @@ public class CustomBallMgr : MonoBehaviour
 	virtual public void ToggleMoveDecal()
 	{
 		const bool on = true;
-		if (CheckForDecal()) return;
+		if (CheckForNoDecal()) return;
 		if (ImageHL.renderer.enabled == on)
 			ImageHL.renderer.enabled = false;
 		else if (MaskHL.renderer.enabled != on)		
@@ -197,7 +197,7 @@ public class CustomBallMgr : MonoBehaviour
 		{	
 			// Zooming in is refused when the selected layer has no image, and the toggle is put
 			// back to off.
-			if (CheckForDecal()) 
+			if (CheckForNoDecal()) 
 			{
 				ZoomToggle.SetToggleState(0);
 				return;
@@ -470,13 +470,13 @@ public class CustomBallMgr : MonoBehaviour
 		
 		// The ball currently on display is recorded as the current player's last ball before the
 		// customiser replaces it.
-		string str2 = PlayerPrefs.GetString("DisplayBall");
-		int txtPlayer = PlayerPrefs.GetInt("CurrentPlayer");
-		PlayerPrefs.SetString("User_" + txtPlayer + "stLastBall", str2);
+		string displayBallName = PlayerPrefs.GetString("DisplayBall");
+		int currentPlayer = PlayerPrefs.GetInt("CurrentPlayer");
+		PlayerPrefs.SetString("User_" + currentPlayer + "stLastBall", displayBallName);
 	
 		
 		DisplayPlane.SetActiveRecursively(false);		
-		SetDisplayBall(str2);
+		SetDisplayBall(displayBallName);
 			
 		UpdateValues();
 		
@@ -757,9 +757,9 @@ public class CustomBallMgr : MonoBehaviour
 			// left unchanged.
 			if (settingGO == null)
 			{	
-				GameObject bowlingBallGO = GameObject.Find("LevelSettings");
-				if (bowlingBallGO)
-					settingGO = bowlingBallGO.GetComponent("LevelSettings") as LevelSettings;				
+				GameObject levelSettingsGO = GameObject.Find("LevelSettings");
+				if (levelSettingsGO)
+					settingGO = levelSettingsGO.GetComponent("LevelSettings") as LevelSettings;				
 			}
 			
 			if (settingGO)
@@ -843,7 +843,7 @@ public class CustomBallMgr : MonoBehaviour
 	/// This returns true and opens the matching "no image" dialog when the selected layer has only
 	/// a catalogue entry of None or empty. Callers stop when it returns true.
 	/// </summary>
-	virtual public bool CheckForDecal()
+	virtual public bool CheckForNoDecal()
 	{
 		
 		if (MaterialIndex == 0)
@@ -1199,7 +1199,7 @@ public class CustomBallMgr : MonoBehaviour
 		}
 		else
 		{						
-			if (CheckForDecal()) return;
+			if (CheckForNoDecal()) return;
 			if (CurCustomBall.DecalRepeat != 0)
 			{
 				CurCustomBall.DecalRepeatOffset.x = 0;
@@ -1248,7 +1248,7 @@ public class CustomBallMgr : MonoBehaviour
 		}
 		else
 		{			
-			if (CheckForDecal()) return;			
+			if (CheckForNoDecal()) return;			
 			// These are the default sticker placement values. The offset -2.2 equals -0.5*5.4+0.5,
 			// and -1 equals -0.5*3+0.5, so the sticker sits centred on the ball.
 			CurCustomBall.DecalTile = new Vector2(5.4f,3);
