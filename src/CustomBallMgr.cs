@@ -433,7 +433,7 @@ public class CustomBallMgr : MonoBehaviour
 		FindCenterPoint();		
 		if ((float)Screen.width/((float)Screen.height * 1.0f) >= 1.5f)	
 		{
-			DisplayPlane.transform.parent.localScale = new Vector3(1.25f, 1.25f, 1.25f);;
+			DisplayPlane.transform.parent.localScale = new Vector3(1.25f, 1.25f, 1.25f);
 		}
 		NameInputField.SetCommitDelegate( this.NameEntryDone );		
 	}
@@ -887,7 +887,7 @@ public class CustomBallMgr : MonoBehaviour
 
 			Debug.Log("ball position " + DisplayBall.transform.position.x + " " + DisplayBallParent.name + " " + DisplayBallParent.transform.position.x);
 			
-			float posX= DisplayBall.transform.position.x;;			
+			float posX= DisplayBall.transform.position.x;			
 			DisplayPlaneParent.transform.position = new Vector3(posX, DisplayPlaneParent.transform.position.y, DisplayPlaneParent.transform.position.z );
 			
 			Debug.Log("ball position " + DisplayBall.transform.position.x + " " + DisplayBallParent.name + " " + DisplayBallParent.transform.position.x);
@@ -1524,11 +1524,11 @@ public class CustomBallMgr : MonoBehaviour
 			
 			// The drag is scaled by the tile count, so one screen-width of drag moves 1.5 tiles'
 			// worth of UV whatever the zoom level. Subtracting makes the image follow the finger.
-			offset.x -= delta.x * tile.x * 1.5f / (float)Screen.width;
-			offset.y -= delta.y * tile.y * 1.5f / (float)Screen.height;
+			offset.x -= delta.x * tile.x * 1.5f / Screen.width;
+			offset.y -= delta.y * tile.y * 1.5f / Screen.height;
 			
-			maskOffset.x -= delta.x * tile.x* 1.5f / (float)Screen.width;
-			maskOffset.y -= delta.y * tile.y* 1.5f / (float)Screen.height;
+			maskOffset.x -= delta.x * tile.x* 1.5f / Screen.width;
+			maskOffset.y -= delta.y * tile.y* 1.5f / Screen.height;
 			
 			
 			if (MaterialIndex == 0)					
@@ -1953,13 +1953,13 @@ public class CustomBallMgr : MonoBehaviour
 			else
 				CurCustomBall.MainColor = Color.white;
 			
-			ChosenColor.renderer.material.color = CurCustomBall.MainColor;;			
+			ChosenColor.renderer.material.color = CurCustomBall.MainColor;			
 			CurCustomBall.UpdateMainColor();
 		}
 		else
 		{
 			CurCustomBall.DecalColor = Color.white;
-			ChosenColor.renderer.material.color = Color.white;;				
+			ChosenColor.renderer.material.color = Color.white;				
 			CurCustomBall.UpdateDecalColor();
 		}
 	}
