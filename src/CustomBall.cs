@@ -223,14 +223,14 @@ public class CustomBall : MonoBehaviour
 		// The loop runs from 1 to 6 inclusive because LoadCamTexture takes 1-based slot numbers.
 		for (int i = 1; i < 7; i++)
 		{
-			if ((bool)behaviour)
+			if (behaviour)
 			{
 				behaviour.StartCoroutine(LoadCamTexture(behaviour, i));
 			}
 		}
 		for (int j = 1; j < 7; j++)
 		{
-			if ((bool)behaviour)
+			if (behaviour)
 			{
 				behaviour.StartCoroutine(LoadCamDecal(behaviour, j));
 			}
@@ -242,7 +242,7 @@ public class CustomBall : MonoBehaviour
 	public static IEnumerator InitCamDecalTexture(MonoBehaviour behaviour, int i)
 	{
 		Debug.Log(RuntimeServices.op_Addition("InitCamDecal " + i + " ", behaviour));
-		if ((bool)behaviour)
+		if (behaviour)
 		{
 			LoadCamDecal(behaviour, i);
 			yield return null;
@@ -252,7 +252,7 @@ public class CustomBall : MonoBehaviour
 	public static IEnumerator InitCamMainTexture(MonoBehaviour behaviour, int i)
 	{
 		Debug.Log(RuntimeServices.op_Addition("InitCamTextures " + i + " ", behaviour));
-		if ((bool)behaviour)
+		if (behaviour)
 		{
 			LoadCamTexture(behaviour, i);
 			yield return null;
@@ -389,7 +389,7 @@ public class CustomBall : MonoBehaviour
 
 	public static void CleanUp(Texture2D texture)
 	{
-		if ((bool)texture)
+		if (texture)
 		{
 			UnityEngine.Object.Destroy(texture);
 			texture = null;
@@ -398,7 +398,7 @@ public class CustomBall : MonoBehaviour
 
 	public static void CleanUp(Texture texture)
 	{
-		if ((bool)texture)
+		if (texture)
 		{
 			UnityEngine.Object.Destroy(texture);
 			texture = null;
@@ -655,7 +655,7 @@ public class CustomBall : MonoBehaviour
 				base.renderer.materials[1].mainTexture = UnityEngine.Object.Instantiate(Resources.Load(MainTex)) as Texture;
 			}
 		}
-		else if (TextureSlots != null && (bool)TextureSlots[BallIDIndex])
+		else if (TextureSlots != null && TextureSlots[BallIDIndex])
 		{
 			base.renderer.materials[1].mainTexture = TextureSlots[BallIDIndex];
 		}
@@ -718,7 +718,7 @@ public class CustomBall : MonoBehaviour
 	public virtual void UpdateDecalColor()
 	{
 		base.renderer.materials[0].color = DecalColor;
-		if ((bool)base.renderer.materials[0].mainTexture)
+		if (base.renderer.materials[0].mainTexture)
 		{
 			Color color = base.renderer.materials[0].color;
 			color.a = DecalAlpha;
@@ -739,7 +739,7 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateFX()
 	{
-		if ((bool)FXExtras.ExtraObjects[0])
+		if (FXExtras.ExtraObjects[0])
 		{
 			UnityEngine.Object.Destroy(FXExtras.ExtraObjects[0]);
 			FXExtras.ExtraObjects[0] = null;
@@ -751,7 +751,7 @@ public class CustomBall : MonoBehaviour
 			FXExtras.ExtraObjects[0] = UnityEngine.Object.Instantiate(Resources.Load(FX, typeof(GameObject))) as GameObject;
 			// Effects that carry a PositionConstraint stay unparented and are scaled to 32 in
 			// every axis. The method returns early, so the parenting below is skipped for them.
-			if ((bool)FXExtras.ExtraObjects[0].GetComponent("PositionConstraint"))
+			if (FXExtras.ExtraObjects[0].GetComponent("PositionConstraint"))
 			{
 				FXPS = FXExtras.ExtraObjects[0].GetComponent("PositionConstraint") as PositionConstraint;
 				Vector3 localScale = FXPS.gameObject.transform.localScale;
@@ -793,7 +793,7 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateBling()
 	{
-		if ((bool)FXExtras.ExtraObjects[1])
+		if (FXExtras.ExtraObjects[1])
 		{
 			UnityEngine.Object.Destroy(FXExtras.ExtraObjects[1]);
 			FXExtras.ExtraObjects[1] = null;
@@ -805,7 +805,7 @@ public class CustomBall : MonoBehaviour
 			// The bling object is moved onto the ball's layer, so cameras that cull by layer treat
 			// it the same way as the ball.
 			MoveToLayer(FXExtras.ExtraObjects[1].transform, base.gameObject.layer);
-			if ((bool)FXExtras.ExtraObjects[1].GetComponent("PositionConstraint"))
+			if (FXExtras.ExtraObjects[1].GetComponent("PositionConstraint"))
 			{
 				BlingPS = FXExtras.ExtraObjects[1].GetComponent("PositionConstraint") as PositionConstraint;
 				Vector3 localScale = BlingPS.gameObject.transform.localScale;
@@ -840,7 +840,7 @@ public class CustomBall : MonoBehaviour
 		Debug.Log("******************** ResetParticles ");
 		for (int i = 0; i < FXExtras.ExtraObjects.Length; i++)
 		{
-			if ((bool)FXExtras.ExtraObjects[i])
+			if (FXExtras.ExtraObjects[i])
 			{
 				FXExtras.ExtraObjects[i].SendMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
 			}
@@ -855,7 +855,7 @@ public class CustomBall : MonoBehaviour
 		}
 		for (int i = 0; i < FXExtras.ExtraObjects.Length; i++)
 		{
-			if ((bool)FXExtras.ExtraObjects[i])
+			if (FXExtras.ExtraObjects[i])
 			{
 				FXExtras.ExtraObjects[i].SendMessage("ParticlesTurnOff", SendMessageOptions.DontRequireReceiver);
 			}
@@ -870,7 +870,7 @@ public class CustomBall : MonoBehaviour
 		}
 		for (int i = 0; i < FXExtras.ExtraObjects.Length; i++)
 		{
-			if ((bool)FXExtras.ExtraObjects[i])
+			if (FXExtras.ExtraObjects[i])
 			{
 				FXExtras.ExtraObjects[i].SendMessage("ParticlesTurnOn", SendMessageOptions.DontRequireReceiver);
 			}
@@ -934,7 +934,7 @@ public class CustomBall : MonoBehaviour
 				base.renderer.materials[0].mainTexture = UnityEngine.Object.Instantiate(Resources.Load(DecalTex)) as Texture;
 			}
 		}
-		else if (DecalSlots != null && (bool)DecalSlots[BallIDIndex])
+		else if (DecalSlots != null && DecalSlots[BallIDIndex])
 		{
 			base.renderer.materials[0].mainTexture = DecalSlots[BallIDIndex];
 		}
@@ -968,7 +968,7 @@ public class CustomBall : MonoBehaviour
 		UpdateUV();
 		// The bouncy physics material is applied only when Bouncy is non-zero. A zero value leaves
 		// the collider's current material as it is.
-		if (Bouncy != 0 && (bool)base.gameObject.collider)
+		if (Bouncy != 0 && base.gameObject.collider)
 		{
 			base.gameObject.collider.material = BouncyRef;
 		}
@@ -999,7 +999,7 @@ public class CustomBall : MonoBehaviour
 			{
 				base.renderer.materials[0].mainTexture.wrapMode = TextureWrapMode.Repeat;
 			}
-			if ((bool)base.renderer.materials[0].GetTexture("_Mask"))
+			if (base.renderer.materials[0].GetTexture("_Mask"))
 			{
 				base.renderer.materials[0].GetTexture("_Mask").wrapMode = TextureWrapMode.Repeat;
 			}
@@ -1013,7 +1013,7 @@ public class CustomBall : MonoBehaviour
 		{
 			base.renderer.materials[0].mainTexture.wrapMode = TextureWrapMode.Clamp;
 		}
-		if ((bool)base.renderer.materials[0].GetTexture("_Mask"))
+		if (base.renderer.materials[0].GetTexture("_Mask"))
 		{
 			base.renderer.materials[0].GetTexture("_Mask").wrapMode = TextureWrapMode.Clamp;
 		}
@@ -1035,11 +1035,11 @@ public class CustomBall : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)FXExtras.ExtraObjects[1])
+		if (FXExtras.ExtraObjects[1])
 		{
 			FXExtras.ExtraObjects[1].SendMessage("Play", state, SendMessageOptions.DontRequireReceiver);
 		}
-		if ((bool)FXExtras.ExtraObjects[0])
+		if (FXExtras.ExtraObjects[0])
 		{
 			FXExtras.ExtraObjects[0].SendMessage("Play", state, SendMessageOptions.DontRequireReceiver);
 		}
@@ -1058,7 +1058,7 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void ScaleFX(float scale)
 	{
-		if ((bool)FXPS)
+		if (FXPS)
 		{
 			FXPS.Parent = base.gameObject;
 			FXPS.gameObject.transform.parent = null;
@@ -1068,7 +1068,7 @@ public class CustomBall : MonoBehaviour
 
 	public virtual void ScaleBling(float scale)
 	{
-		if ((bool)BlingPS)
+		if (BlingPS)
 		{
 			BlingPS.Parent = base.gameObject;
 			BlingPS.gameObject.transform.parent = null;
@@ -1082,11 +1082,11 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void ForceUpdate()
 	{
-		if ((bool)FXPS)
+		if (FXPS)
 		{
 			FXPS.LateUpdate();
 		}
-		if ((bool)BlingPS)
+		if (BlingPS)
 		{
 			BlingPS.LateUpdate();
 		}
@@ -1116,7 +1116,7 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		if (DecalResource == 0 && (bool)base.renderer && base.renderer.materials.Length > 0 && (bool)DecalSlots[BallIDIndex])
+		if (DecalResource == 0 && base.renderer && base.renderer.materials.Length > 0 && DecalSlots[BallIDIndex])
 		{
 			if (base.renderer.materials[0].mainTexture == null || base.renderer.materials[0].mainTexture != DecalSlots[BallIDIndex])
 			{
@@ -1126,7 +1126,7 @@ public class CustomBall : MonoBehaviour
 				return;
 			}
 		}
-		if (MainResource == 0 && (bool)base.renderer && base.renderer.materials.Length > 1 && (bool)TextureSlots[BallIDIndex] && (base.renderer.materials[1].mainTexture == null || base.renderer.materials[1].mainTexture != TextureSlots[BallIDIndex]))
+		if (MainResource == 0 && base.renderer && base.renderer.materials.Length > 1 && TextureSlots[BallIDIndex] && (base.renderer.materials[1].mainTexture == null || base.renderer.materials[1].mainTexture != TextureSlots[BallIDIndex]))
 		{
 			base.renderer.materials[1].mainTexture = TextureSlots[BallIDIndex];
 		}
