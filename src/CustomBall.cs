@@ -147,7 +147,7 @@ public class CustomBall : MonoBehaviour
 
 	private PositionConstraint BlingPS;
 
-	private PositionConstraint PS;
+	private PositionConstraint FXPS;
 
 	/// <summary>
 	/// The defaults here are used wherever a ball has no saved PlayerPrefs entry.
@@ -223,14 +223,14 @@ public class CustomBall : MonoBehaviour
 		// The loop runs from 1 to 6 inclusive because LoadCamTexture takes 1-based slot numbers.
 		for (int i = 1; i < 7; i++)
 		{
-			if ((bool)behaviour)
+			if (behaviour)
 			{
 				behaviour.StartCoroutine(LoadCamTexture(behaviour, i));
 			}
 		}
 		for (int j = 1; j < 7; j++)
 		{
-			if ((bool)behaviour)
+			if (behaviour)
 			{
 				behaviour.StartCoroutine(LoadCamDecal(behaviour, j));
 			}
@@ -241,8 +241,8 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator InitCamDecalTexture(MonoBehaviour behaviour, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("InitCamDecal ", i), " "), behaviour));
-		if ((bool)behaviour)
+		Debug.Log(RuntimeServices.op_Addition("InitCamDecal " + i + " ", behaviour));
+		if (behaviour)
 		{
 			LoadCamDecal(behaviour, i);
 			yield return null;
@@ -251,8 +251,8 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator InitCamMainTexture(MonoBehaviour behaviour, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("InitCamTextures ", i), " "), behaviour));
-		if ((bool)behaviour)
+		Debug.Log(RuntimeServices.op_Addition("InitCamTextures " + i + " ", behaviour));
+		if (behaviour)
 		{
 			LoadCamTexture(behaviour, i);
 			yield return null;
@@ -275,7 +275,7 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator DebugCamTexture(MonoBehaviour behaviour, string path, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition("DebugCamTexture ", i));
+		Debug.Log("DebugCamTexture " + i);
 		switch (i)
 		{
 			case 1:
@@ -302,28 +302,28 @@ public class CustomBall : MonoBehaviour
 
 	public static IEnumerator LoadCamTexture(MonoBehaviour behaviour, int i)
 	{
-		string text = RuntimeServices.op_Addition("TextureSlot_", i - 1);
-		string path = PlayerPrefs.GetString(text);
-		string path2 = RuntimeServices.op_Addition("file://", path);
+		string key = "TextureSlot_" + (i - 1);
+		string path = PlayerPrefs.GetString(key);
+		string url = "file://" + path;
 		switch (i)
 		{
 			case 1:
-				behaviour.StartCoroutine(initTextureLoaded1(path2));
+				behaviour.StartCoroutine(initTextureLoaded1(url));
 				break;
 			case 2:
-				behaviour.StartCoroutine(initTextureLoaded2(path2));
+				behaviour.StartCoroutine(initTextureLoaded2(url));
 				break;
 			case 3:
-				behaviour.StartCoroutine(initTextureLoaded3(path2));
+				behaviour.StartCoroutine(initTextureLoaded3(url));
 				break;
 			case 4:
-				behaviour.StartCoroutine(initTextureLoaded4(path2));
+				behaviour.StartCoroutine(initTextureLoaded4(url));
 				break;
 			case 5:
-				behaviour.StartCoroutine(initTextureLoaded5(path2));
+				behaviour.StartCoroutine(initTextureLoaded5(url));
 				break;
 			case 6:
-				behaviour.StartCoroutine(initTextureLoaded6(path2));
+				behaviour.StartCoroutine(initTextureLoaded6(url));
 				break;
 		}
 		return UnityRuntimeServices.EmptyEnumerator;
@@ -335,30 +335,30 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public static IEnumerator LoadCamDecal(MonoBehaviour behaviour, int i)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("LoadCamDecal ", i), " "), behaviour));
-		string text = RuntimeServices.op_Addition("DecalSlot_", i - 1);
-		string path = PlayerPrefs.GetString(text);
-		string text2 = RuntimeServices.op_Addition("file://", path);
-		Debug.Log(RuntimeServices.op_Addition("path : ", text2));
+		Debug.Log(RuntimeServices.op_Addition("LoadCamDecal " + i + " ", behaviour));
+		string key = "DecalSlot_" + (i - 1);
+		string path = PlayerPrefs.GetString(key);
+		string url = "file://" + path;
+		Debug.Log("path : " + url);
 		switch (i)
 		{
 			case 1:
-				behaviour.StartCoroutine(initDecalLoaded1(text2));
+				behaviour.StartCoroutine(initDecalLoaded1(url));
 				break;
 			case 2:
-				behaviour.StartCoroutine(initDecalLoaded2(text2));
+				behaviour.StartCoroutine(initDecalLoaded2(url));
 				break;
 			case 3:
-				behaviour.StartCoroutine(initDecalLoaded3(text2));
+				behaviour.StartCoroutine(initDecalLoaded3(url));
 				break;
 			case 4:
-				behaviour.StartCoroutine(initDecalLoaded4(text2));
+				behaviour.StartCoroutine(initDecalLoaded4(url));
 				break;
 			case 5:
-				behaviour.StartCoroutine(initDecalLoaded5(text2));
+				behaviour.StartCoroutine(initDecalLoaded5(url));
 				break;
 			case 6:
-				behaviour.StartCoroutine(initDecalLoaded6(text2));
+				behaviour.StartCoroutine(initDecalLoaded6(url));
 				break;
 		}
 		return UnityRuntimeServices.EmptyEnumerator;
@@ -389,7 +389,7 @@ public class CustomBall : MonoBehaviour
 
 	public static void CleanUp(Texture2D texture)
 	{
-		if ((bool)texture)
+		if (texture)
 		{
 			UnityEngine.Object.Destroy(texture);
 			texture = null;
@@ -398,7 +398,7 @@ public class CustomBall : MonoBehaviour
 
 	public static void CleanUp(Texture texture)
 	{
-		if ((bool)texture)
+		if (texture)
 		{
 			UnityEngine.Object.Destroy(texture);
 			texture = null;
@@ -536,7 +536,7 @@ public class CustomBall : MonoBehaviour
 
 	public static void initFailed(string error)
 	{
-		Debug.Log(RuntimeServices.op_Addition("textureLoadFailed: ", error));
+		Debug.Log("textureLoadFailed: " + error);
 	}
 
 	public virtual void Awake()
@@ -551,46 +551,46 @@ public class CustomBall : MonoBehaviour
 	public virtual void InitCustomBall()
 	{
 		FXExtras = base.GetComponent("BallExtras") as BallExtras;
-		CustomName = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Name"), CustomName);
-		Speed = UnityBuiltins.parseInt(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Speed"), RuntimeServices.op_Addition(Speed, string.Empty)));
-		Spin = UnityBuiltins.parseInt(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Spin"), RuntimeServices.op_Addition(Spin, string.Empty)));
-		Bouncy = UnityBuiltins.parseInt(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Bouncy"), RuntimeServices.op_Addition(Bouncy, string.Empty)));
-		MainResource = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "MainResource"), MainResource);
-		MainRepeat = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "MainRepeat"), MainRepeat);
-		MainTex = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainTex"), MainTex);
-		MainSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainSpec"), RuntimeServices.op_Addition(MainSpec, string.Empty)));
-		MainReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainReflection"), RuntimeServices.op_Addition(MainReflection, string.Empty)));
-		MainTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainTileX"), RuntimeServices.op_Addition(MainTile.x, string.Empty)));
-		MainTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainTileY"), RuntimeServices.op_Addition(MainTile.y, string.Empty)));
-		MainOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainOffsetX"), RuntimeServices.op_Addition(MainOffset.x, string.Empty)));
-		MainOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainOffsetY"), RuntimeServices.op_Addition(MainOffset.y, string.Empty)));
-		MainColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainColorR"), RuntimeServices.op_Addition(MainColor.r, string.Empty)));
-		MainColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainColorG"), RuntimeServices.op_Addition(MainColor.g, string.Empty)));
-		MainColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "MainColorB"), RuntimeServices.op_Addition(MainColor.b, string.Empty)));
-		Bling = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "Bling"), Bling);
-		FX = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "FX"), FX);
-		DecalResource = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "DecalResource"), DecalResource);
-		DecalRepeat = PlayerPrefs.GetInt(RuntimeServices.op_Addition(BallID, "DecalRepeat"), DecalRepeat);
-		DecalTex = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalTex"), DecalTex);
-		DecalMask = PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalMask"), DecalMask);
-		DecalSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalSpec"), RuntimeServices.op_Addition(DecalSpec, string.Empty)));
-		DecalAlpha = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalAlpha"), RuntimeServices.op_Addition(DecalAlpha, string.Empty)));
-		DecalReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalReflection"), RuntimeServices.op_Addition(DecalReflection, string.Empty)));
-		DecalTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalTileX"), RuntimeServices.op_Addition(DecalTile.x, string.Empty)));
-		DecalTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalTileY"), RuntimeServices.op_Addition(DecalTile.y, string.Empty)));
-		DecalOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalOffsetX"), RuntimeServices.op_Addition(DecalOffset.x, string.Empty)));
-		DecalOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalOffsetY"), RuntimeServices.op_Addition(DecalOffset.y, string.Empty)));
-		DecalMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetX"), RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty)));
-		DecalMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetY"), RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty)));
-		DecalRepeatTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileX"), RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty)));
-		DecalRepeatTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileY"), RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty)));
-		DecalRepeatOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetX"), RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty)));
-		DecalRepeatOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetY"), RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty)));
-		DecalRepeatMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetX"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty)));
-		DecalRepeatMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetY"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty)));
-		DecalColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalColorR"), RuntimeServices.op_Addition(DecalColor.r, string.Empty)));
-		DecalColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalColorG"), RuntimeServices.op_Addition(DecalColor.g, string.Empty)));
-		DecalColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(RuntimeServices.op_Addition(BallID, "DecalColorB"), RuntimeServices.op_Addition(DecalColor.b, string.Empty)));
+		CustomName = PlayerPrefs.GetString(BallID + "Name", CustomName);
+		Speed = UnityBuiltins.parseInt(PlayerPrefs.GetString(BallID + "Speed", Speed + string.Empty));
+		Spin = UnityBuiltins.parseInt(PlayerPrefs.GetString(BallID + "Spin", Spin + string.Empty));
+		Bouncy = UnityBuiltins.parseInt(PlayerPrefs.GetString(BallID + "Bouncy", Bouncy + string.Empty));
+		MainResource = PlayerPrefs.GetInt(BallID + "MainResource", MainResource);
+		MainRepeat = PlayerPrefs.GetInt(BallID + "MainRepeat", MainRepeat);
+		MainTex = PlayerPrefs.GetString(BallID + "MainTex", MainTex);
+		MainSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainSpec", RuntimeServices.op_Addition(MainSpec, string.Empty)));
+		MainReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainReflection", RuntimeServices.op_Addition(MainReflection, string.Empty)));
+		MainTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainTileX", RuntimeServices.op_Addition(MainTile.x, string.Empty)));
+		MainTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainTileY", RuntimeServices.op_Addition(MainTile.y, string.Empty)));
+		MainOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainOffsetX", RuntimeServices.op_Addition(MainOffset.x, string.Empty)));
+		MainOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainOffsetY", RuntimeServices.op_Addition(MainOffset.y, string.Empty)));
+		MainColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainColorR", RuntimeServices.op_Addition(MainColor.r, string.Empty)));
+		MainColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainColorG", RuntimeServices.op_Addition(MainColor.g, string.Empty)));
+		MainColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "MainColorB", RuntimeServices.op_Addition(MainColor.b, string.Empty)));
+		Bling = PlayerPrefs.GetString(BallID + "Bling", Bling);
+		FX = PlayerPrefs.GetString(BallID + "FX", FX);
+		DecalResource = PlayerPrefs.GetInt(BallID + "DecalResource", DecalResource);
+		DecalRepeat = PlayerPrefs.GetInt(BallID + "DecalRepeat", DecalRepeat);
+		DecalTex = PlayerPrefs.GetString(BallID + "DecalTex", DecalTex);
+		DecalMask = PlayerPrefs.GetString(BallID + "DecalMask", DecalMask);
+		DecalSpec = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalSpec", RuntimeServices.op_Addition(DecalSpec, string.Empty)));
+		DecalAlpha = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalAlpha", RuntimeServices.op_Addition(DecalAlpha, string.Empty)));
+		DecalReflection = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalReflection", RuntimeServices.op_Addition(DecalReflection, string.Empty)));
+		DecalTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalTileX", RuntimeServices.op_Addition(DecalTile.x, string.Empty)));
+		DecalTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalTileY", RuntimeServices.op_Addition(DecalTile.y, string.Empty)));
+		DecalOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalOffsetX", RuntimeServices.op_Addition(DecalOffset.x, string.Empty)));
+		DecalOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalOffsetY", RuntimeServices.op_Addition(DecalOffset.y, string.Empty)));
+		DecalMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalMaskOffsetX", RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty)));
+		DecalMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalMaskOffsetY", RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty)));
+		DecalRepeatTile.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatTileX", RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty)));
+		DecalRepeatTile.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatTileY", RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty)));
+		DecalRepeatOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatOffsetX", RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty)));
+		DecalRepeatOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatOffsetY", RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty)));
+		DecalRepeatMaskOffset.x = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatMaskOffsetX", RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty)));
+		DecalRepeatMaskOffset.y = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalRepeatMaskOffsetY", RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty)));
+		DecalColor.r = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalColorR", RuntimeServices.op_Addition(DecalColor.r, string.Empty)));
+		DecalColor.g = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalColorG", RuntimeServices.op_Addition(DecalColor.g, string.Empty)));
+		DecalColor.b = UnityBuiltins.parseFloat(PlayerPrefs.GetString(BallID + "DecalColorB", RuntimeServices.op_Addition(DecalColor.b, string.Empty)));
 		// The loaded state becomes the undo point for ResetCustomBall before the materials are
 		// rebuilt.
 		SaveToTemp();
@@ -646,7 +646,7 @@ public class CustomBall : MonoBehaviour
 				base.renderer.materials[1].mainTexture = null;
 				// Choosing no texture also clears this ball's stored photo path. Otherwise a later
 				// switch back to a photo would reload the old one.
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex), string.Empty);
+				PlayerPrefs.SetString("TextureSlot_" + BallIDIndex, string.Empty);
 			}
 			else
 			{
@@ -655,20 +655,20 @@ public class CustomBall : MonoBehaviour
 				base.renderer.materials[1].mainTexture = UnityEngine.Object.Instantiate(Resources.Load(MainTex)) as Texture;
 			}
 		}
-		else if (TextureSlots != null && (bool)TextureSlots[BallIDIndex])
+		else if (TextureSlots != null && TextureSlots[BallIDIndex])
 		{
 			base.renderer.materials[1].mainTexture = TextureSlots[BallIDIndex];
 		}
-		else if (PlayerPrefs.GetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex)) == string.Empty)
+		else if (PlayerPrefs.GetString("TextureSlot_" + BallIDIndex) == string.Empty)
 		{
 			MainResource = 0;
 			MainTex = "None";
 			base.renderer.materials[1].mainTexture = null;
-			PlayerPrefs.SetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex), string.Empty);
+			PlayerPrefs.SetString("TextureSlot_" + BallIDIndex, string.Empty);
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(BallIDIndex, " "), PlayerPrefs.GetString(RuntimeServices.op_Addition("TextureSlot_", BallIDIndex))));
+			Debug.Log(BallIDIndex + " " + PlayerPrefs.GetString("TextureSlot_" + BallIDIndex));
 			// Set before the coroutine starts, so LoadTextureSlot knows which ball to repaint when
 			// the download finishes.
 			CurrentContext = this;
@@ -718,7 +718,7 @@ public class CustomBall : MonoBehaviour
 	public virtual void UpdateDecalColor()
 	{
 		base.renderer.materials[0].color = DecalColor;
-		if ((bool)base.renderer.materials[0].mainTexture)
+		if (base.renderer.materials[0].mainTexture)
 		{
 			Color color = base.renderer.materials[0].color;
 			color.a = DecalAlpha;
@@ -739,39 +739,39 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateFX()
 	{
-		if ((bool)FXExtras.ExtraObjects[0])
+		if (FXExtras.ExtraObjects[0])
 		{
 			UnityEngine.Object.Destroy(FXExtras.ExtraObjects[0]);
 			FXExtras.ExtraObjects[0] = null;
 		}
-		Vector3 vector = default(Vector3);
+		Vector3 worldScale = default(Vector3);
 		// Both "None" and an empty string mean no effect.
 		if (FXExtras.ExtraObjects[0] == null && FX != "None" && FX != string.Empty)
 		{
 			FXExtras.ExtraObjects[0] = UnityEngine.Object.Instantiate(Resources.Load(FX, typeof(GameObject))) as GameObject;
 			// Effects that carry a PositionConstraint stay unparented and are scaled to 32 in
 			// every axis. The method returns early, so the parenting below is skipped for them.
-			if ((bool)FXExtras.ExtraObjects[0].GetComponent("PositionConstraint"))
+			if (FXExtras.ExtraObjects[0].GetComponent("PositionConstraint"))
 			{
-				PS = FXExtras.ExtraObjects[0].GetComponent("PositionConstraint") as PositionConstraint;
-				Vector3 localScale = PS.gameObject.transform.localScale;
+				FXPS = FXExtras.ExtraObjects[0].GetComponent("PositionConstraint") as PositionConstraint;
+				Vector3 localScale = FXPS.gameObject.transform.localScale;
 				localScale.x = 32f;
-				PS.gameObject.transform.localScale = localScale;
-				Vector3 localScale2 = PS.gameObject.transform.localScale;
+				FXPS.gameObject.transform.localScale = localScale;
+				Vector3 localScale2 = FXPS.gameObject.transform.localScale;
 				localScale2.y = 32f;
-				PS.gameObject.transform.localScale = localScale2;
-				Vector3 localScale3 = PS.gameObject.transform.localScale;
+				FXPS.gameObject.transform.localScale = localScale2;
+				Vector3 localScale3 = FXPS.gameObject.transform.localScale;
 				localScale3.z = 32f;
-				PS.gameObject.transform.localScale = localScale3;
+				FXPS.gameObject.transform.localScale = localScale3;
 				return;
 			}
 			// The world scale is captured before reparenting and written back as localScale
 			// afterwards. This keeps the prefab's authored size when it becomes a child of the
 			// ball.
-			vector = FXExtras.ExtraObjects[0].transform.lossyScale;
+			worldScale = FXExtras.ExtraObjects[0].transform.lossyScale;
 			// The original rotation is saved here and restored after reparenting. Its x, y and z
 			// are zeroed in the meantime.
-			Quaternion localRotation = FXExtras.ExtraObjects[0].transform.localRotation;
+			Quaternion originalRotation = FXExtras.ExtraObjects[0].transform.localRotation;
 			Quaternion localRotation2 = FXExtras.ExtraObjects[0].transform.localRotation;
 			localRotation2.x = 0f;
 			FXExtras.ExtraObjects[0].transform.localRotation = localRotation2;
@@ -782,9 +782,9 @@ public class CustomBall : MonoBehaviour
 			localRotation4.z = 0f;
 			FXExtras.ExtraObjects[0].transform.localRotation = localRotation4;
 			FXExtras.ExtraObjects[0].transform.parent = base.transform;
-			FXExtras.ExtraObjects[0].transform.localScale = vector;
+			FXExtras.ExtraObjects[0].transform.localScale = worldScale;
 			FXExtras.ExtraObjects[0].transform.localPosition = default(Vector3);
-			FXExtras.ExtraObjects[0].transform.localRotation = localRotation;
+			FXExtras.ExtraObjects[0].transform.localRotation = originalRotation;
 		}
 	}
 
@@ -793,19 +793,19 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateBling()
 	{
-		if ((bool)FXExtras.ExtraObjects[1])
+		if (FXExtras.ExtraObjects[1])
 		{
 			UnityEngine.Object.Destroy(FXExtras.ExtraObjects[1]);
 			FXExtras.ExtraObjects[1] = null;
 		}
-		Vector3 vector = default(Vector3);
+		Vector3 worldScale = default(Vector3);
 		if (FXExtras.ExtraObjects[1] == null && Bling != "None" && Bling != string.Empty)
 		{
 			FXExtras.ExtraObjects[1] = UnityEngine.Object.Instantiate(Resources.Load(Bling, typeof(GameObject))) as GameObject;
 			// The bling object is moved onto the ball's layer, so cameras that cull by layer treat
 			// it the same way as the ball.
 			MoveToLayer(FXExtras.ExtraObjects[1].transform, base.gameObject.layer);
-			if ((bool)FXExtras.ExtraObjects[1].GetComponent("PositionConstraint"))
+			if (FXExtras.ExtraObjects[1].GetComponent("PositionConstraint"))
 			{
 				BlingPS = FXExtras.ExtraObjects[1].GetComponent("PositionConstraint") as PositionConstraint;
 				Vector3 localScale = BlingPS.gameObject.transform.localScale;
@@ -819,9 +819,9 @@ public class CustomBall : MonoBehaviour
 				BlingPS.gameObject.transform.localScale = localScale3;
 				return;
 			}
-			vector = FXExtras.ExtraObjects[1].transform.lossyScale;
+			worldScale = FXExtras.ExtraObjects[1].transform.lossyScale;
 			FXExtras.ExtraObjects[1].transform.parent = base.transform;
-			FXExtras.ExtraObjects[1].transform.localScale = vector;
+			FXExtras.ExtraObjects[1].transform.localScale = worldScale;
 			FXExtras.ExtraObjects[1].transform.localPosition = default(Vector3);
 		}
 	}
@@ -840,7 +840,7 @@ public class CustomBall : MonoBehaviour
 		Debug.Log("******************** ResetParticles ");
 		for (int i = 0; i < FXExtras.ExtraObjects.Length; i++)
 		{
-			if ((bool)FXExtras.ExtraObjects[i])
+			if (FXExtras.ExtraObjects[i])
 			{
 				FXExtras.ExtraObjects[i].SendMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
 			}
@@ -855,7 +855,7 @@ public class CustomBall : MonoBehaviour
 		}
 		for (int i = 0; i < FXExtras.ExtraObjects.Length; i++)
 		{
-			if ((bool)FXExtras.ExtraObjects[i])
+			if (FXExtras.ExtraObjects[i])
 			{
 				FXExtras.ExtraObjects[i].SendMessage("ParticlesTurnOff", SendMessageOptions.DontRequireReceiver);
 			}
@@ -870,7 +870,7 @@ public class CustomBall : MonoBehaviour
 		}
 		for (int i = 0; i < FXExtras.ExtraObjects.Length; i++)
 		{
-			if ((bool)FXExtras.ExtraObjects[i])
+			if (FXExtras.ExtraObjects[i])
 			{
 				FXExtras.ExtraObjects[i].SendMessage("ParticlesTurnOn", SendMessageOptions.DontRequireReceiver);
 			}
@@ -927,18 +927,18 @@ public class CustomBall : MonoBehaviour
 			if (DecalTex == "None")
 			{
 				base.renderer.materials[0].mainTexture = null;
-				PlayerPrefs.SetString(RuntimeServices.op_Addition("DecalSlot_", BallIDIndex), string.Empty);
+				PlayerPrefs.SetString("DecalSlot_" + BallIDIndex, string.Empty);
 			}
 			else
 			{
 				base.renderer.materials[0].mainTexture = UnityEngine.Object.Instantiate(Resources.Load(DecalTex)) as Texture;
 			}
 		}
-		else if (DecalSlots != null && (bool)DecalSlots[BallIDIndex])
+		else if (DecalSlots != null && DecalSlots[BallIDIndex])
 		{
 			base.renderer.materials[0].mainTexture = DecalSlots[BallIDIndex];
 		}
-		else if (PlayerPrefs.GetString(RuntimeServices.op_Addition("DecalSlot_", BallIDIndex)) == string.Empty)
+		else if (PlayerPrefs.GetString("DecalSlot_" + BallIDIndex) == string.Empty)
 		{
 			DecalResource = 0;
 			DecalTex = "None";
@@ -968,7 +968,7 @@ public class CustomBall : MonoBehaviour
 		UpdateUV();
 		// The bouncy physics material is applied only when Bouncy is non-zero. A zero value leaves
 		// the collider's current material as it is.
-		if (Bouncy != 0 && (bool)base.gameObject.collider)
+		if (Bouncy != 0 && base.gameObject.collider)
 		{
 			base.gameObject.collider.material = BouncyRef;
 		}
@@ -999,7 +999,7 @@ public class CustomBall : MonoBehaviour
 			{
 				base.renderer.materials[0].mainTexture.wrapMode = TextureWrapMode.Repeat;
 			}
-			if ((bool)base.renderer.materials[0].GetTexture("_Mask"))
+			if (base.renderer.materials[0].GetTexture("_Mask"))
 			{
 				base.renderer.materials[0].GetTexture("_Mask").wrapMode = TextureWrapMode.Repeat;
 			}
@@ -1013,7 +1013,7 @@ public class CustomBall : MonoBehaviour
 		{
 			base.renderer.materials[0].mainTexture.wrapMode = TextureWrapMode.Clamp;
 		}
-		if ((bool)base.renderer.materials[0].GetTexture("_Mask"))
+		if (base.renderer.materials[0].GetTexture("_Mask"))
 		{
 			base.renderer.materials[0].GetTexture("_Mask").wrapMode = TextureWrapMode.Clamp;
 		}
@@ -1035,11 +1035,11 @@ public class CustomBall : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)FXExtras.ExtraObjects[1])
+		if (FXExtras.ExtraObjects[1])
 		{
 			FXExtras.ExtraObjects[1].SendMessage("Play", state, SendMessageOptions.DontRequireReceiver);
 		}
-		if ((bool)FXExtras.ExtraObjects[0])
+		if (FXExtras.ExtraObjects[0])
 		{
 			FXExtras.ExtraObjects[0].SendMessage("Play", state, SendMessageOptions.DontRequireReceiver);
 		}
@@ -1058,17 +1058,17 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void ScaleFX(float scale)
 	{
-		if ((bool)PS)
+		if (FXPS)
 		{
-			PS.Parent = base.gameObject;
-			PS.gameObject.transform.parent = null;
-			PS.gameObject.transform.localScale = PS.gameObject.transform.localScale * scale;
+			FXPS.Parent = base.gameObject;
+			FXPS.gameObject.transform.parent = null;
+			FXPS.gameObject.transform.localScale = FXPS.gameObject.transform.localScale * scale;
 		}
 	}
 
 	public virtual void ScaleBling(float scale)
 	{
-		if ((bool)BlingPS)
+		if (BlingPS)
 		{
 			BlingPS.Parent = base.gameObject;
 			BlingPS.gameObject.transform.parent = null;
@@ -1082,11 +1082,11 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void ForceUpdate()
 	{
-		if ((bool)PS)
+		if (FXPS)
 		{
-			PS.LateUpdate();
+			FXPS.LateUpdate();
 		}
-		if ((bool)BlingPS)
+		if (BlingPS)
 		{
 			BlingPS.LateUpdate();
 		}
@@ -1102,10 +1102,10 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void DoFirstTimeCheck()
 	{
-		if (!PlayerPrefs.HasKey(RuntimeServices.op_Addition(BallID, "CustomInit1")))
+		if (!PlayerPrefs.HasKey(BallID + "CustomInit1"))
 		{
 			SaveCustomBall();
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "CustomInit1"), 1);
+			PlayerPrefs.SetInt(BallID + "CustomInit1", 1);
 		}
 	}
 
@@ -1116,7 +1116,7 @@ public class CustomBall : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		if (DecalResource == 0 && (bool)base.renderer && base.renderer.materials.Length > 0 && (bool)DecalSlots[BallIDIndex])
+		if (DecalResource == 0 && base.renderer && base.renderer.materials.Length > 0 && DecalSlots[BallIDIndex])
 		{
 			if (base.renderer.materials[0].mainTexture == null || base.renderer.materials[0].mainTexture != DecalSlots[BallIDIndex])
 			{
@@ -1126,7 +1126,7 @@ public class CustomBall : MonoBehaviour
 				return;
 			}
 		}
-		if (MainResource == 0 && (bool)base.renderer && base.renderer.materials.Length > 1 && (bool)TextureSlots[BallIDIndex] && (base.renderer.materials[1].mainTexture == null || base.renderer.materials[1].mainTexture != TextureSlots[BallIDIndex]))
+		if (MainResource == 0 && base.renderer && base.renderer.materials.Length > 1 && TextureSlots[BallIDIndex] && (base.renderer.materials[1].mainTexture == null || base.renderer.materials[1].mainTexture != TextureSlots[BallIDIndex]))
 		{
 			base.renderer.materials[1].mainTexture = TextureSlots[BallIDIndex];
 		}
@@ -1139,48 +1139,48 @@ public class CustomBall : MonoBehaviour
 	public virtual void SaveCustomBall()
 	{
 		Debug.Log("Save Ball Settings");
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Name"), CustomName);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Speed"), RuntimeServices.op_Addition(Speed, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Spin"), RuntimeServices.op_Addition(Spin, string.Empty));
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "MainResource"), MainResource);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "MainRepeat"), MainRepeat);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "DecalRepeat"), DecalRepeat);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainTex"), MainTex);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainSpec"), RuntimeServices.op_Addition(MainSpec, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainReflection"), RuntimeServices.op_Addition(MainReflection, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainTileX"), RuntimeServices.op_Addition(MainTile.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainTileY"), RuntimeServices.op_Addition(MainTile.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainOffsetX"), RuntimeServices.op_Addition(MainOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainOffsetY"), RuntimeServices.op_Addition(MainOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainColorR"), RuntimeServices.op_Addition(MainColor.r, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainColorG"), RuntimeServices.op_Addition(MainColor.g, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "MainColorB"), RuntimeServices.op_Addition(MainColor.b, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Bling"), Bling);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "FX"), FX);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Bouncy"), RuntimeServices.op_Addition(Bouncy, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Speed"), RuntimeServices.op_Addition(Speed, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "Spin"), RuntimeServices.op_Addition(Spin, string.Empty));
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(BallID, "DecalResource"), DecalResource);
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalMask"), RuntimeServices.op_Addition(DecalMask, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalTex"), RuntimeServices.op_Addition(DecalTex, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalSpec"), RuntimeServices.op_Addition(DecalSpec, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalAlpha"), RuntimeServices.op_Addition(DecalAlpha, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalReflection"), RuntimeServices.op_Addition(DecalReflection, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalTileX"), RuntimeServices.op_Addition(DecalTile.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalTileY"), RuntimeServices.op_Addition(DecalTile.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalOffsetX"), RuntimeServices.op_Addition(DecalOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalOffsetY"), RuntimeServices.op_Addition(DecalOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetX"), RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalMaskOffsetY"), RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileX"), RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatTileY"), RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetX"), RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatOffsetY"), RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetX"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalRepeatMaskOffsetY"), RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalColorR"), RuntimeServices.op_Addition(DecalColor.r, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalColorG"), RuntimeServices.op_Addition(DecalColor.g, string.Empty));
-		PlayerPrefs.SetString(RuntimeServices.op_Addition(BallID, "DecalColorB"), RuntimeServices.op_Addition(DecalColor.b, string.Empty));
+		PlayerPrefs.SetString(BallID + "Name", CustomName);
+		PlayerPrefs.SetString(BallID + "Speed", Speed + string.Empty);
+		PlayerPrefs.SetString(BallID + "Spin", Spin + string.Empty);
+		PlayerPrefs.SetInt(BallID + "MainResource", MainResource);
+		PlayerPrefs.SetInt(BallID + "MainRepeat", MainRepeat);
+		PlayerPrefs.SetInt(BallID + "DecalRepeat", DecalRepeat);
+		PlayerPrefs.SetString(BallID + "MainTex", MainTex);
+		PlayerPrefs.SetString(BallID + "MainSpec", RuntimeServices.op_Addition(MainSpec, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainReflection", RuntimeServices.op_Addition(MainReflection, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainTileX", RuntimeServices.op_Addition(MainTile.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainTileY", RuntimeServices.op_Addition(MainTile.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainOffsetX", RuntimeServices.op_Addition(MainOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainOffsetY", RuntimeServices.op_Addition(MainOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainColorR", RuntimeServices.op_Addition(MainColor.r, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainColorG", RuntimeServices.op_Addition(MainColor.g, string.Empty));
+		PlayerPrefs.SetString(BallID + "MainColorB", RuntimeServices.op_Addition(MainColor.b, string.Empty));
+		PlayerPrefs.SetString(BallID + "Bling", Bling);
+		PlayerPrefs.SetString(BallID + "FX", FX);
+		PlayerPrefs.SetString(BallID + "Bouncy", Bouncy + string.Empty);
+		PlayerPrefs.SetString(BallID + "Speed", Speed + string.Empty);
+		PlayerPrefs.SetString(BallID + "Spin", Spin + string.Empty);
+		PlayerPrefs.SetInt(BallID + "DecalResource", DecalResource);
+		PlayerPrefs.SetString(BallID + "DecalMask", DecalMask + string.Empty);
+		PlayerPrefs.SetString(BallID + "DecalTex", DecalTex + string.Empty);
+		PlayerPrefs.SetString(BallID + "DecalSpec", RuntimeServices.op_Addition(DecalSpec, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalAlpha", RuntimeServices.op_Addition(DecalAlpha, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalReflection", RuntimeServices.op_Addition(DecalReflection, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalTileX", RuntimeServices.op_Addition(DecalTile.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalTileY", RuntimeServices.op_Addition(DecalTile.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalOffsetX", RuntimeServices.op_Addition(DecalOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalOffsetY", RuntimeServices.op_Addition(DecalOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalMaskOffsetX", RuntimeServices.op_Addition(DecalMaskOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalMaskOffsetY", RuntimeServices.op_Addition(DecalMaskOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatTileX", RuntimeServices.op_Addition(DecalRepeatTile.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatTileY", RuntimeServices.op_Addition(DecalRepeatTile.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatOffsetX", RuntimeServices.op_Addition(DecalRepeatOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatOffsetY", RuntimeServices.op_Addition(DecalRepeatOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatMaskOffsetX", RuntimeServices.op_Addition(DecalRepeatMaskOffset.x, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalRepeatMaskOffsetY", RuntimeServices.op_Addition(DecalRepeatMaskOffset.y, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalColorR", RuntimeServices.op_Addition(DecalColor.r, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalColorG", RuntimeServices.op_Addition(DecalColor.g, string.Empty));
+		PlayerPrefs.SetString(BallID + "DecalColorB", RuntimeServices.op_Addition(DecalColor.b, string.Empty));
 		// A successful save also moves the undo point, so a later reset returns to the saved
 		// state.
 		TempCustomName = CustomName;

@@ -114,7 +114,7 @@ public class CustomBallMgr : MonoBehaviour
 		const bool on = true;		
 			
 		// The move toggles are ignored when the selected layer has no image.
-		if (CheckForDecal()) return;
+		if (CheckForNoDecal()) return;
 		
 		// The image and mask locks exclude each other: a lock only switches on while the other
 		// lock is off.
@@ -127,7 +127,7 @@ public class CustomBallMgr : MonoBehaviour
 	virtual public void ToggleMoveDecal()
 	{
 		const bool on = true;
-		if (CheckForDecal()) return;
+		if (CheckForNoDecal()) return;
 		if (ImageHL.renderer.enabled == on)
 			ImageHL.renderer.enabled = false;
 		else if (MaskHL.renderer.enabled != on)		
@@ -154,7 +154,7 @@ public class CustomBallMgr : MonoBehaviour
 		
 		// The z position is set straight away, as well as being tweened, so the zoom controls sit
 		// at depth 8 from the current frame on.
-		int z = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z);
+		ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 		ZoomedIn = false;
 	}
 	
@@ -174,7 +174,7 @@ public class CustomBallMgr : MonoBehaviour
 		iTween.ScaleTo(ZoomBackPlate, iTween.Hash("x",1, "time", 0, "islocal", true));
 		iTween.ScaleTo(ZoomObjects, iTween.Hash("scale", new Vector3(1,1,1), "time", 0, "islocal", true));
 		
-		int z = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z);
+		ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 		
 		ZoomedIn = false;		
 	}
@@ -197,7 +197,7 @@ public class CustomBallMgr : MonoBehaviour
 		{	
 			// Zooming in is refused when the selected layer has no image, and the toggle is put
 			// back to off.
-			if (CheckForDecal()) 
+			if (CheckForNoDecal()) 
 			{
 				ZoomToggle.SetToggleState(0);
 				return;
@@ -212,9 +212,9 @@ public class CustomBallMgr : MonoBehaviour
 			iTween.ScaleTo(ZoomObjects, iTween.Hash("scale", new Vector3(0.4f,0.4f,0.4f), "time", 1, "islocal", true));
 			iTween.ScaleTo(ZoomBackPlate, iTween.Hash("x",1.5f, "time", 0.25f, "islocal", true));
 		
-			int z = 3; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z);
-			int x = 0; ZoomToggleGroup.transform.localPosition = new Vector3(x, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
-			int y = 25; ZoomToggleGroup.transform.localPosition = new Vector3(ZoomToggleGroup.transform.localPosition.x, y, ZoomToggleGroup.transform.localPosition.z);
+			ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 3);
+			ZoomToggleGroup.transform.localPosition = new Vector3(0, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+			ZoomToggleGroup.transform.localPosition = new Vector3(ZoomToggleGroup.transform.localPosition.x, 25, ZoomToggleGroup.transform.localPosition.z);
 			OnFinishedZooming();
 				
 			// Accept is hidden while zoomed in, so the ball cannot be saved from the zoomed
@@ -239,7 +239,7 @@ public class CustomBallMgr : MonoBehaviour
 			ZoomToggle.SetToggleState(0);
 			CloseDecalZoom();
 			// Putting the toggle group at x -1000 parks it off screen before it tweens back in.
-			int z3 = -1000; ZoomToggleGroup.transform.localPosition = new Vector3(z3, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+			ZoomToggleGroup.transform.localPosition = new Vector3(-1000, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
 			iTween.MoveTo(ZoomToggleGroup, iTween.Hash("y", 25, "time", 1, "islocal", true));
 			AcceptBtn.gameObject.SetActiveRecursively(true);			
 			
@@ -249,16 +249,16 @@ public class CustomBallMgr : MonoBehaviour
 			{
 				// An x of 1000 moves the alpha and mask controls off screen, because the
 				// background layer has neither.
-				int z4 = 1000; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-				int z5 = 1000; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+				AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+				MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 				MaterialIndex = 1;
 			}
 			else
 			{
 				MaterialIndex = 0;
-				int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-				int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
-				int z6 = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z6);
+				AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+				MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+				ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 			}
 		}
 	}
@@ -267,7 +267,7 @@ public class CustomBallMgr : MonoBehaviour
 	{
 		ZoomToggle.SetToggleState(0);
 		CloseDecalZoom();
-		int z3 = -1000; ZoomToggleGroup.transform.localPosition = new Vector3(z3, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+		ZoomToggleGroup.transform.localPosition = new Vector3(-1000, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
 		iTween.MoveTo(ZoomToggleGroup, iTween.Hash("y", 25, "time", 1, "islocal", true));
 		AcceptBtn.gameObject.SetActiveRecursively(true);			
 		
@@ -275,16 +275,16 @@ public class CustomBallMgr : MonoBehaviour
 		
 		if (CurrentPanel == "Custom_Tab_bg")
 		{
-			int z4 = 1000; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-			int z5 = 1000; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+			AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+			MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 			MaterialIndex = 1;
 		}
 		else
 		{
 			MaterialIndex = 0;
-			int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-			int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
-			int z6 = 8; ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, z6);
+			AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+			MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+			ZoomObjects.transform.localPosition = new Vector3(ZoomObjects.transform.localPosition.x, ZoomObjects.transform.localPosition.y, 8);
 		}
 	}
 	
@@ -433,7 +433,7 @@ public class CustomBallMgr : MonoBehaviour
 		FindCenterPoint();		
 		if ((float)Screen.width/((float)Screen.height * 1.0f) >= 1.5f)	
 		{
-			DisplayPlane.transform.parent.localScale = new Vector3(1.25f, 1.25f, 1.25f);;
+			DisplayPlane.transform.parent.localScale = new Vector3(1.25f, 1.25f, 1.25f);
 		}
 		NameInputField.SetCommitDelegate( this.NameEntryDone );		
 	}
@@ -470,13 +470,13 @@ public class CustomBallMgr : MonoBehaviour
 		
 		// The ball currently on display is recorded as the current player's last ball before the
 		// customiser replaces it.
-		string str2 = PlayerPrefs.GetString("DisplayBall");
-		int txtPlayer = PlayerPrefs.GetInt("CurrentPlayer");
-		PlayerPrefs.SetString("User_" + txtPlayer + "stLastBall", str2);
+		string displayBallName = PlayerPrefs.GetString("DisplayBall");
+		int currentPlayer = PlayerPrefs.GetInt("CurrentPlayer");
+		PlayerPrefs.SetString("User_" + currentPlayer + "stLastBall", displayBallName);
 	
 		
 		DisplayPlane.SetActiveRecursively(false);		
-		SetDisplayBall(str2);
+		SetDisplayBall(displayBallName);
 			
 		UpdateValues();
 		
@@ -757,9 +757,9 @@ public class CustomBallMgr : MonoBehaviour
 			// left unchanged.
 			if (settingGO == null)
 			{	
-				GameObject bowlingBallGO = GameObject.Find("LevelSettings");
-				if (bowlingBallGO)
-					settingGO = bowlingBallGO.GetComponent("LevelSettings") as LevelSettings;				
+				GameObject levelSettingsGO = GameObject.Find("LevelSettings");
+				if (levelSettingsGO)
+					settingGO = levelSettingsGO.GetComponent("LevelSettings") as LevelSettings;				
 			}
 			
 			if (settingGO)
@@ -843,7 +843,7 @@ public class CustomBallMgr : MonoBehaviour
 	/// This returns true and opens the matching "no image" dialog when the selected layer has only
 	/// a catalogue entry of None or empty. Callers stop when it returns true.
 	/// </summary>
-	virtual public bool CheckForDecal()
+	virtual public bool CheckForNoDecal()
 	{
 		
 		if (MaterialIndex == 0)
@@ -887,7 +887,7 @@ public class CustomBallMgr : MonoBehaviour
 
 			Debug.Log("ball position " + DisplayBall.transform.position.x + " " + DisplayBallParent.name + " " + DisplayBallParent.transform.position.x);
 			
-			float posX= DisplayBall.transform.position.x;;			
+			float posX= DisplayBall.transform.position.x;			
 			DisplayPlaneParent.transform.position = new Vector3(posX, DisplayPlaneParent.transform.position.y, DisplayPlaneParent.transform.position.z );
 			
 			Debug.Log("ball position " + DisplayBall.transform.position.x + " " + DisplayBallParent.name + " " + DisplayBallParent.transform.position.x);
@@ -1199,7 +1199,7 @@ public class CustomBallMgr : MonoBehaviour
 		}
 		else
 		{						
-			if (CheckForDecal()) return;
+			if (CheckForNoDecal()) return;
 			if (CurCustomBall.DecalRepeat != 0)
 			{
 				CurCustomBall.DecalRepeatOffset.x = 0;
@@ -1248,7 +1248,7 @@ public class CustomBallMgr : MonoBehaviour
 		}
 		else
 		{			
-			if (CheckForDecal()) return;			
+			if (CheckForNoDecal()) return;			
 			// These are the default sticker placement values. The offset -2.2 equals -0.5*5.4+0.5,
 			// and -1 equals -0.5*3+0.5, so the sticker sits centred on the ball.
 			CurCustomBall.DecalTile = new Vector2(5.4f,3);
@@ -1524,11 +1524,11 @@ public class CustomBallMgr : MonoBehaviour
 			
 			// The drag is scaled by the tile count, so one screen-width of drag moves 1.5 tiles'
 			// worth of UV whatever the zoom level. Subtracting makes the image follow the finger.
-			offset.x -= delta.x * tile.x * 1.5f / (float)Screen.width;
-			offset.y -= delta.y * tile.y * 1.5f / (float)Screen.height;
+			offset.x -= delta.x * tile.x * 1.5f / Screen.width;
+			offset.y -= delta.y * tile.y * 1.5f / Screen.height;
 			
-			maskOffset.x -= delta.x * tile.x* 1.5f / (float)Screen.width;
-			maskOffset.y -= delta.y * tile.y* 1.5f / (float)Screen.height;
+			maskOffset.x -= delta.x * tile.x* 1.5f / Screen.width;
+			maskOffset.y -= delta.y * tile.y* 1.5f / Screen.height;
 			
 			
 			if (MaterialIndex == 0)					
@@ -1953,13 +1953,13 @@ public class CustomBallMgr : MonoBehaviour
 			else
 				CurCustomBall.MainColor = Color.white;
 			
-			ChosenColor.renderer.material.color = CurCustomBall.MainColor;;			
+			ChosenColor.renderer.material.color = CurCustomBall.MainColor;			
 			CurCustomBall.UpdateMainColor();
 		}
 		else
 		{
 			CurCustomBall.DecalColor = Color.white;
-			ChosenColor.renderer.material.color = Color.white;;				
+			ChosenColor.renderer.material.color = Color.white;				
 			CurCustomBall.UpdateDecalColor();
 		}
 	}
@@ -2029,7 +2029,7 @@ public class CustomBallMgr : MonoBehaviour
 	{	
 		ZoomToggle.SetToggleState(0);
 		// The zoom toggle is reset and parked off screen each time a new ball comes in.
-		int z3 = -1000; ZoomToggleGroup.transform.localPosition = new Vector3(z3, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
+		ZoomToggleGroup.transform.localPosition = new Vector3(-1000, ZoomToggleGroup.transform.localPosition.y, ZoomToggleGroup.transform.localPosition.z);
 		
 		FindCenterPoint();
 		iTween.MoveTo(DisplayBallParent, iTween.Hash("x", CenterBallPoint.x, "easetype", "easeOutSin","time", 1.0f));
@@ -2066,8 +2066,8 @@ public class CustomBallMgr : MonoBehaviour
 		float z = ZoomHL.transform.localPosition.z + 5;
 		ZoomHL.transform.localPosition = new Vector3(ZoomHL.transform.localPosition.x, ZoomHL.transform.localPosition.y, z);
 		
-		int z3 = 1000; AlphaProp.transform.localPosition = new Vector3(z3, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
-		int z4 = 1000; MaskOptions.transform.localPosition = new Vector3(z4, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
+		MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		ReflectionHelpBtn.panel = "Custom_mirrorBGHelp";
 	}
@@ -2084,8 +2084,8 @@ public class CustomBallMgr : MonoBehaviour
 		
 		CurrentPanel = "Custom_Tab_bg";
 		
-		int z3 = 1000; AlphaProp.transform.localPosition = new Vector3(z3, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
-		int z4 = 1000; MaskOptions.transform.localPosition = new Vector3(z4, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(1000, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);		
+		MaskOptions.transform.localPosition = new Vector3(1000, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		UnlockTagText.Text = string.Empty;
 		
@@ -2111,8 +2111,8 @@ public class CustomBallMgr : MonoBehaviour
 		
 		UnlockTagText.Text = string.Empty;
 		
-		int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-		int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+		MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		ZoomHL.transform.localPosition = ZoomDecal.transform.localPosition;
 		float z = ZoomHL.transform.localPosition.z + 5;
@@ -2130,8 +2130,8 @@ public class CustomBallMgr : MonoBehaviour
 		
 		TitleText.Text = "Stickers";
 		
-		int z4 = 0; AlphaProp.transform.localPosition = new Vector3(z4, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
-		int z5 = 0; MaskOptions.transform.localPosition = new Vector3(z5, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
+		AlphaProp.transform.localPosition = new Vector3(0, AlphaProp.transform.localPosition.y, AlphaProp.transform.localPosition.z);
+		MaskOptions.transform.localPosition = new Vector3(0, MaskOptions.transform.localPosition.y, MaskOptions.transform.localPosition.z);
 		
 		MaterialIndex = 0;
 		
