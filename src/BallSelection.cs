@@ -738,7 +738,7 @@ public virtual void CreateBallIcons() {
 		
 		// Icon balls start inactive. The page code controls when they show.
 		ball.SetActiveRecursively(false);
-		cr onclick = IconIndicator.AddComponent("cr") as cr;
+		BallIcon onclick = IconIndicator.AddComponent("BallIcon") as BallIcon;
 		onclick.BallSelectionRef = this;
 		UIButton uibtn = IconIndicator.GetComponent("UIButton") as UIButton;
 		uibtn.scriptWithMethodToInvoke = onclick;

@@ -8,7 +8,7 @@ using UnityEngine;
  */
 
 [Serializable]
-public class cr : MonoBehaviour
+public class BallIcon : MonoBehaviour
 {
 	public BallSelection BallSelectionRef;
 	public GameObject Lock;
