@@ -7,7 +7,7 @@ public class Splash : MonoBehaviour
 {
 	public Color InitColor;
 	public Color FadeToColor;
-	public GameObject kp;
+	public GameObject FadeObject;
 	public float FadeTime=1.000f;
 	public float Delay=2.000f;
 	public bool DestroyOnFinish;
@@ -17,9 +17,9 @@ public class Splash : MonoBehaviour
 	public virtual void Awake()
 	{
 		FadingOut=false;
-		// ColorFrom starts kp at InitColor and animates to its current color, then calls
+		// ColorFrom starts FadeObject at InitColor and animates to its current color, then calls
 		// WaitToFadeOut on this object.
-		iTween.ColorFrom(kp,new Hashtable{{"color",InitColor},{"time",FadeTime},{"easetype",EaseType},{"oncomplete","WaitToFadeOut"},{"oncompletetarget",gameObject}});
+		iTween.ColorFrom(FadeObject,new Hashtable{{"color",InitColor},{"time",FadeTime},{"easetype",EaseType},{"oncomplete","WaitToFadeOut"},{"oncompletetarget",gameObject}});
 		
 	}
 	
@@ -31,15 +31,15 @@ public class Splash : MonoBehaviour
 	
 	public virtual void FadeOut()
 	{
-		// Returns if kp is already gone, for instance destroyed during the delay.
-		if (FadingOut || kp==null)return;
-		iTween.ColorTo(kp,new Hashtable{{"color",FadeToColor},{"time",FadeTime},{"easetype",EaseType},{"oncomplete","Remove"},{"oncompletetarget",gameObject}});
+		// Returns if FadeObject is already gone, for instance destroyed during the delay.
+		if (FadingOut || FadeObject==null)return;
+		iTween.ColorTo(FadeObject,new Hashtable{{"color",FadeToColor},{"time",FadeTime},{"easetype",EaseType},{"oncomplete","Remove"},{"oncompletetarget",gameObject}});
 
 	}
 	
 	public virtual void Remove()
 	{
-		// kp is destroyed only when DestroyOnFinish is set; this component itself stays.
-		if(DestroyOnFinish && kp)Destroy(kp);
+		// FadeObject is destroyed only when DestroyOnFinish is set; this component itself stays.
+		if(DestroyOnFinish && FadeObject)Destroy(FadeObject);
 	}
 }
