@@ -11,15 +11,12 @@ public class OpenURL : UnityEngine.MonoBehaviour
 		// Offset starts at zero and DefaultScale at one on every axis, so the object shows at
 		// normal size unless the Inspector sets otherwise.
 		this.DefaultScale = new UnityEngine.Vector3(1f, 1f, 1f);
-		var /* OpenURL */ aURL = this;
-		UnityEngine.Vector3 aVector3;
-		aVector3 = default(UnityEngine.Vector3);
-		aURL.Offset = aVector3;
+		this.Offset = default(UnityEngine.Vector3);
 	}
 
 	public virtual void Start ()
 	{
-		((UnityEngine.Component)this).transform.localScale = this.DefaultScale;
+		this.transform.localScale = this.DefaultScale;
 		return;
 	}
 
@@ -29,7 +26,7 @@ public class OpenURL : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnEnable ()
 	{
-		((UnityEngine.Component)this).transform.localScale = this.DefaultScale;
+		this.transform.localScale = this.DefaultScale;
 		return;
 	}
 
@@ -44,10 +41,8 @@ public class OpenURL : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Upsell ()
 	{
-		var /* string */ ralraliaURL = string.Empty;
-		var /* string */ single = this.url;
-		UnityEngine.Debug.Log((object)("Opening URL: " + single));
-		UnityEngine.Application.OpenURL(single);
+		UnityEngine.Debug.Log("Opening URL: " + this.url);
+		UnityEngine.Application.OpenURL(this.url);
 		return;
 	}
 
