@@ -19,21 +19,18 @@ public class PositionElements : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)this.ScaleToWidthOfScreen)
+		if (this.ScaleToWidthOfScreen)
 		{
-			Debug.Log(RuntimeServices.op_Addition("Screen width ", Screen.width));
+			Debug.Log("Screen width " + Screen.width);
 			Debug.Log(RuntimeServices.op_Addition("Camera width ", this.renderCamera.pixelWidth));
 			Debug.Log(RuntimeServices.op_Addition("Object width ", this.transform.localScale.x));
 			// Both pixel sizes are ints, so the logged ratio uses integer division, e.g. 1024/768
 			// logs 1.
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Aspect Ratio ", this.renderCamera.pixelWidth), " "), this.renderCamera.pixelHeight), " "), this.renderCamera.pixelWidth / this.renderCamera.pixelHeight));
-			int num = 1;
-			Vector3 vector = this.transform.localScale;
-	        float num2;
+			Vector3 scale = this.transform.localScale;
 	        // Only X is overwritten; Y and Z keep their scene values.
-	        vector.x = (num2 = num);
-	        Vector3 vector2;
-	        this.transform.localScale = (vector2 = vector);
+	        scale.x = 1;
+	        this.transform.localScale = scale;
 		}
 	}
 
