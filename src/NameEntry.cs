@@ -13,7 +13,7 @@ public class NameEntry : UnityEngine.MonoBehaviour
 	public virtual void StartNameEntry ()
 	{
 		this.CurPlayer = UnityEngine.PlayerPrefs.GetInt("CurrentPlayer");
-		var /* string */ name = UnityEngine.PlayerPrefs.GetString("User_" + this.CurPlayer + "stName");
+		string name = UnityEngine.PlayerPrefs.GetString("User_" + this.CurPlayer + "stName");
 		this.keyboard = UnityEngine.iPhoneKeyboard.Open(name, UnityEngine.iPhoneKeyboardType.ASCIICapable, false, false, false);
 		this.NameTextField.Text = name;
 	}
@@ -26,7 +26,7 @@ public class NameEntry : UnityEngine.MonoBehaviour
 			{
 				// Names are cut to at most 10 characters while typing, and the keyboard text is
 				// trimmed too so the cap holds on later edits.
-				if (Extensions.get_length(this.keyboard.text) > 10)
+				if (this.keyboard.text.Length > 10)
 				{
 					this.keyboard.text = this.keyboard.text.Substring(0, 10);
 				}
