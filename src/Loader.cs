@@ -23,11 +23,11 @@ public class Loader : MonoBehaviour
     /// </summary>
     public IEnumerator InitLoad()
     {
-        Debug.Log(RuntimeServices.op_Addition("Downloading bundle :", url));
-        download = new WWW(RuntimeServices.op_Addition(RuntimeServices.op_Addition("file://", Application.dataPath),
-                                                       "/AssetBundles/Logo_Ball.png"));
-        print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("file://", Application.dataPath),
-                                          "/AssetBundles/Logo_Ball.png"));
+        Debug.Log("Downloading bundle :" + url);
+        download = new WWW("file://" + Application.dataPath +
+                                                       "/AssetBundles/Logo_Ball.png");
+        print("file://" + Application.dataPath +
+                                          "/AssetBundles/Logo_Ball.png");
         yield return download; 
         if (download.error != null)
             Debug.Log(download.error);
