@@ -142,7 +142,7 @@ public class Intro : MonoBehaviour
     /// </summary>
     public virtual void LoadTexture(int index, string file)
     {
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("LoadTex ", index), " "), file));
+        Debug.Log("LoadTex " + index + " " + file);
         var tempWWW = new WWW(file);
         WWWImageLoaders[index] = tempWWW;
         Textures[index] = new Texture2D(tempWWW.texture.width, tempWWW.texture.height, tempWWW.texture.format, false);
@@ -194,9 +194,8 @@ public class Intro : MonoBehaviour
     public virtual void LoadMenu()
     {
         CheckForMouse = false;
-        var scale = 0;
         var tempScale = LoadBar.transform.localScale;
-        tempScale.x = scale;
+        tempScale.x = 0;
         LoadBar.transform.localScale = tempScale;
         StartCoroutine(LoadLevel());
     }
@@ -238,9 +237,8 @@ public class Intro : MonoBehaviour
                 float y = Textures[SplashPos].height;
                 var ratio = x / y;
                 Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(x, " "), y), " "), ratio));
-                var newSize = ratio;
                 var tempScale = ScaleObject.transform.localScale;
-                tempScale.x = newSize;
+                tempScale.x = ratio;
                 ScaleObject.transform.localScale = tempScale;
             }
             SplashObject.renderer.material.SetTexture("_MainTex", Textures[SplashPos]);
