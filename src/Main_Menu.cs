@@ -79,16 +79,16 @@ public class Main_Menu : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		int num = 0;
-		while (num < 4 && PlayerPrefs.GetInt("Player" + (num + 1) + "On") != 0)
+		int seatsTaken = 0;
+		while (seatsTaken < 4 && PlayerPrefs.GetInt("Player" + (seatsTaken + 1) + "On") != 0)
 		{
-			num++;
+			seatsTaken++;
 		}
-		if (PlayerPrefs.GetInt("NumberPlayers") != num)
+		if (PlayerPrefs.GetInt("NumberPlayers") != seatsTaken)
 		{
-			PlayerPrefs.SetInt("NumberPlayers", num);
+			PlayerPrefs.SetInt("NumberPlayers", seatsTaken);
 		}
-		StatsOpen = (bool)PanelMgr.CurrentPanel && PanelMgr.CurrentPanel.name == StatsPanel;
+		StatsOpen = PanelMgr.CurrentPanel && PanelMgr.CurrentPanel.name == StatsPanel;
 		if (StatsOpen)
 		{
 			string user = "User_" + PlayerPrefs.GetInt("CurrentPlayer");
