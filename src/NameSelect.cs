@@ -60,8 +60,8 @@ public class NameSelect : UnityEngine.MonoBehaviour
 
 	public virtual void InitAwake ()
 	{
-		((UnityEngine.Component)this.Score).gameObject.renderer.enabled = false;
-		((UnityEngine.Component)this.Name).gameObject.renderer.enabled = false;
+		this.Score.gameObject.renderer.enabled = false;
+		this.Name.gameObject.renderer.enabled = false;
 		return;
 	}
 
@@ -71,65 +71,64 @@ public class NameSelect : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void SelectForGame ()
 	{
-		NameSelect nameSelect = this;
-		UnityEngine.Debug.Log((object)("SelectForGame"));
+		UnityEngine.Debug.Log("SelectForGame");
 		if (this.gameObject.name == "Name_Selection1")
 		{
-			nameSelect.SelectForGameID(1);
+			this.SelectForGameID(1);
 		}
 		else
 		{
 			if (this.gameObject.name == "Name_Selection2")
 			{
-				nameSelect.SelectForGameID(2);
+				this.SelectForGameID(2);
 			}
 			else
 			{
 				if (this.gameObject.name == "Name_Selection3")
 				{
-					nameSelect.SelectForGameID(3);
+					this.SelectForGameID(3);
 				}
 				else
 				{
 					if (this.gameObject.name == "Name_Selection4")
 					{
-						nameSelect.SelectForGameID(4);
+						this.SelectForGameID(4);
 					}
 					else
 					{
 						if (this.gameObject.name == "Name_Selection5")
 						{
-							nameSelect.SelectForGameID(5);
+							this.SelectForGameID(5);
 						}
 						else
 						{
 							if (this.gameObject.name == "Name_Selection6")
 							{
-								nameSelect.SelectForGameID(6);
+								this.SelectForGameID(6);
 							}
 							else
 							{
 								if (this.gameObject.name == "Name_Selection7")
 								{
-									nameSelect.SelectForGameID(7);
+									this.SelectForGameID(7);
 								}
 								else
 								{
 									if (this.gameObject.name == "Name_Selection8")
 									{
-										nameSelect.SelectForGameID(8);
+										this.SelectForGameID(8);
 									}
 									else
 									{
 										if (this.gameObject.name == "Name_Selection9")
 										{
-											nameSelect.SelectForGameID(9);
+											this.SelectForGameID(9);
 										}
 										else
 										{
 											if (this.gameObject.name == "Name_Selection10")
 											{
-												nameSelect.SelectForGameID(10);
+												this.SelectForGameID(10);
 											}
 										}
 									}
@@ -152,7 +151,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 		if (UnityEngine.PlayerPrefs.GetInt("Player1On") == ID)
 		{
 			this.Menu.RemoveGamePlayer1();
-			UnityEngine.Debug.Log((object)("DeSelectForGameID " + ID + " " + "Player1On"));
+			UnityEngine.Debug.Log("DeSelectForGameID " + ID + " " + "Player1On");
 		}
 		else
 		{
@@ -165,14 +164,14 @@ public class NameSelect : UnityEngine.MonoBehaviour
 				if (UnityEngine.PlayerPrefs.GetInt("Player3On") == ID)
 				{
 					this.Menu.RemoveGamePlayer3();
-					UnityEngine.Debug.Log((object)("DeSelectForGameID " + ID + " " + "Player3On"));
+					UnityEngine.Debug.Log("DeSelectForGameID " + ID + " " + "Player3On");
 				}
 				else
 				{
 					if (UnityEngine.PlayerPrefs.GetInt("Player4On") == ID)
 					{
 						this.Menu.RemoveGamePlayer4();
-						UnityEngine.Debug.Log((object)("DeSelectForGameID " + ID + " " + "Player4On"));
+						UnityEngine.Debug.Log("DeSelectForGameID " + ID + " " + "Player4On");
 					}
 				}
 			}
@@ -208,7 +207,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 				{
 					UnityEngine.PlayerPrefs.SetInt("Player1On", ID);
 					this.Menu.Player1 = this.CheckBox;
-					UnityEngine.Debug.Log((object)("SelectForGameID " + ID + " " + "Player1On"));
+					UnityEngine.Debug.Log("SelectForGameID " + ID + " " + "Player1On");
 				}
 				else
 				{
@@ -216,7 +215,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 					{
 						UnityEngine.PlayerPrefs.SetInt("Player2On", ID);
 						this.Menu.Player2 = this.CheckBox;
-						UnityEngine.Debug.Log((object)("SelectForGameID " + ID + " " + "Player2On"));
+						UnityEngine.Debug.Log("SelectForGameID " + ID + " " + "Player2On");
 					}
 					else
 					{
@@ -224,7 +223,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 						{
 							UnityEngine.PlayerPrefs.SetInt("Player3On", ID);
 							this.Menu.Player3 = this.CheckBox;
-							UnityEngine.Debug.Log((object)("SelectForGameID " + ID + " " + "Player3On"));
+							UnityEngine.Debug.Log("SelectForGameID " + ID + " " + "Player3On");
 						}
 						else
 						{
@@ -232,7 +231,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 							{
 								UnityEngine.PlayerPrefs.SetInt("Player4On", ID);
 								this.Menu.Player4 = this.CheckBox;
-								UnityEngine.Debug.Log((object)("SelectForGameID " + ID + " " + "Player4On"));
+								UnityEngine.Debug.Log("SelectForGameID " + ID + " " + "Player4On");
 								// Filling seat 4 is the only way the match becomes full.
 								this.Menu.FullGame();
 							}
@@ -261,24 +260,23 @@ public class NameSelect : UnityEngine.MonoBehaviour
 			// PlayerID 0 marks an empty slot, whose checkbox is never drawn.
 			if (0 == this.PlayerID)
 			{
-				((UnityEngine.Component)this.CheckBox).gameObject.renderer.enabled = false;
+				this.CheckBox.gameObject.renderer.enabled = false;
 			}
 			else
 			{
-				((UnityEngine.Component)this.CheckBox).gameObject.renderer.enabled = ((UnityEngine.Component)this).gameObject.renderer.enabled;
+				this.CheckBox.gameObject.renderer.enabled = this.gameObject.renderer.enabled;
 			}
 		}
-		((UnityEngine.Component)this.Score).gameObject.renderer.enabled = ((UnityEngine.Component)this).gameObject.renderer.enabled;
-		((UnityEngine.Component)this.Name).gameObject.renderer.enabled = ((UnityEngine.Component)this).gameObject.renderer.enabled;
+		this.Score.gameObject.renderer.enabled = this.gameObject.renderer.enabled;
+		this.Name.gameObject.renderer.enabled = this.gameObject.renderer.enabled;
 		return;
 	}
 
 	public virtual bool Init ()
 	{
-		NameSelect nameSelect = this;
 		// Returns true only when the slot named by the GameObject holds a profile; unknown names
 		// return false.
-		return this.gameObject.name == "Name_Selection1" ? nameSelect.InitForID(1) : !(this.gameObject.name == "Name_Selection2") ? !(this.gameObject.name == "Name_Selection3") ? !(this.gameObject.name == "Name_Selection4") ? !(this.gameObject.name == "Name_Selection5") ? !(this.gameObject.name == "Name_Selection6") ? !(this.gameObject.name == "Name_Selection7") ? !(this.gameObject.name == "Name_Selection8") ? !(this.gameObject.name == "Name_Selection9") ? this.gameObject.name == "Name_Selection10" && nameSelect.InitForID(10) : nameSelect.InitForID(9) : nameSelect.InitForID(8) : nameSelect.InitForID(7) : nameSelect.InitForID(6) : nameSelect.InitForID(5) : nameSelect.InitForID(4) : nameSelect.InitForID(3) : nameSelect.InitForID(2);
+		return this.gameObject.name == "Name_Selection1" ? this.InitForID(1) : !(this.gameObject.name == "Name_Selection2") ? !(this.gameObject.name == "Name_Selection3") ? !(this.gameObject.name == "Name_Selection4") ? !(this.gameObject.name == "Name_Selection5") ? !(this.gameObject.name == "Name_Selection6") ? !(this.gameObject.name == "Name_Selection7") ? !(this.gameObject.name == "Name_Selection8") ? !(this.gameObject.name == "Name_Selection9") ? this.gameObject.name == "Name_Selection10" && this.InitForID(10) : this.InitForID(9) : this.InitForID(8) : this.InitForID(7) : this.InitForID(6) : this.InitForID(5) : this.InitForID(4) : this.InitForID(3) : this.InitForID(2);
 	}
 
 	/// <summary>
@@ -286,64 +284,63 @@ public class NameSelect : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void ShowStats ()
 	{
-		NameSelect nameSelect = this;
 		if (this.gameObject.name == "Name_Selection1")
 		{
-			nameSelect.CreateID(1);
+			this.CreateID(1);
 		}
 		else
 		{
 			if (this.gameObject.name == "Name_Selection2")
 			{
-				nameSelect.CreateID(2);
+				this.CreateID(2);
 			}
 			else
 			{
 				if (this.gameObject.name == "Name_Selection3")
 				{
-					nameSelect.CreateID(3);
+					this.CreateID(3);
 				}
 				else
 				{
 					if (this.gameObject.name == "Name_Selection4")
 					{
-						nameSelect.CreateID(4);
+						this.CreateID(4);
 					}
 					else
 					{
 						if (this.gameObject.name == "Name_Selection5")
 						{
-							nameSelect.CreateID(5);
+							this.CreateID(5);
 						}
 						else
 						{
 							if (this.gameObject.name == "Name_Selection6")
 							{
-								nameSelect.CreateID(6);
+								this.CreateID(6);
 							}
 							else
 							{
 								if (this.gameObject.name == "Name_Selection7")
 								{
-									nameSelect.CreateID(7);
+									this.CreateID(7);
 								}
 								else
 								{
 									if (this.gameObject.name == "Name_Selection8")
 									{
-										nameSelect.CreateID(8);
+										this.CreateID(8);
 									}
 									else
 									{
 										if (this.gameObject.name == "Name_Selection9")
 										{
-											nameSelect.CreateID(9);
+											this.CreateID(9);
 										}
 										else
 										{
 											if (this.gameObject.name == "Name_Selection10")
 											{
-												nameSelect.CreateID(10);
+												this.CreateID(10);
 											}
 										}
 									}
@@ -370,29 +367,29 @@ public class NameSelect : UnityEngine.MonoBehaviour
 			this.gameObject.renderer.material.color = new UnityEngine.Color(125f, 125f, 125f, 255f);
 			if (this.CheckBox)
 			{
-				this.CheckBox.gameObject.renderer.enabled = ((UnityEngine.Component)this).gameObject.renderer.enabled;
+				this.CheckBox.gameObject.renderer.enabled = this.gameObject.renderer.enabled;
 				// When seat 4 holds a player the match is full, so only checked slots stay
 				// clickable and unchecked ones are greyed and locked.
 				if (UnityEngine.PlayerPrefs.GetInt("Player4On") != 0)
 				{
 					if (this.CheckBox.StateNum == 1)
 					{
-						((UnityEngine.Component)this).gameObject.collider.enabled = true;
-						((UnityEngine.Component)this.CheckBox).gameObject.collider.enabled = true;
-						((UnityEngine.Component)this.CheckBox).renderer.material.color = ((UnityEngine.Component)this).gameObject.renderer.material.color;
+						this.gameObject.collider.enabled = true;
+						this.CheckBox.gameObject.collider.enabled = true;
+						this.CheckBox.renderer.material.color = this.gameObject.renderer.material.color;
 					}
 					else
 					{
-						((UnityEngine.Component)this).gameObject.collider.enabled = false;
-						((UnityEngine.Component)this.CheckBox).gameObject.collider.enabled = false;
-						((UnityEngine.Component)this.CheckBox).gameObject.renderer.material.color = new UnityEngine.Color(0.75f, 0.75f, 0.75f, 1f);
+						this.gameObject.collider.enabled = false;
+						this.CheckBox.gameObject.collider.enabled = false;
+						this.CheckBox.gameObject.renderer.material.color = new UnityEngine.Color(0.75f, 0.75f, 0.75f, 1f);
 					}
 				}
 				else
 				{
-					((UnityEngine.Component)this.CheckBox).gameObject.collider.enabled = true;
-					((UnityEngine.Component)this).gameObject.collider.enabled = true;
-					((UnityEngine.Component)this.CheckBox).renderer.material.color = ((UnityEngine.Component)this).gameObject.renderer.material.color;
+					this.CheckBox.gameObject.collider.enabled = true;
+					this.gameObject.collider.enabled = true;
+					this.CheckBox.renderer.material.color = this.gameObject.renderer.material.color;
 				}
 			}
 			num = 1;
@@ -414,7 +411,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 	{
 		if (UnityEngine.PlayerPrefs.HasKey("User_" + ID + "stName"))
 		{
-			UnityEngine.Debug.Log((object)("Show Stats for : " + ID));
+			UnityEngine.Debug.Log("Show Stats for : " + ID);
 			UnityEngine.PlayerPrefs.SetInt("CurrentPlayer", ID);
 			// Stats only open if they are not already open; CurrentPlayer is updated either way.
 			if (!this.Menu.StatsOpen)
@@ -431,8 +428,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 
 	public virtual void CreateUser (int ID)
 	{
-		NameSelect nameSelect = this;
-		UnityEngine.Debug.Log((object)("Create User : " + ID));
+		UnityEngine.Debug.Log("Create User : " + ID);
 		UnityEngine.PlayerPrefs.SetInt("CurrentPlayer", ID);
 		// The name starts empty but the key now exists, so the slot counts as taken before a name
 		// is typed.
@@ -482,7 +478,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 		}
 		// The slot is refreshed first, then the menu, and name entry opens last with CurrentPlayer
 		// already set to this ID.
-		nameSelect.InitForID(ID);
+		this.InitForID(ID);
 		this.Menu.InitPlayerSelection();
 		this.Menu.StartNameEntry();
 		return;
