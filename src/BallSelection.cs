@@ -135,8 +135,8 @@ public virtual void SetDisplayBall (string ballname, GameObject btn, bool force)
 	  else
 	  SpeedStars[i].SetToggleState(1);
     }
-    ChangeCubemap r = DisplayBall.GetComponent("ChangeCubemap") as ChangeCubemap;
-    if(r)
+    ChangeCubemap cubemap = DisplayBall.GetComponent("ChangeCubemap") as ChangeCubemap;
+    if(cubemap)
     {
 	  // LevelSettings is looked up once and cached in settingGO. If it is not found, the cubemap
 	  // stays as it is.
@@ -147,7 +147,7 @@ public virtual void SetDisplayBall (string ballname, GameObject btn, bool force)
 		settingGO = levelsettingsGO.GetComponent("LevelSettings") as LevelSettings;
 	  }
 	  if(settingGO)
-	  r.changeTexture(settingGO.SphereMap);
+	  cubemap.changeTexture(settingGO.SphereMap);
     }
     UpdateBallVisuals();
     UpdateSelectButtons();
@@ -335,19 +335,19 @@ public virtual void SetPanel() {
     UpdateSelectedPage();
     SetDisplayBall(ballname,null,false);
     UpdateBallSelection(ballname);
-    ChangeCubemap r = null;
+    ChangeCubemap cubemap = null;
     if(DisplayBall && DisplayBall.GetComponent("ChangeCubemap")) {
-	  r = DisplayBall.GetComponent("ChangeCubemap") as ChangeCubemap;
-	  if(r)
+	  cubemap = DisplayBall.GetComponent("ChangeCubemap") as ChangeCubemap;
+	  if(cubemap)
 	  {
 		GameObject levelsettingsGO = GameObject.Find("LevelSettings");				
 		if(levelsettingsGO)
 		{	
 		    LevelSettings loadscript = levelsettingsGO.GetComponent("LevelSettings") as LevelSettings;
-		    r.changeTexture(loadscript.SphereMap);
+		    cubemap.changeTexture(loadscript.SphereMap);
 		}
 		else if(SphereMap)
-		r.changeTexture(SphereMap);
+		cubemap.changeTexture(SphereMap);
 	  }
 	  int	speedcached = UnityBuiltins.parseInt(PlayerPrefs.GetString(DisplayBall.name + "Speed"));
 	  int 	spincached = UnityBuiltins.parseInt(PlayerPrefs.GetString(DisplayBall.name + "Spin"));
@@ -441,19 +441,19 @@ public virtual void ForcePanel() {
     UpdateSelectedPage();
     SetDisplayBall(ballname,null,true);
     UpdateBallSelection(ballname);
-    ChangeCubemap r = null;
+    ChangeCubemap cubemap = null;
     if(DisplayBall && DisplayBall.GetComponent("ChangeCubemap")) {
-	  r = DisplayBall.GetComponent("ChangeCubemap") as ChangeCubemap;
-	  if(r)
+	  cubemap = DisplayBall.GetComponent("ChangeCubemap") as ChangeCubemap;
+	  if(cubemap)
 	  {
 		GameObject levelsettingsGO = GameObject.Find("LevelSettings");				
 		if(levelsettingsGO)
 		{	
 		    LevelSettings loadscript = levelsettingsGO.GetComponent("LevelSettings") as LevelSettings;
-		    r.changeTexture(loadscript.SphereMap);
+		    cubemap.changeTexture(loadscript.SphereMap);
 		}
 		else if(SphereMap)
-		r.changeTexture(SphereMap);
+		cubemap.changeTexture(SphereMap);
 	  }
 	  int	speedcached = UnityBuiltins.parseInt(PlayerPrefs.GetString(DisplayBall.name + "Speed"));
 	  int 	spincached = UnityBuiltins.parseInt(PlayerPrefs.GetString(DisplayBall.name + "Spin"));
@@ -627,9 +627,9 @@ public virtual void UpdateSelectedPage() {
 public virtual void SetSelectedBallInd() {
     // Exactly one indicator, the one named after the current page, is shown as selected.
     IndSelectPage[]	indsselect = (IndSelectPage[])Object.FindObjectsOfType(typeof(IndSelectPage)) as IndSelectPage[];
-    foreach(IndSelectPage ua in indsselect)
-    if(ua.name == ("Page_" + CurrentSelectedPage))
-    ua.UpdateSelection(); else ua.ResetPage();
+    foreach(IndSelectPage indicator in indsselect)
+    if(indicator.name == ("Page_" + CurrentSelectedPage))
+    indicator.UpdateSelection(); else indicator.ResetPage();
 }
 
 public virtual void NextBallPage() {
@@ -685,11 +685,11 @@ public virtual void ParseData(string data) {
 public virtual void UpdateBallVisuals() {
     for(int i = 0; i < BallReferences.Length; i++)
     {
-	  GameObject b = BallReferences[i];
-	  if(b) 
+	  GameObject ball = BallReferences[i];
+	  if(ball) 
 	  {
-		ChangeCubemap r = b.GetComponent("ChangeCubemap") as ChangeCubemap;
-		if(r)
+		ChangeCubemap cubemap = ball.GetComponent("ChangeCubemap") as ChangeCubemap;
+		if(cubemap)
 		{
 		    if((settingGO == null))
 		    {
@@ -698,7 +698,7 @@ public virtual void UpdateBallVisuals() {
 			  settingGO = levelsettingsGO.GetComponent("LevelSettings") as LevelSettings;
 		    }
 		    if(settingGO)
-		    r.changeTexture(settingGO.SphereMap);
+		    cubemap.changeTexture(settingGO.SphereMap);
 		}
 	  }
     }
@@ -829,9 +829,9 @@ public virtual void Update() {
 		    // While held, the pages follow the finger. The drag is taken as a fraction of the
 		    // screen width, scaled by 500 and offset from the resting x of the current page.
 		    float	difx = (Input.mousePosition.x - LastMousePosition.x)/Camera.main.pixelWidth;
-		    float	velForceX = -150 + (PageSpacing * CurrentSelectedPage) - ((difx) * 500);
+		    float	pagesX = -150 + (PageSpacing * CurrentSelectedPage) - ((difx) * 500);
 		    Vector3	pos1 = BallPages.transform.position;
-		    pos1.x = velForceX;
+		    pos1.x = pagesX;
 		    BallPages.transform.position = pos1;
 		}
 		return;
