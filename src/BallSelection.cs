@@ -597,7 +597,6 @@ public virtual void UpdateBallSelection(string ballname) {
 public virtual void UpdateSelectedPageImmediate() {
     PlayerPrefs.SetString("SelectedPage",("Page_" + CurrentSelectedPage));
     SetSelectedBallInd();
-    GameObject	gameobject = BallPages;
     Hash	positionmove = new Hash();
     // A time of 0 snaps straight to the page. UpdateSelectedPage does the same move with a 0.5 s
     // spring.
@@ -605,7 +604,7 @@ public virtual void UpdateSelectedPageImmediate() {
     positionmove.Add("time",0f);
     positionmove.Add("easetype","linear");
     positionmove.Add("ignoretimescale",true);
-    iTween.MoveTo(gameobject,positionmove);
+    iTween.MoveTo(BallPages,positionmove);
     if(CurrentSelectedPage == 0) PrevButton.active = false; else PrevButton.active = true;
     if(CurrentSelectedPage == PageCount-1)NextButton.active = false; else NextButton.active = true; 
 }
@@ -613,20 +612,19 @@ public virtual void UpdateSelectedPageImmediate() {
 public virtual void UpdateSelectedPage() {
     PlayerPrefs.SetString("SelectedPage",("Page_" + CurrentSelectedPage));
     SetSelectedBallInd();
-    GameObject	gameobject = BallPages;
     Hash	positionmove = new Hash();
     positionmove.Add("x",(-150 + (PageSpacing * CurrentSelectedPage)));
     positionmove.Add("time",0.5f);
     positionmove.Add("easetype","spring");
     positionmove.Add("ignoretimescale",true);
-    iTween.MoveTo(gameobject,positionmove);
+    iTween.MoveTo(BallPages,positionmove);
     if(CurrentSelectedPage == 0) PrevButton.active = false; else PrevButton.active = true;
     if(CurrentSelectedPage == PageCount-1)NextButton.active = false; else NextButton.active = true; 
 }
 
 public virtual void SetSelectedBallInd() {
     // Exactly one indicator, the one named after the current page, is shown as selected.
-    IndSelectPage[]	indsselect = (IndSelectPage[])Object.FindObjectsOfType(typeof(IndSelectPage)) as IndSelectPage[];
+    IndSelectPage[]	indsselect = (IndSelectPage[])Object.FindObjectsOfType(typeof(IndSelectPage));
     foreach(IndSelectPage indicator in indsselect)
     if(indicator.name == ("Page_" + CurrentSelectedPage))
     indicator.UpdateSelection(); else indicator.ResetPage();
@@ -705,7 +703,6 @@ public virtual void UpdateBallVisuals() {
 }
 //set up ball indicators
 public virtual void CreateBallIcons() {
-    GameObject	ballIcons = GameObject.Find("BallIndicators");
     GameObject	curpage = BallPages.transform.Find("Page_0").gameObject;
     int	j = 0;
     int 	k = 0;
@@ -794,9 +791,8 @@ public virtual void CreateBallIcons() {
 
 public virtual void Update() {
     // Pins the pages at local z 300 every frame, whatever else moved them.
-    int posz = 300;
     Vector3	pos = BallPages.transform.localPosition;
-    pos.z = posz;
+    pos.z = 300;
     BallPages.transform.localPosition = pos;
     // With Rotate off, the display ball stops spinning and swipes are ignored as well. The z pin
     // above still runs every frame.
