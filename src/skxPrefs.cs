@@ -61,7 +61,7 @@ public class skxPrefs : MonoBehaviour
                 {
                     isLoadingNonResouceFile = false;
 
-                    if (RuntimeServices.EqualityOperator(WWWFileLoader.error, null))
+                    if (WWWFileLoader.error == null)
                     {
                         ParseFile(WWWFileLoader.text);
                         StopCoroutine("CheckIfFileDownloaded");

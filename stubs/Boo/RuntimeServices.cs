@@ -49,25 +49,6 @@ namespace Boo.Lang.Runtime
 			return null;
 		}
 
-		// Numbers of different types compare by value; otherwise Equals. With one side null the other side's
-		// Equals(null) decides, so a destroyed Unity object equals null as in Unity.
-		public static bool EqualityOperator(object lhs, object rhs)
-		{
-			if (ReferenceEquals(lhs, rhs)) return true;
-			if (lhs == null) return rhs.Equals(null);
-			if (rhs == null) return lhs.Equals(null);
-			Type lt = lhs.GetType(), rt = rhs.GetType();
-			if (IsNumeric(lt) && IsNumeric(rt))
-			{
-				if (IsFloating(lt) || IsFloating(rt))
-					return Convert.ToDouble(lhs, CultureInfo.InvariantCulture) == Convert.ToDouble(rhs, CultureInfo.InvariantCulture);
-				return Convert.ToDecimal(lhs, CultureInfo.InvariantCulture) == Convert.ToDecimal(rhs, CultureInfo.InvariantCulture);
-			}
-			return lhs.Equals(rhs);
-		}
-
-		static bool IsFloating(Type t) { return t == typeof(float) || t == typeof(double); }
-
 		static bool IsNumeric(Type t)
 		{
 			switch (Type.GetTypeCode(t))
