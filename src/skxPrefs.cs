@@ -227,16 +227,14 @@ public class skxPrefs : MonoBehaviour
     /// </summary>
     public static void SetData(String key, String data, StorageType storage)
     {
-        StorageType localStorage = storage;
-
-        if (localStorage == StorageType.ARRAY)
+        if (storage == StorageType.ARRAY)
         {
             Data.Add(data);
             Keys.Add(key);
         }
         else
         {
-            if ((localStorage == StorageType.PLAYERPREFS))
+            if ((storage == StorageType.PLAYERPREFS))
             {
                 SetDataToPrefs(key, data);
             }
@@ -249,20 +247,20 @@ public class skxPrefs : MonoBehaviour
 
     static void SetDataToPrefs(String key, String data)
     {
-        Single val = 0;
-        Int32 val2 = 0;
+        Single floatValue = 0;
+        Int32 intValue = 0;
 
         // The float parse runs first, so a whole number such as "5" is stored with SetFloat.
         // Parsing follows the current culture.
-        if (Single.TryParse(data, out val) == true)
+        if (Single.TryParse(data, out floatValue) == true)
         {
-            PlayerPrefs.SetFloat(key, val);
+            PlayerPrefs.SetFloat(key, floatValue);
         }
         else
         {
-            if (Int32.TryParse(data, out val2) == true)
+            if (Int32.TryParse(data, out intValue) == true)
             {
-                PlayerPrefs.SetInt(key, val2);
+                PlayerPrefs.SetInt(key, intValue);
             }
             else
             {
@@ -299,16 +297,14 @@ public class skxPrefs : MonoBehaviour
 
     public virtual void SetLocalData(String key, String data, StorageType storage)
     {
-        StorageType localStorage = storage;
-
-        if (localStorage == StorageType.ARRAY)
+        if (storage == StorageType.ARRAY)
         {
             LocalData.Add(data);
             LocalKeys.Add(key);
         }
         else
         {
-            if ((localStorage == StorageType.PLAYERPREFS))
+            if ((storage == StorageType.PLAYERPREFS))
             {
                 SetDataToPrefs(key, data);
             }
