@@ -44,7 +44,7 @@ public class stateClick : MonoBehaviour
                     // Scaling the whole object to zero also shrinks its collider, so it cannot be
                     // clicked again.
                     if (turnColliderOff)
-                        ((GetComponent(typeof(Collider)) as Collider).collider as Collider).transform.localScale = new Vector3(0, 0, 0);
+                        (GetComponent(typeof(Collider)) as Collider).collider.transform.localScale = new Vector3(0, 0, 0);
                 }
             }
             else
@@ -59,7 +59,7 @@ public class stateClick : MonoBehaviour
                 }
 
                 if (turnColliderOff)
-                    ((GetComponent(typeof(Collider)) as Collider).collider as Collider).transform.localScale = new Vector3(0, 0, 0);
+                    (GetComponent(typeof(Collider)) as Collider).collider.transform.localScale = new Vector3(0, 0, 0);
             }
         }
     }
