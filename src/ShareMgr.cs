@@ -304,10 +304,10 @@ public class ShareMgr : MonoBehaviour
 		ShotBytes = ScreenShot.EncodeToPNG();
 		// A new GUID name per shot keeps earlier files from being overwritten or attached by
 		// mistake.
-		var rando = System.Guid.NewGuid()+".png";
+		var fileName = System.Guid.NewGuid()+".png";
 		if(Application.platform==RuntimePlatform.IPhonePlayer)
-			ShotPath=GetiPhoneDocumentsPath ()+rando;
-		else ShotPath = Application.temporaryCachePath+"/"+rando;
+			ShotPath=GetiPhoneDocumentsPath ()+fileName;
+		else ShotPath = Application.temporaryCachePath+"/"+fileName;
 		File.WriteAllBytes (ShotPath,ShotBytes);
 		BringDialog();
 	
