@@ -356,7 +356,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 
 	private bool InitForID (int ID)
 	{
-		int num;
+		int hasProfile;
 		if (UnityEngine.PlayerPrefs.HasKey("User_" + ID + "stName"))
 		{
 			this.PlayerID = ID;
@@ -392,7 +392,7 @@ public class NameSelect : UnityEngine.MonoBehaviour
 					this.CheckBox.renderer.material.color = this.gameObject.renderer.material.color;
 				}
 			}
-			num = 1;
+			hasProfile = 1;
 		}
 		else
 		{
@@ -402,9 +402,9 @@ public class NameSelect : UnityEngine.MonoBehaviour
 			this.Score.Text = string.Empty;
 			this.collider.enabled = true;
 			this.gameObject.renderer.material.color = new UnityEngine.Color(125f, 125f, 125f, 255f);
-			num = 0;
+			hasProfile = 0;
 		}
-		return 0 != num;
+		return 0 != hasProfile;
 	}
 
 	private void CreateID (int ID)
