@@ -695,54 +695,50 @@ public class LevelController : MonoBehaviour
 		if (ScoreCardLastText.Text == "X")
 		{
 			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
-			GameObject val6 = ScoreCardLastText.gameObject;
-			Hashtable val7 = new Hashtable();
-			((System.Collections.Hashtable)val7).Add((object)"scale", (object)new Vector3(((float)3), ((float)3), ((float)3)));
-			((System.Collections.Hashtable)val7).Add((object)"delay", (object)6);
-			((System.Collections.Hashtable)val7).Add((object)"time", (object)0.25f);
-			((System.Collections.Hashtable)val7).Add((object)"easetype", (object)"linear");
-			((System.Collections.Hashtable)val7).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val7).Add((object)"oncompletetarget", (object)gameObject);
-			iTween.ScaleTo(val6, val7);
+			Hashtable args = new Hashtable();
+			args.Add("scale", new Vector3(3, 3, 3));
+			args.Add("delay", 6);
+			args.Add("time", 0.25f);
+			args.Add("easetype", "linear");
+			args.Add("oncomplete", "OnPunchScaleComplete");
+			args.Add("oncompletetarget", gameObject);
+			iTween.ScaleTo(ScoreCardLastText.gameObject, args);
 		}
 		else if (ScoreCardLastText.Text == "/")
 		{
 			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
-			GameObject val8 = ScoreCardLastText.gameObject;
-			Hashtable val9 = new Hashtable();
-			((System.Collections.Hashtable)val9).Add((object)"scale", (object)new Vector3(2.5f, 2.5f, 2.5f));
-			((System.Collections.Hashtable)val9).Add((object)"delay", (object)4);
-			((System.Collections.Hashtable)val9).Add((object)"time", (object)0.25f);
-			((System.Collections.Hashtable)val9).Add((object)"easetype", (object)"linear");
-			((System.Collections.Hashtable)val9).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val9).Add((object)"oncompletetarget", (object)gameObject);
-			iTween.ScaleTo(val8, val9);
+			Hashtable args = new Hashtable();
+			args.Add("scale", new Vector3(2.5f, 2.5f, 2.5f));
+			args.Add("delay", 4);
+			args.Add("time", 0.25f);
+			args.Add("easetype", "linear");
+			args.Add("oncomplete", "OnPunchScaleComplete");
+			args.Add("oncompletetarget", gameObject);
+			iTween.ScaleTo(ScoreCardLastText.gameObject, args);
 		}
 		else if (ScoreCardLastText.Text == "-")
 		{
 			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
-			GameObject val10 = ScoreCardLastText.gameObject;
-			Hashtable val11 = new Hashtable();
-			((System.Collections.Hashtable)val11).Add((object)"scale", (object)new Vector3(((float)2), ((float)2), ((float)2)));
-			((System.Collections.Hashtable)val11).Add((object)"delay", (object)4);
-			((System.Collections.Hashtable)val11).Add((object)"time", (object)0.25f);
-			((System.Collections.Hashtable)val11).Add((object)"easetype", (object)"linear");
-			((System.Collections.Hashtable)val11).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val11).Add((object)"oncompletetarget", (object)gameObject);
-			iTween.ScaleTo(val10, val11);
+			Hashtable args = new Hashtable();
+			args.Add("scale", new Vector3(2, 2, 2));
+			args.Add("delay", 4);
+			args.Add("time", 0.25f);
+			args.Add("easetype", "linear");
+			args.Add("oncomplete", "OnPunchScaleComplete");
+			args.Add("oncompletetarget", gameObject);
+			iTween.ScaleTo(ScoreCardLastText.gameObject, args);
 		}
 		else
 		{
 			ScoreCardLastText.transform.localScale = new Vector3(0, 0, 0);
-			GameObject val12 = ScoreCardLastText.gameObject;
-			Hashtable val13 = new Hashtable();
-			((System.Collections.Hashtable)val13).Add((object)"scale", (object)new Vector3(1.5f, 1.5f, 1.5f));
-			((System.Collections.Hashtable)val13).Add((object)"delay", (object)4);
-			((System.Collections.Hashtable)val13).Add((object)"time", (object)0.25f);
-			((System.Collections.Hashtable)val13).Add((object)"easetype", (object)"linear");
-			((System.Collections.Hashtable)val13).Add((object)"oncomplete", (object)"OnPunchScaleComplete");
-			((System.Collections.Hashtable)val13).Add((object)"oncompletetarget", (object)gameObject);
-			iTween.ScaleTo(val12, val13);
+			Hashtable args = new Hashtable();
+			args.Add("scale", new Vector3(1.5f, 1.5f, 1.5f));
+			args.Add("delay", 4);
+			args.Add("time", 0.25f);
+			args.Add("easetype", "linear");
+			args.Add("oncomplete", "OnPunchScaleComplete");
+			args.Add("oncompletetarget", gameObject);
+			iTween.ScaleTo(ScoreCardLastText.gameObject, args);
 		}
 	}
 
@@ -773,16 +769,14 @@ public class LevelController : MonoBehaviour
 		{
 			GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[LastPlayer].GoldenPins, string.Empty);
 			GPFrameText.Text = "0";
-			GameObject gameObject = GPTotalText.gameObject;
-			Hashtable val = new Hashtable();
-			((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(1.5f, 1.5f, 1.5f));
-			((System.Collections.Hashtable)val).Add((object)"time", (object)0.5f);
-			iTween.PunchScale(gameObject, val);
-			GameObject gameObject2 = GPFrameText.gameObject;
-			Hashtable val2 = new Hashtable();
-			((System.Collections.Hashtable)val2).Add((object)"amount", (object)new Vector3(0.8f, 0.8f, 0.8f));
-			((System.Collections.Hashtable)val2).Add((object)"time", (object)0.5f);
-			iTween.PunchScale(gameObject2, val2);
+			Hashtable totalArgs = new Hashtable();
+			totalArgs.Add("amount", new Vector3(1.5f, 1.5f, 1.5f));
+			totalArgs.Add("time", 0.5f);
+			iTween.PunchScale(GPTotalText.gameObject, totalArgs);
+			Hashtable frameArgs = new Hashtable();
+			frameArgs.Add("amount", new Vector3(0.8f, 0.8f, 0.8f));
+			frameArgs.Add("time", 0.5f);
+			iTween.PunchScale(GPFrameText.gameObject, frameArgs);
 			return;
 		}
 		GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[LastPlayer].PrevGoldenPins + GPCount, string.Empty);
@@ -813,12 +807,11 @@ public class LevelController : MonoBehaviour
 	{
 		if ((bool)ScoreCardLastText)
 		{
-			GameObject val = ScoreCardLastText.gameObject;
-			Hashtable val2 = new Hashtable();
-			((System.Collections.Hashtable)val2).Add((object)"scale", (object)new Vector3(((float)1), ((float)1), ((float)1)));
-			((System.Collections.Hashtable)val2).Add((object)"time", (object)0.5f);
-			((System.Collections.Hashtable)val2).Add((object)"easetype", (object)"elastic");
-			iTween.ScaleTo(val, val2);
+			Hashtable args = new Hashtable();
+			args.Add("scale", new Vector3(1, 1, 1));
+			args.Add("time", 0.5f);
+			args.Add("easetype", "elastic");
+			iTween.ScaleTo(ScoreCardLastText.gameObject, args);
 		}
 	}
 
@@ -876,24 +869,24 @@ public class LevelController : MonoBehaviour
 		int[] array = BringInRank();
 		CallEndGameCom(array[0]);
 		int index = array[i];
-		GameObject gameObject = EndScoreCards[index];
-		gameObject.SetActiveRecursively(true);
-		Vector3 localPosition = gameObject.transform.localPosition;
+		GameObject card = EndScoreCards[index];
+		card.SetActiveRecursively(true);
+		Vector3 localPosition = card.transform.localPosition;
 		localPosition.z = 0;
-		gameObject.transform.localPosition = localPosition;
-		localPosition = gameObject.transform.localPosition;
+		card.transform.localPosition = localPosition;
+		localPosition = card.transform.localPosition;
 		localPosition.y = 160;
-		gameObject.transform.localPosition = localPosition;
-		localPosition = gameObject.transform.localPosition;
+		card.transform.localPosition = localPosition;
+		localPosition = card.transform.localPosition;
 		localPosition.x = -600;
-		gameObject.transform.localPosition = localPosition;
-		Hashtable val8 = new Hashtable();
-		((System.Collections.Hashtable)val8).Add((object)"x", (object)0);
-		((System.Collections.Hashtable)val8).Add((object)"islocal", (object)true);
-		((System.Collections.Hashtable)val8).Add((object)"delay", (object)0.1f);
-		((System.Collections.Hashtable)val8).Add((object)"time", (object)1);
-		((System.Collections.Hashtable)val8).Add((object)"easetype", (object)"spring");
-		iTween.MoveTo(gameObject, val8);
+		card.transform.localPosition = localPosition;
+		Hashtable args = new Hashtable();
+		args.Add("x", 0);
+		args.Add("islocal", true);
+		args.Add("delay", 0.1f);
+		args.Add("time", 1);
+		args.Add("easetype", "spring");
+		iTween.MoveTo(card, args);
 	}
 
 	public virtual void BringInOtherCards()
@@ -904,26 +897,26 @@ public class LevelController : MonoBehaviour
 		for (j = 0; j < PlayerCount; j++)
 		{
 			int index = array[j];
-			GameObject gameObject = EndScoreCards[index];
-			gameObject.SetActiveRecursively(true);
+			GameObject card = EndScoreCards[index];
+			card.SetActiveRecursively(true);
 			// Ranked cards stack 60 units apart from y = 160, each in front of the last by 10 in
 			// z, and enter one second apart.
-			Vector3 localPosition = gameObject.transform.localPosition;
+			Vector3 localPosition = card.transform.localPosition;
 			localPosition.z = j * -10;
-			gameObject.transform.localPosition = localPosition;
-			localPosition = gameObject.transform.localPosition;
+			card.transform.localPosition = localPosition;
+			localPosition = card.transform.localPosition;
 			localPosition.y = 160 - j * 60;
-			gameObject.transform.localPosition = localPosition;
-			localPosition = gameObject.transform.localPosition;
+			card.transform.localPosition = localPosition;
+			localPosition = card.transform.localPosition;
 			localPosition.x = -600;
-			gameObject.transform.localPosition = localPosition;
-			Hashtable val8 = new Hashtable();
-			((System.Collections.Hashtable)val8).Add((object)"x", (object)0);
-			((System.Collections.Hashtable)val8).Add((object)"islocal", (object)true);
-			((System.Collections.Hashtable)val8).Add((object)"delay", (object)(j * 1));
-			((System.Collections.Hashtable)val8).Add((object)"time", (object)1);
-			((System.Collections.Hashtable)val8).Add((object)"easetype", (object)"spring");
-			iTween.MoveTo(gameObject, val8);
+			card.transform.localPosition = localPosition;
+			Hashtable args = new Hashtable();
+			args.Add("x", 0);
+			args.Add("islocal", true);
+			args.Add("delay", j * 1);
+			args.Add("time", 1);
+			args.Add("easetype", "spring");
+			iTween.MoveTo(card, args);
 		}
 	}
 
@@ -1045,12 +1038,12 @@ public class LevelController : MonoBehaviour
 	public virtual void SetScoreCardSprites(PlayerCard pc, GameObject sc, int PlayerIndex)
 	{
 		int i = 0;
-		GameObject gameObject;
+		GameObject frame;
 		SpriteText spritetext;
 		for (i = 0; i < 10; i++)
 		{
-			gameObject = sc.transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreFrame_", i + 1)).gameObject;
-			spritetext = (SpriteText)gameObject.GetComponent("SpriteText");
+			frame = sc.transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreFrame_", i + 1)).gameObject;
+			spritetext = (SpriteText)frame.GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 0 && (bool)pc.FrameData[i].CardFrame[0])
 			{
 				pc.FrameData[i].CardFrame[0] = spritetext;
@@ -1060,7 +1053,7 @@ public class LevelController : MonoBehaviour
 				pc.FrameData[i].CardFrame.Add(spritetext);
 			}
 			spritetext.Text = string.Empty;
-			spritetext = (SpriteText)gameObject.transform.Find("Set_1").GetComponent("SpriteText");
+			spritetext = (SpriteText)frame.transform.Find("Set_1").GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 1 && (bool)pc.FrameData[i].CardFrame[1])
 			{
 				pc.FrameData[i].CardFrame[1] = spritetext;
@@ -1070,7 +1063,7 @@ public class LevelController : MonoBehaviour
 				pc.FrameData[i].CardFrame.Add(spritetext);
 			}
 			spritetext.Text = string.Empty;
-			spritetext = (SpriteText)gameObject.transform.Find("Set_2").GetComponent("SpriteText");
+			spritetext = (SpriteText)frame.transform.Find("Set_2").GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 2 && (bool)pc.FrameData[i].CardFrame[2])
 			{
 				pc.FrameData[i].CardFrame[2] = spritetext;
@@ -1080,9 +1073,9 @@ public class LevelController : MonoBehaviour
 				pc.FrameData[i].CardFrame.Add(spritetext);
 			}
 			spritetext.Text = string.Empty;
-			if ((bool)gameObject.transform.Find("Set_3"))
+			if ((bool)frame.transform.Find("Set_3"))
 			{
-				spritetext = (SpriteText)gameObject.transform.Find("Set_3").GetComponent("SpriteText");
+				spritetext = (SpriteText)frame.transform.Find("Set_3").GetComponent("SpriteText");
 				if (pc.FrameData[i].CardFrame.Count > 3 && (bool)pc.FrameData[i].CardFrame[3])
 				{
 					pc.FrameData[i].CardFrame[3] = spritetext;
@@ -1299,12 +1292,11 @@ public class LevelController : MonoBehaviour
 		Debug.Log("ResetFrameHelper");
 		LastPlayer = CurrentPlayer;
 		PlayerPrefs.SetString("CurrentPowerUp", string.Empty);
-		GameObject spinMeter = SpinMeter;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"time", (object)((float)0));
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		iTween.FadeTo(spinMeter, val);
+		Hashtable args = new Hashtable();
+		args.Add("alpha", 1);
+		args.Add("time", 0);
+		args.Add("easetype", "linear");
+		iTween.FadeTo(SpinMeter, args);
 		GPFrameText.Text = "0";
 		Vector3 localScale = GPSpinBar.transform.localScale;
 		localScale.z = (float)0;
@@ -1419,12 +1411,11 @@ public class LevelController : MonoBehaviour
 	public virtual void ResetPlayerHelper()
 	{
 		Debug.Log("ResetPlayerHelper");
-		GameObject spinMeter = SpinMeter;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"time", (object)((float)0));
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		iTween.FadeTo(spinMeter, val);
+		Hashtable args = new Hashtable();
+		args.Add("alpha", 1);
+		args.Add("time", 0);
+		args.Add("easetype", "linear");
+		iTween.FadeTo(SpinMeter, args);
 		GPFrameText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		GPMultiText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		Vector3 localScale = GPSpinBar.transform.localScale;
@@ -1938,23 +1929,23 @@ public class LevelController : MonoBehaviour
 	public virtual void FadeInSplitText()
 	{
 		SplitType.renderer.enabled = true;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		iTween.FadeTo(SplitType.gameObject, val);
+		Hashtable args = new Hashtable();
+		args.Add("alpha", 1);
+		args.Add("time", 0.5f);
+		args.Add("easetype", "linear");
+		iTween.FadeTo(SplitType.gameObject, args);
 		Invoke("FadeOutText", ((float)3));
 	}
 
 	public virtual void FadeOutText()
 	{
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"alpha", (object)0);
-		((System.Collections.Hashtable)val).Add((object)"time", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		((System.Collections.Hashtable)val).Add((object)"oncomplete", (object)"DisableText");
-		((System.Collections.Hashtable)val).Add((object)"oncompletetarget", (object)gameObject);
-		iTween.FadeTo(SplitType.gameObject, val);
+		Hashtable args = new Hashtable();
+		args.Add("alpha", 0);
+		args.Add("time", 1);
+		args.Add("easetype", "linear");
+		args.Add("oncomplete", "DisableText");
+		args.Add("oncompletetarget", gameObject);
+		iTween.FadeTo(SplitType.gameObject, args);
 	}
 
 	public virtual void DisableText()
@@ -2160,12 +2151,11 @@ public class LevelController : MonoBehaviour
 	{
 		SpinMeterParticleBar.emit = false;
 		SpinMeter.transform.Rotate(0, 0, 500 * GPSpinFactor * Time.deltaTime * SpinMeter.transform.localScale.x);
-		GameObject gameObject = SpinMeter.gameObject;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"z", (object)(1000 * GPSpinFactor * Time.deltaTime * SpinMeter.transform.localScale.x));
-		((System.Collections.Hashtable)val).Add((object)"time", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"elastic");
-		iTween.RotateTo(gameObject, val);
+		Hashtable args = new Hashtable();
+		args.Add("z", 1000 * GPSpinFactor * Time.deltaTime * SpinMeter.transform.localScale.x);
+		args.Add("time", 1);
+		args.Add("easetype", "elastic");
+		iTween.RotateTo(SpinMeter.gameObject, args);
 	}
 
 	public virtual void ScaleLeft()
@@ -2235,20 +2225,20 @@ public class LevelController : MonoBehaviour
 	{
 		GPMultiText.Text = "2x";
 		gameObject.BroadcastMessage("PlaySound", "SpinMeter1_SND", SendMessageOptions.DontRequireReceiver);
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(((float)2), ((float)2), ((float)2)));
-		((System.Collections.Hashtable)val).Add((object)"time", (object)1.25f);
-		iTween.PunchScale(GPMultiText.gameObject, val);
+		Hashtable args = new Hashtable();
+		args.Add("amount", new Vector3(2, 2, 2));
+		args.Add("time", 1.25f);
+		iTween.PunchScale(GPMultiText.gameObject, args);
 	}
 
 	public virtual void PopMeterx3()
 	{
 		GPMultiText.Text = "3x";
 		gameObject.BroadcastMessage("PlaySound", "SpinMeter2_SND", SendMessageOptions.DontRequireReceiver);
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(((float)2), ((float)2), ((float)2)));
-		((System.Collections.Hashtable)val).Add((object)"time", (object)1.25f);
-		iTween.PunchScale(GPMultiText.gameObject, val);
+		Hashtable args = new Hashtable();
+		args.Add("amount", new Vector3(2, 2, 2));
+		args.Add("time", 1.25f);
+		iTween.PunchScale(GPMultiText.gameObject, args);
 	}
 
 	public virtual void GameOver()
@@ -2432,10 +2422,10 @@ public class LevelController : MonoBehaviour
 		AchievementMgr.StopPanelMovement();
 		for (int i = 0; i < PlayerCount; i++)
 		{
-			GameObject gameObject = EndScoreCards[i];
-			Vector3 localPosition = gameObject.transform.localPosition;
+			GameObject card = EndScoreCards[i];
+			Vector3 localPosition = card.transform.localPosition;
 			localPosition.x = 0;
-			gameObject.transform.localPosition = localPosition;
+			card.transform.localPosition = localPosition;
 		}
 	}
 
@@ -2454,11 +2444,10 @@ public class LevelController : MonoBehaviour
 			LastGPinKnockdownCount *= spinMultiplier;
 			PlayerData[CurrentPlayer].GoldenPins = PlayerData[CurrentPlayer].GoldenPins + LastGPinKnockdownCount;
 			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
-			GameObject gameObject = GPFrameText.gameObject;
-			Hashtable val3 = new Hashtable();
-			((System.Collections.Hashtable)val3).Add((object)"amount", (object)new Vector3(spinMultiplier, spinMultiplier, spinMultiplier));
-			((System.Collections.Hashtable)val3).Add((object)"time", (object)1.25f);
-			iTween.PunchScale(gameObject, val3);
+			Hashtable args = new Hashtable();
+			args.Add("amount", new Vector3(spinMultiplier, spinMultiplier, spinMultiplier));
+			args.Add("time", 1.25f);
+			iTween.PunchScale(GPFrameText.gameObject, args);
 			if (spinMultiplier == 3 && framestate == "Strike")
 			{
 				AchievementMgr.AwardAchievement("spin_x_3", ((float)100));
@@ -2492,11 +2481,10 @@ public class LevelController : MonoBehaviour
 		if (quickCount > shownCount)
 		{
 			GPFrameText.Text = quickCount + string.Empty;
-			GameObject gameObject = GPFrameText.gameObject;
-			Hashtable val2 = new Hashtable();
-			((System.Collections.Hashtable)val2).Add((object)"amount", (object)new Vector3(1.1f, 1.1f, 1.1f));
-			((System.Collections.Hashtable)val2).Add((object)"time", (object)1.25f);
-			iTween.PunchScale(gameObject, val2);
+			Hashtable args = new Hashtable();
+			args.Add("amount", new Vector3(1.1f, 1.1f, 1.1f));
+			args.Add("time", 1.25f);
+			iTween.PunchScale(GPFrameText.gameObject, args);
 		}
 	}
 
@@ -2521,11 +2509,10 @@ public class LevelController : MonoBehaviour
 		if (GPFrameText.Text != Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty))
 		{
 			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
-			GameObject gameObject = GPFrameText.gameObject;
-			Hashtable val = new Hashtable();
-			((System.Collections.Hashtable)val).Add((object)"amount", (object)new Vector3(((float)2), ((float)2), ((float)2)));
-			((System.Collections.Hashtable)val).Add((object)"time", (object)1.25f);
-			iTween.PunchScale(gameObject, val);
+			Hashtable args = new Hashtable();
+			args.Add("amount", new Vector3(2, 2, 2));
+			args.Add("time", 1.25f);
+			iTween.PunchScale(GPFrameText.gameObject, args);
 		}
 		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreGoldenPins ", PinSetup.GoldPinsKnockedDown()), " Bonus "), LastGPinKnockdownCount), " NewTotal: "), PlayerData[CurrentPlayer].GoldenPins));
 	}
@@ -2666,24 +2653,22 @@ public class LevelController : MonoBehaviour
 	public virtual void MoveMeterOut()
 	{
 		CloseMeter();
-		GameObject spinPanel = SpinPanel;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"islocal", (object)true);
-		((System.Collections.Hashtable)val).Add((object)"y", (object)(-185));
-		((System.Collections.Hashtable)val).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"spring");
-		iTween.MoveTo(spinPanel, val);
+		Hashtable args = new Hashtable();
+		args.Add("islocal", true);
+		args.Add("y", -185);
+		args.Add("time", 0.5f);
+		args.Add("easetype", "spring");
+		iTween.MoveTo(SpinPanel, args);
 	}
 
 	public virtual void MoveMeterIn()
 	{
-		GameObject spinPanel = SpinPanel;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"islocal", (object)true);
-		((System.Collections.Hashtable)val).Add((object)"y", (object)(-285));
-		((System.Collections.Hashtable)val).Add((object)"time", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"spring");
-		iTween.MoveTo(spinPanel, val);
+		Hashtable args = new Hashtable();
+		args.Add("islocal", true);
+		args.Add("y", -285);
+		args.Add("time", 1);
+		args.Add("easetype", "spring");
+		iTween.MoveTo(SpinPanel, args);
 	}
 
 	/// <summary>
@@ -2692,36 +2677,32 @@ public class LevelController : MonoBehaviour
 	public virtual void CloseMeter()
 	{
 		Invoke("LowerSpinBar", 0.5f);
-		GameObject spinMeter = SpinMeter;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"alpha", (object)0);
-		((System.Collections.Hashtable)val).Add((object)"time", (object)0.25f);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		iTween.FadeTo(spinMeter, val);
-		GameObject spinBase = SpinBase;
-		Hashtable val2 = new Hashtable();
-		((System.Collections.Hashtable)val2).Add((object)"islocal", (object)true);
-		((System.Collections.Hashtable)val2).Add((object)"y", (object)65);
-		((System.Collections.Hashtable)val2).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val2).Add((object)"easetype", (object)"spring");
-		iTween.MoveTo(spinBase, val2);
+		Hashtable meterArgs = new Hashtable();
+		meterArgs.Add("alpha", 0);
+		meterArgs.Add("time", 0.25f);
+		meterArgs.Add("easetype", "linear");
+		iTween.FadeTo(SpinMeter, meterArgs);
+		Hashtable baseArgs = new Hashtable();
+		baseArgs.Add("islocal", true);
+		baseArgs.Add("y", 65);
+		baseArgs.Add("time", 0.5f);
+		baseArgs.Add("easetype", "spring");
+		iTween.MoveTo(SpinBase, baseArgs);
 	}
 
 	public virtual void OpenMeter()
 	{
-		GameObject spinMeter = SpinMeter;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"alpha", (object)1);
-		((System.Collections.Hashtable)val).Add((object)"time", (object)0.25f);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		iTween.FadeTo(spinMeter, val);
-		GameObject spinBase = SpinBase;
-		Hashtable val2 = new Hashtable();
-		((System.Collections.Hashtable)val2).Add((object)"islocal", (object)true);
-		((System.Collections.Hashtable)val2).Add((object)"y", (object)(-265));
-		((System.Collections.Hashtable)val2).Add((object)"time", (object)1);
-		((System.Collections.Hashtable)val2).Add((object)"easetype", (object)"spring");
-		iTween.MoveTo(spinBase, val2);
+		Hashtable meterArgs = new Hashtable();
+		meterArgs.Add("alpha", 1);
+		meterArgs.Add("time", 0.25f);
+		meterArgs.Add("easetype", "linear");
+		iTween.FadeTo(SpinMeter, meterArgs);
+		Hashtable baseArgs = new Hashtable();
+		baseArgs.Add("islocal", true);
+		baseArgs.Add("y", -265);
+		baseArgs.Add("time", 1);
+		baseArgs.Add("easetype", "spring");
+		iTween.MoveTo(SpinBase, baseArgs);
 	}
 
 	/// <summary>
@@ -2742,20 +2723,18 @@ public class LevelController : MonoBehaviour
 		UserBkg.collider.enabled = true;
 		OutputText.Text = string.Empty;
 		OutputDetailText.Text = string.Empty;
-		GameObject gameObject = SocialDialog;
-		Hashtable val8 = new Hashtable();
-		((System.Collections.Hashtable)val8).Add((object)"y", (object)0);
-		((System.Collections.Hashtable)val8).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val8).Add((object)"easetype", (object)"spring");
-		((System.Collections.Hashtable)val8).Add((object)"ignoretimescale", (object)true);
-		iTween.MoveTo(gameObject, val8);
-		GameObject gameObject2 = UserBkg;
-		Hashtable val9 = new Hashtable();
-		((System.Collections.Hashtable)val9).Add((object)"alpha", (object)0.75f);
-		((System.Collections.Hashtable)val9).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val9).Add((object)"easetype", (object)"linear");
-		((System.Collections.Hashtable)val9).Add((object)"ignoretimescale", (object)true);
-		iTween.FadeTo(gameObject2, val9);
+		Hashtable dialogArgs = new Hashtable();
+		dialogArgs.Add("y", 0);
+		dialogArgs.Add("time", 0.5f);
+		dialogArgs.Add("easetype", "spring");
+		dialogArgs.Add("ignoretimescale", true);
+		iTween.MoveTo(SocialDialog, dialogArgs);
+		Hashtable bkgArgs = new Hashtable();
+		bkgArgs.Add("alpha", 0.75f);
+		bkgArgs.Add("time", 0.5f);
+		bkgArgs.Add("easetype", "linear");
+		bkgArgs.Add("ignoretimescale", true);
+		iTween.FadeTo(UserBkg, bkgArgs);
 		TwitterAndroidManager.requestFailedEvent += T_Postfailed;
 		TwitterAndroidManager.requestSucceededEvent += T_Post;
 		TwitterAndroidManager.loginDidSucceedEvent += T_Login;
@@ -2775,20 +2754,18 @@ public class LevelController : MonoBehaviour
 		UserBkg.collider.enabled = false;
 		OutputText.Text = string.Empty;
 		OutputDetailText.Text = string.Empty;
-		GameObject gameObject = SocialDialog;
-		Hashtable val = new Hashtable();
-		((System.Collections.Hashtable)val).Add((object)"y", (object)(-400));
-		((System.Collections.Hashtable)val).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val).Add((object)"easetype", (object)"linear");
-		((System.Collections.Hashtable)val).Add((object)"ignoretimescale", (object)true);
-		iTween.MoveTo(gameObject, val);
-		GameObject gameObject2 = UserBkg;
-		Hashtable val2 = new Hashtable();
-		((System.Collections.Hashtable)val2).Add((object)"alpha", (object)((float)0));
-		((System.Collections.Hashtable)val2).Add((object)"time", (object)0.5f);
-		((System.Collections.Hashtable)val2).Add((object)"easetype", (object)"linear");
-		((System.Collections.Hashtable)val2).Add((object)"ignoretimescale", (object)true);
-		iTween.FadeTo(gameObject2, val2);
+		Hashtable dialogArgs = new Hashtable();
+		dialogArgs.Add("y", -400);
+		dialogArgs.Add("time", 0.5f);
+		dialogArgs.Add("easetype", "linear");
+		dialogArgs.Add("ignoretimescale", true);
+		iTween.MoveTo(SocialDialog, dialogArgs);
+		Hashtable bkgArgs = new Hashtable();
+		bkgArgs.Add("alpha", 0);
+		bkgArgs.Add("time", 0.5f);
+		bkgArgs.Add("easetype", "linear");
+		bkgArgs.Add("ignoretimescale", true);
+		iTween.FadeTo(UserBkg, bkgArgs);
 	}
 
 	public virtual void SubmitScoreToTwitter()
