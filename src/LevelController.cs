@@ -324,7 +324,7 @@ public class LevelController : MonoBehaviour
 		// Spendable golden pins are purchased plus earned minus spent. The regex adds thousands
 		// separators, so 12345 becomes "12,345".
 		int val = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
-		GoldpinTotal.Text = Regex.Replace(Boo.Lang.Runtime.RuntimeServices.op_Addition(val, string.Empty), "(\\d)(?=(\\d{3})+$)", "$1,");
+		GoldpinTotal.Text = Regex.Replace(val + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
 		OptionsPanelMgr.BringInImmediate("BallSelect_Panel");
 		BallSelectionMgr.SetPanel();
 		Message("Pause");
@@ -343,7 +343,7 @@ public class LevelController : MonoBehaviour
 		MenuBgk.SetActiveRecursively(true);
 		MoveMeterOut();
 		int val = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
-		GoldpinTotal.Text = Regex.Replace(Boo.Lang.Runtime.RuntimeServices.op_Addition(val, string.Empty), "(\\d)(?=(\\d{3})+$)", "$1,");
+		GoldpinTotal.Text = Regex.Replace(val + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
 		PanelMgr.BringInImmediate("Options_Panel");
 		OptionsPanelMgr.BringInImmediate("PowerUp_Panel");
 		PowerUpMgr.SetCounters();
@@ -385,20 +385,20 @@ public class LevelController : MonoBehaviour
 	public virtual void PrintPlayerCard()
 	{
 		PlayerCard currentPlayerCard = PlayerData[CurrentPlayer];
-		string output = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Player Card : ", currentPlayerCard.PlayerName), " ----------------------------- \n ");
+		string output = "Player Card : " + currentPlayerCard.PlayerName + " ----------------------------- \n ";
 		int i = 0;
 		Frame frame = null;
 		int j;
 		for (j = 0; j <= currentPlayerCard.CurrentFrame; j++)
 		{
 			frame = currentPlayerCard.FrameData[j];
-			output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("\n  Frame ", j + 1), " ------ \n"));
+			output = output + ("\n  Frame " + (j + 1) + " ------ \n");
 			if (frame.ScoreIndex.Count > 0)
 			{
 				int scoreindex = frame.ScoreIndex[0];
 				if (frame.LastFrame)
 				{
-					output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "         ");
+					output = output + "         ";
 					for (i = 0; i < frame.ScoreIndex.Count; i++)
 					{
 						scoreindex = frame.ScoreIndex[i];
@@ -406,22 +406,22 @@ public class LevelController : MonoBehaviour
 						{
 							if (currentPlayerCard.Sets[scoreindex] == 10)
 							{
-								output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "   X");
+								output = output + "   X";
 							}
 							else
 							{
-								output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, Boo.Lang.Runtime.RuntimeServices.op_Addition("   ", currentPlayerCard.Sets[scoreindex]));
+								output = output + ("   " + currentPlayerCard.Sets[scoreindex]);
 							}
 						}
 					}
-					output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, " \n");
+					output = output + " \n";
 				}
 				else
 				{
-					output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "         ");
+					output = output + "         ";
 					if (scoreindex < currentPlayerCard.Sets.Count && currentPlayerCard.Sets[scoreindex] == 10)
 					{
-						output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "X");
+						output = output + "X";
 					}
 					else
 					{
@@ -430,17 +430,17 @@ public class LevelController : MonoBehaviour
 							scoreindex = frame.ScoreIndex[i];
 							if (scoreindex < currentPlayerCard.Sets.Count)
 							{
-								output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, Boo.Lang.Runtime.RuntimeServices.op_Addition("   ", currentPlayerCard.Sets[scoreindex]));
+								output = output + ("   " + currentPlayerCard.Sets[scoreindex]);
 							}
 						}
 					}
-					output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, " \n");
+					output = output + " \n";
 				}
-				output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, " \n");
+				output = output + " \n";
 			}
-			output = Boo.Lang.Runtime.RuntimeServices.op_Addition(output, Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(" ", frame.Score), " \n"));
+			output = output + (" " + frame.Score + " \n");
 		}
-		MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(output, "\n\n"));
+		MonoBehaviour.print(output + "\n\n");
 	}
 
 	/// <summary>
@@ -459,11 +459,11 @@ public class LevelController : MonoBehaviour
 		scorecardname.Text = currentPlayerCard.PlayerName;
 		if (getState() == "GameOver")
 		{
-			GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[CurrentPlayer].GoldenPins, string.Empty);
+			GPTotalText.Text = PlayerData[CurrentPlayer].GoldenPins + string.Empty;
 		}
 		else
 		{
-			GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[CurrentPlayer].PrevGoldenPins, string.Empty);
+			GPTotalText.Text = PlayerData[CurrentPlayer].PrevGoldenPins + string.Empty;
 		}
 		// All ten frames are cleared before the played ones are redrawn, so no stale marks are
 		// left behind. Only frame 10 has a fourth slot.
@@ -511,7 +511,7 @@ public class LevelController : MonoBehaviour
 							}
 							else
 							{
-								frame.CardFrame[1].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(currentPlayerCard.Sets[scoreindex], string.Empty);
+								frame.CardFrame[1].Text = currentPlayerCard.Sets[scoreindex] + string.Empty;
 							}
 							ScoreCardLastText = frame.CardFrame[1];
 						}
@@ -543,7 +543,7 @@ public class LevelController : MonoBehaviour
 							}
 							else
 							{
-								frame.CardFrame[2].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(currentPlayerCard.Sets[scoreindex], string.Empty);
+								frame.CardFrame[2].Text = currentPlayerCard.Sets[scoreindex] + string.Empty;
 							}
 							ScoreCardLastText = frame.CardFrame[2];
 						}
@@ -567,14 +567,14 @@ public class LevelController : MonoBehaviour
 							}
 							else
 							{
-								frame.CardFrame[3].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(currentPlayerCard.Sets[scoreindex], string.Empty);
+								frame.CardFrame[3].Text = currentPlayerCard.Sets[scoreindex] + string.Empty;
 								ScoreCardLastText = frame.CardFrame[3];
 							}
 						}
 					}
 					if (!inbetweenframe)
 					{
-						frame.CardFrame[0].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(frame.Score, string.Empty);
+						frame.CardFrame[0].Text = frame.Score + string.Empty;
 					}
 				}
 				else
@@ -606,7 +606,7 @@ public class LevelController : MonoBehaviour
 									}
 									else
 									{
-										frame.CardFrame[1].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(i, string.Empty);
+										frame.CardFrame[1].Text = i + string.Empty;
 									}
 									ScoreCardLastText = frame.CardFrame[1];
 								}
@@ -620,7 +620,7 @@ public class LevelController : MonoBehaviour
 										}
 										else
 										{
-											frame.CardFrame[1].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(i, string.Empty);
+											frame.CardFrame[1].Text = i + string.Empty;
 										}
 										frame.CardFrame[2].Text = "/";
 										ScoreCardLastText = frame.CardFrame[2];
@@ -632,7 +632,7 @@ public class LevelController : MonoBehaviour
 									}
 									else
 									{
-										frame.CardFrame[2].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(currentPlayerCard.Sets[scoreindex], string.Empty);
+										frame.CardFrame[2].Text = currentPlayerCard.Sets[scoreindex] + string.Empty;
 										ScoreCardLastText = frame.CardFrame[2];
 									}
 								}
@@ -647,7 +647,7 @@ public class LevelController : MonoBehaviour
 						{
 							if (frame.ScoreIndex.Count >= 3 && frame.ScoreIndex[2] < currentPlayerCard.Sets.Count)
 							{
-								frame.CardFrame[0].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(frame.Score, string.Empty);
+								frame.CardFrame[0].Text = frame.Score + string.Empty;
 							}
 							else
 							{
@@ -658,7 +658,7 @@ public class LevelController : MonoBehaviour
 						{
 							if (frame.ScoreIndex.Count >= 3 && frame.ScoreIndex[2] < currentPlayerCard.Sets.Count)
 							{
-								frame.CardFrame[0].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(frame.Score, string.Empty);
+								frame.CardFrame[0].Text = frame.Score + string.Empty;
 							}
 							else
 							{
@@ -667,7 +667,7 @@ public class LevelController : MonoBehaviour
 						}
 						else if (frame.ScoreIndex.Count != 0)
 						{
-							frame.CardFrame[0].Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(frame.Score, string.Empty);
+							frame.CardFrame[0].Text = frame.Score + string.Empty;
 						}
 					}
 				}
@@ -767,7 +767,7 @@ public class LevelController : MonoBehaviour
 		GPCount++;
 		if (GPCount >= LastGPinKnockdownCount)
 		{
-			GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[LastPlayer].GoldenPins, string.Empty);
+			GPTotalText.Text = PlayerData[LastPlayer].GoldenPins + string.Empty;
 			GPFrameText.Text = "0";
 			Hashtable totalArgs = new Hashtable();
 			totalArgs.Add("amount", new Vector3(1.5f, 1.5f, 1.5f));
@@ -779,8 +779,8 @@ public class LevelController : MonoBehaviour
 			iTween.PunchScale(GPFrameText.gameObject, frameArgs);
 			return;
 		}
-		GPTotalText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[LastPlayer].PrevGoldenPins + GPCount, string.Empty);
-		GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount - GPCount, string.Empty);
+		GPTotalText.Text = PlayerData[LastPlayer].PrevGoldenPins + GPCount + string.Empty;
+		GPFrameText.Text = LastGPinKnockdownCount - GPCount + string.Empty;
 		if (GPCount <= 10)
 		{
 			Invoke("CountTotalGPCount", 0.1f);
@@ -831,7 +831,7 @@ public class LevelController : MonoBehaviour
 		int psit = array[0];
 		PlayerCard pc = PlayerData[psit];
 		int score = pc.GetCurrentScore();
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Submitting Score : ", score), " to ID "), GameCenterID));
+		Debug.Log("Submitting Score : " + score + " to ID " + GameCenterID);
 		AchievementMgr.GameScoreAchievement(score);
 		HighScoresMgr.SubmitScore(score, GameCenterID);
 	}
@@ -839,13 +839,13 @@ public class LevelController : MonoBehaviour
 	public virtual int GetCurPlayerStrikeStreak()
 	{
 		PlayerCard currentPlayerCard = PlayerData[CurrentPlayer];
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Strike Streak: ", currentPlayerCard.StrikeStreak));
+		Debug.Log("Strike Streak: " + currentPlayerCard.StrikeStreak);
 		return currentPlayerCard.StrikeStreak;
 	}
 
 	public virtual void InitPlayerHashData(int NumPlayers)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Init Player Hash Data :", NumPlayers));
+		Debug.Log("Init Player Hash Data :" + NumPlayers);
 		PlayerCount = NumPlayers;
 		PlayerData = new PlayerCard[NumPlayers];
 		GameOverPanel = GameObject.Find("GameOver_Panel");
@@ -853,9 +853,9 @@ public class LevelController : MonoBehaviour
 		{
 			PlayerData[i] = new PlayerCard();
 			PlayerData[i].PlayerPos = i;
-			PlayerData[i].FinalScoreCard = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Player", i + 1), "_Scorecard"));
-			PlayerData[i].ID = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Player", i + 1), "On"));
-			PlayerData[i].PlayerName = PlayerPrefs.GetString(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", PlayerData[i].ID), "stName"));
+			PlayerData[i].FinalScoreCard = GameObject.Find("Player" + (i + 1) + "_Scorecard");
+			PlayerData[i].ID = PlayerPrefs.GetInt("Player" + (i + 1) + "On");
+			PlayerData[i].PlayerName = PlayerPrefs.GetString("User_" + PlayerData[i].ID + "stName");
 			SetScoreCardSprites(PlayerData[i], ScorePanel, i + 1);
 		}
 	}
@@ -1042,7 +1042,7 @@ public class LevelController : MonoBehaviour
 		SpriteText spritetext;
 		for (i = 0; i < 10; i++)
 		{
-			frame = sc.transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreFrame_", i + 1)).gameObject;
+			frame = sc.transform.Find("ScoreFrame_" + (i + 1)).gameObject;
 			spritetext = (SpriteText)frame.GetComponent("SpriteText");
 			if (pc.FrameData[i].CardFrame.Count > 0 && (bool)pc.FrameData[i].CardFrame[0])
 			{
@@ -1092,7 +1092,7 @@ public class LevelController : MonoBehaviour
 			spritetext.Text = PlayerData[CurrentPlayer].PlayerName;
 		}
 		SpriteText gpSpriteText = (SpriteText)sc.transform.Find("GoldPinTotal").GetComponent("SpriteText");
-		gpSpriteText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(PlayerData[CurrentPlayer].GoldenPins, string.Empty);
+		gpSpriteText.Text = PlayerData[CurrentPlayer].GoldenPins + string.Empty;
 		// Every call adds this player's golden pins to the global earned total, so calling it more
 		// than once per player counts them again.
 		int num = PlayerData[CurrentPlayer].GoldenPins;
@@ -1105,7 +1105,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void initPlayerData(int pos, string playerName)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Init ", playerName), " data"));
+		Debug.Log("Init " + playerName + " data");
 		PlayerData[pos].PlayerName = playerName;
 	}
 
@@ -1185,7 +1185,7 @@ public class LevelController : MonoBehaviour
 		int j = 4;
 		while (j > NumPlayers)
 		{
-			GameObject scorecard = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Player", j), "_Scorecard"));
+			GameObject scorecard = GameObject.Find("Player" + j + "_Scorecard");
 			if ((bool)scorecard)
 			{
 				scorecard.SetActiveRecursively(false);
@@ -1325,7 +1325,7 @@ public class LevelController : MonoBehaviour
 		// The score card's count-up starts from PrevGoldenPins, so it is snapped to the current
 		// total before the next frame.
 		PlayerData[CurrentPlayer].PrevGoldenPins = PlayerData[CurrentPlayer].GoldenPins;
-		PlayerFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Score:", PlayerData[CurrentPlayer].GetCurrentScore());
+		PlayerFrameText.Text = "Score:" + PlayerData[CurrentPlayer].GetCurrentScore();
 		UpdateDisplayCard(false);
 		// IsSplit was cleared a few lines above, so this Invoke does not run from here.
 		if (IsSplit)
@@ -1383,7 +1383,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void PlayReward(string reward)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Play Reward ", reward));
+		Debug.Log("Play Reward " + reward);
 		if (reward == "Strike")
 		{
 			CurrentReward = StrikeRewards[UnityEngine.Random.Range(0, StrikeRewards.Length)];
@@ -1479,18 +1479,18 @@ public class LevelController : MonoBehaviour
 		if (CurrentPlayer < PlayerData.Length - 1)
 		{
 			CurrentPlayer++;
-			int num = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Player", CurrentPlayer + 1), "On"));
+			int num = PlayerPrefs.GetInt("Player" + (CurrentPlayer + 1) + "On");
 			PlayerPrefs.SetInt("CurrentPlayer", num);
 			PinDisplay.CurrentName = PlayerData[CurrentPlayer].PlayerName;
 		}
 		else
 		{
 			CurrentPlayer = 0;
-			int num2 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Player", CurrentPlayer + 1), "On"));
+			int num2 = PlayerPrefs.GetInt("Player" + (CurrentPlayer + 1) + "On");
 			PlayerPrefs.SetInt("CurrentPlayer", num2);
 			PinDisplay.CurrentName = PlayerData[CurrentPlayer].PlayerName;
 		}
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Switching to player ", CurrentPlayer + 1));
+		Debug.Log("Switching to player " + (CurrentPlayer + 1));
 	}
 
 	/// <summary>
@@ -1517,7 +1517,7 @@ public class LevelController : MonoBehaviour
 		{
 			return;
 		}
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Go to state: ", s), " from "), curState));
+		Debug.Log("Go to state: " + s + " from " + curState);
 		prevState = curState;
 		curState = s;
 		BroadcastMessage(curState, SendMessageOptions.DontRequireReceiver);
@@ -1729,7 +1729,7 @@ public class LevelController : MonoBehaviour
 		// The replay setting is read with PrevPlayer's ID, set when SwitchPlayer last ran. If
 		// there is only one player, SwitchPlayer returns early and PrevPlayer stays at its last
 		// value.
-		if (PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("REPLAY_", PlayerData[PrevPlayer].ID)) != 0)
+		if (PlayerPrefs.GetInt("REPLAY_" + PlayerData[PrevPlayer].ID) != 0)
 		{
 			Replay1();
 			// The score card follows after the replay at 0.25 seconds per replay frame.
@@ -1756,7 +1756,7 @@ public class LevelController : MonoBehaviour
 		DisableSmoothFollowLocked();
 		Message("ResetCameraSettings");
 		setState("Replay");
-		if (PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("REPLAY_", PlayerData[PrevPlayer].ID)) != 0)
+		if (PlayerPrefs.GetInt("REPLAY_" + PlayerData[PrevPlayer].ID) != 0)
 		{
 			Time.timeScale = ((float)1);
 			Replay1();
@@ -1794,7 +1794,7 @@ public class LevelController : MonoBehaviour
 		DisableSmoothFollowLocked();
 		Message("ResetCameraSettings");
 		setState("Replay");
-		if (PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("REPLAY_", PlayerData[PrevPlayer].ID)) != 0)
+		if (PlayerPrefs.GetInt("REPLAY_" + PlayerData[PrevPlayer].ID) != 0)
 		{
 			Time.timeScale = ((float)1);
 			Replay1();
@@ -2248,15 +2248,15 @@ public class LevelController : MonoBehaviour
 		int psit = array[0];
 		PlayerCard pc = PlayerData[psit];
 		int score = pc.GetCurrentScore();
-		EndGameScore.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Score: ", score);
-		EndGameGPins.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition("GP: ", pc.GoldenPins);
-		EndGameStrikes.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Strikes: ", pc.NumStrikes);
-		EndGameSpares.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Spares: ", pc.NumSpares);
-		EndGameName.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(pc.PlayerName, string.Empty);
-		string SelectedBall = PlayerPrefs.GetString(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", pc.ID), "stLastBall"));
+		EndGameScore.Text = "Score: " + score;
+		EndGameGPins.Text = "GP: " + pc.GoldenPins;
+		EndGameStrikes.Text = "Strikes: " + pc.NumStrikes;
+		EndGameSpares.Text = "Spares: " + pc.NumSpares;
+		EndGameName.Text = pc.PlayerName + string.Empty;
+		string SelectedBall = PlayerPrefs.GetString("User_" + pc.ID + "stLastBall");
 		// Loads the winner's last-used ball as a display model. Its controller is removed and it
 		// is put on the UI layer so it only shows there.
-		GameObject ba = UnityEngine.Object.Instantiate(Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("BowlingBalls/", SelectedBall), typeof(GameObject))) as GameObject;
+		GameObject ba = UnityEngine.Object.Instantiate(Resources.Load("BowlingBalls/" + SelectedBall, typeof(GameObject))) as GameObject;
 		ba.transform.parent = DisplayBallParent.transform;
 		ba.transform.localPosition = default(Vector3);
 		ba.transform.localScale = new Vector3(((float)200), ((float)200), ((float)200));
@@ -2356,29 +2356,29 @@ public class LevelController : MonoBehaviour
 		{
 			int index = array[i];
 			num = PlayerData[index].ID;
-			num2 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stTotalGamesPlayed")) + 1;
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stTotalGamesPlayed"), num2);
-			num3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stHighScore"));
+			num2 = PlayerPrefs.GetInt("User_" + num + "stTotalGamesPlayed") + 1;
+			PlayerPrefs.SetInt("User_" + num + "stTotalGamesPlayed", num2);
+			num3 = PlayerPrefs.GetInt("User_" + num + "stHighScore");
 			num4 = PlayerData[index].GetCurrentScore();
 			if (num4 > num3)
 			{
-				PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stHighScore"), num4);
+				PlayerPrefs.SetInt("User_" + num + "stHighScore", num4);
 			}
-			num3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stGPHigh"));
+			num3 = PlayerPrefs.GetInt("User_" + num + "stGPHigh");
 			if (PlayerData[index].GoldenPins > num3)
 			{
-				PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stGPHigh"), PlayerData[index].GoldenPins);
+				PlayerPrefs.SetInt("User_" + num + "stGPHigh", PlayerData[index].GoldenPins);
 			}
-			num3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stScoreTotal"));
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stScoreTotal"), num3 + num4);
-			num3 = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "skPinsEarned"));
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "skPinsEarned"), num3 + PlayerData[index].GoldenPins);
+			num3 = PlayerPrefs.GetInt("User_" + num + "stScoreTotal");
+			PlayerPrefs.SetInt("User_" + num + "stScoreTotal", num3 + num4);
+			num3 = PlayerPrefs.GetInt("User_" + num + "skPinsEarned");
+			PlayerPrefs.SetInt("User_" + num + "skPinsEarned", num3 + PlayerData[index].GoldenPins);
 			// Averages use integer division by games played, which is at least 1 after the
 			// increment above. For example, 450 total over 4 games gives 112.
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stScoreAverage"), PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stScoreTotal")) / num2);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "stGPAverage"), PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("User_", num), "skPinsEarned")) / num2);
-			int v = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, num4, Boo.Lang.Runtime.RuntimeServices.op_Addition(text, "A"));
-			int v2 = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, num4, Boo.Lang.Runtime.RuntimeServices.op_Addition(text, "D"));
+			PlayerPrefs.SetInt("User_" + num + "stScoreAverage", PlayerPrefs.GetInt("User_" + num + "stScoreTotal") / num2);
+			PlayerPrefs.SetInt("User_" + num + "stGPAverage", PlayerPrefs.GetInt("User_" + num + "skPinsEarned") / num2);
+			int v = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, num4, text + "A");
+			int v2 = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, num4, text + "D");
 			if (i == 0)
 			{
 				PlayerHL1A = v;
@@ -2399,8 +2399,8 @@ public class LevelController : MonoBehaviour
 				PlayerHL4A = v;
 				PlayerHL4D = v2;
 			}
-			text2 = Boo.Lang.Runtime.RuntimeServices.op_Addition(text2, Boo.Lang.Runtime.RuntimeServices.op_Addition(v, ","));
-			text3 = Boo.Lang.Runtime.RuntimeServices.op_Addition(text3, Boo.Lang.Runtime.RuntimeServices.op_Addition(v2, ","));
+			text2 = text2 + (v + ",");
+			text3 = text3 + (v2 + ",");
 			// Both highlight lists grow one entry per player, each ending with a comma, such as
 			// "3,-1,".
 			PlayerPrefs.SetString("ScoreHighlightsA", text2);
@@ -2431,7 +2431,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void ScoreSpinGP(string framestate)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreSpinGP ", framestate), " "), LastPinKnockdownCount));
+		Debug.Log("ScoreSpinGP " + framestate + " " + LastPinKnockdownCount);
 		if (framestate == "Strike" || framestate == "Spare" || framestate == "FrameOver")
 		{
 			// Spin multiplier from the meter total, which is clamped to 0..3000. 0 to 1499 gives
@@ -2443,7 +2443,7 @@ public class LevelController : MonoBehaviour
 			// pins.
 			LastGPinKnockdownCount *= spinMultiplier;
 			PlayerData[CurrentPlayer].GoldenPins = PlayerData[CurrentPlayer].GoldenPins + LastGPinKnockdownCount;
-			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
+			GPFrameText.Text = LastGPinKnockdownCount + string.Empty;
 			Hashtable args = new Hashtable();
 			args.Add("amount", new Vector3(spinMultiplier, spinMultiplier, spinMultiplier));
 			args.Add("time", 1.25f);
@@ -2490,7 +2490,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void ScoreGoldenPins(string framestate)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreGoldenPins ", framestate), " "), LastPinKnockdownCount));
+		Debug.Log("ScoreGoldenPins " + framestate + " " + LastPinKnockdownCount);
 		// Frame multiplier for golden pins: 10 for a strike, 5 for a spare, 1 otherwise. The spin
 		// multiplier is applied later in ScoreSpinGP.
 		int frameMultiplier = 1;
@@ -2506,15 +2506,15 @@ public class LevelController : MonoBehaviour
 		LastGPinKnockdownCount = PinSetup.GoldPinsKnockedDown() * frameMultiplier;
 		// Only punches the text when the shown value changes, so repeated calls with the same
 		// count do not restart the animation.
-		if (GPFrameText.Text != Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty))
+		if (GPFrameText.Text != LastGPinKnockdownCount + string.Empty)
 		{
-			GPFrameText.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(LastGPinKnockdownCount, string.Empty);
+			GPFrameText.Text = LastGPinKnockdownCount + string.Empty;
 			Hashtable args = new Hashtable();
 			args.Add("amount", new Vector3(2, 2, 2));
 			args.Add("time", 1.25f);
 			iTween.PunchScale(GPFrameText.gameObject, args);
 		}
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreGoldenPins ", PinSetup.GoldPinsKnockedDown()), " Bonus "), LastGPinKnockdownCount), " NewTotal: "), PlayerData[CurrentPlayer].GoldenPins));
+		Debug.Log("ScoreGoldenPins " + PinSetup.GoldPinsKnockedDown() + " Bonus " + LastGPinKnockdownCount + " NewTotal: " + PlayerData[CurrentPlayer].GoldenPins);
 	}
 
 	public virtual void FixedUpdate()
@@ -2797,22 +2797,22 @@ public class LevelController : MonoBehaviour
 		int score = PlayerData[psit].GetCurrentScore();
 		int goldenPins = PlayerData[psit].GoldenPins;
 		string text = PlayerPrefs.GetString("SelectedLevel");
-		string text2 = PlayerPrefs.GetString(Boo.Lang.Runtime.RuntimeServices.op_Addition(text, "Name"));
+		string text2 = PlayerPrefs.GetString(text + "Name");
 		if (score == 300)
 		{
-			Output = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Scored a perfect game (300) in ", text2), " on Gutterball - Golden Pin Bowling! Collecting ");
+			Output = "Scored a perfect game (300) in " + text2 + " on Gutterball - Golden Pin Bowling! Collecting ";
 		}
 		else
 		{
-			Output = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Scored ", score), " in "), text2), " on Gutterball - Golden Pin Bowling! Collecting ");
+			Output = "Scored " + score + " in " + text2 + " on Gutterball - Golden Pin Bowling! Collecting ";
 		}
 		if (goldenPins == 1)
 		{
-			Output = Boo.Lang.Runtime.RuntimeServices.op_Addition(Output, "1 gold pin.");
+			Output = Output + "1 gold pin.";
 		}
 		else
 		{
-			Output = Boo.Lang.Runtime.RuntimeServices.op_Addition(Output, Boo.Lang.Runtime.RuntimeServices.op_Addition(goldenPins, " gold pins."));
+			Output = Output + (goldenPins + " gold pins.");
 		}
 	}
 
@@ -2877,7 +2877,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void FB_PostMessage(string error, object @object)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("FB_PostMessage: ", error));
+		Debug.Log("FB_PostMessage: " + error);
 		if (error != (string)null)
 		{
 			F_Postfailed(error);
@@ -3012,12 +3012,12 @@ public class LevelController : MonoBehaviour
 	{
 		UpdateOutput();
 		string subject = "Gutterball - Golden Pin Bowling";
-		string text = Boo.Lang.Runtime.RuntimeServices.op_Addition("<br><br>", Output);
+		string text = "<br><br>" + Output;
 		string text2 = "http://www.bowling-studio.example/";
-		text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(text, "<br><br>Here's the link to get it for your iPad, iPhone, or iPod touch!<br>"), text2);
+		text = text + "<br><br>Here's the link to get it for your iPad, iPhone, or iPod touch!<br>" + text2;
 		LocalyticsBinding.tagEvent("Social_EmailSent");
 		// The screenshot is written to the temporary cache and attached to the e-mail composer.
-		string text3 = Boo.Lang.Runtime.RuntimeServices.op_Addition(Application.temporaryCachePath, "/Screenshot.png");
+		string text3 = Application.temporaryCachePath + "/Screenshot.png";
 		Application.CaptureScreenshot(text3);
 		EtceteraAndroid.showEmailComposer(string.Empty, subject, text, true, text3);
 		Debug.Log("Tell A Friend Screenshot");
