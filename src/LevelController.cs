@@ -50,7 +50,7 @@ public class LevelController : MonoBehaviour
 
 	private int PlayerCount;
 
-	private float DefaultTimeScale = ((float)2);
+	private float DefaultTimeScale = 2;
 
 	private bool IsGamePaused;
 
@@ -78,7 +78,7 @@ public class LevelController : MonoBehaviour
 
 	public LeftPanel PinDisplay;
 
-	private float camTimeComplete = ((float)-1);
+	private float camTimeComplete = -1;
 
 	public GameObject ScorePanel;
 
@@ -112,7 +112,7 @@ public class LevelController : MonoBehaviour
 
 	public float GPSpinFactor;
 
-	private float GPSpinTotal = ((float)0);
+	private float GPSpinTotal = 0;
 
 	public GameObject GPSpinBar;
 
@@ -323,8 +323,8 @@ public class LevelController : MonoBehaviour
 		MoveMeterOutImmediate();
 		// Spendable golden pins are purchased plus earned minus spent. The regex adds thousands
 		// separators, so 12345 becomes "12,345".
-		int val = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
-		GoldpinTotal.Text = Regex.Replace(val + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
+		int spendablePins = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
+		GoldpinTotal.Text = Regex.Replace(spendablePins + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
 		OptionsPanelMgr.BringInImmediate("BallSelect_Panel");
 		BallSelectionMgr.SetPanel();
 		Message("Pause");
@@ -342,8 +342,8 @@ public class LevelController : MonoBehaviour
 		PausedState = getState();
 		MenuBgk.SetActiveRecursively(true);
 		MoveMeterOut();
-		int val = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
-		GoldpinTotal.Text = Regex.Replace(val + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
+		int spendablePins = PlayerPrefs.GetInt("skPinsPurchased") + PlayerPrefs.GetInt("skPinsEarned") - PlayerPrefs.GetInt("skPinsSpent");
+		GoldpinTotal.Text = Regex.Replace(spendablePins + string.Empty, "(\\d)(?=(\\d{3})+$)", "$1,");
 		PanelMgr.BringInImmediate("Options_Panel");
 		OptionsPanelMgr.BringInImmediate("PowerUp_Panel");
 		PowerUpMgr.SetCounters();
@@ -957,20 +957,20 @@ public class LevelController : MonoBehaviour
 	/// </summary>
 	public virtual void CallEndGameCom(int iPlayer)
 	{
-		int val = PlayerData[iPlayer].GetCurrentScore();
-		if (val == 300)
+		int score = PlayerData[iPlayer].GetCurrentScore();
+		if (score == 300)
 		{
 			playSound("Perfect_SND");
 		}
-		else if (val >= 225)
+		else if (score >= 225)
 		{
 			Message("ENDGREAT");
 		}
-		else if (val >= 150)
+		else if (score >= 150)
 		{
 			Message("ENDGOOD");
 		}
-		else if (val >= 100)
+		else if (score >= 100)
 		{
 			Message("ENDOK");
 		}
@@ -986,41 +986,41 @@ public class LevelController : MonoBehaviour
 	/// </summary>
 	public virtual int[] BringInRank()
 	{
-		int[] array = new int[PlayerCount];
-		int num = 0;
-		num = 0;
-		for (; num < PlayerCount; num++)
+		int[] ranking = new int[PlayerCount];
+		int rank = 0;
+		rank = 0;
+		for (; rank < PlayerCount; rank++)
 		{
-			array[num] = num;
+			ranking[rank] = rank;
 		}
 		int[] result;
 		if (PlayerCount == 1)
 		{
-			result = array;
+			result = ranking;
 		}
 		else
 		{
-			int num2 = 0;
-			int val = 0;
-			int val2 = 0;
-			num = 0;
-			for (; num < PlayerCount - 1; num++)
+			int seat = 0;
+			int score = 0;
+			int rankScore = 0;
+			rank = 0;
+			for (; rank < PlayerCount - 1; rank++)
 			{
-				// A selection-style pass: each later entry that beats the entry at position num is
+				// A selection-style pass: each later entry that beats the entry at position rank is
 				// swapped into it. For scores 120, 180, 150 the result is [1, 2, 0].
-				for (int i = num; i < PlayerCount - 1; i++)
+				for (int i = rank; i < PlayerCount - 1; i++)
 				{
-					val = PlayerData[array[i + 1]].GetCurrentScore();
-					val2 = PlayerData[array[num]].GetCurrentScore();
-					if (val > val2 || (val == val2 && PlayerData[array[i + 1]].GoldenPins > PlayerData[array[num]].GoldenPins))
+					score = PlayerData[ranking[i + 1]].GetCurrentScore();
+					rankScore = PlayerData[ranking[rank]].GetCurrentScore();
+					if (score > rankScore || (score == rankScore && PlayerData[ranking[i + 1]].GoldenPins > PlayerData[ranking[rank]].GoldenPins))
 					{
-						num2 = array[num];
-						array[num] = array[i + 1];
-						array[i + 1] = num2;
+						seat = ranking[rank];
+						ranking[rank] = ranking[i + 1];
+						ranking[i + 1] = seat;
 					}
 				}
 			}
-			result = array;
+			result = ranking;
 		}
 		return result;
 	}
@@ -1145,7 +1145,7 @@ public class LevelController : MonoBehaviour
 	{
 		Debug.Log("Init Level");
 		PlayerPrefs.SetString("SelectedLevel", Application.loadedLevelName);
-		Time.timeScale = ((float)0);
+		Time.timeScale = 0;
 		int NumPlayers = PlayerPrefs.GetInt("NumberPlayers");
 		DefaultGravity = Physics.gravity;
 		InitPlayerHashData(NumPlayers);
@@ -1154,13 +1154,13 @@ public class LevelController : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(InviteBtn);
 			Vector3 position = AchievementBtn.transform.position;
-			position.x = (float)-74;
+			position.x = -74;
 			AchievementBtn.transform.position = position;
 			position = HighScoreBtn.transform.position;
-			position.x = (float)74;
+			position.x = 74;
 			HighScoreBtn.transform.position = position;
 			position = GameCenterBtn.transform.position;
-			position.x = (float)74;
+			position.x = 74;
 			GameCenterBtn.transform.position = position;
 		}
 		UnityEngine.Object.Destroy(GameCenterBtn);
@@ -1190,7 +1190,7 @@ public class LevelController : MonoBehaviour
 			{
 				scorecard.SetActiveRecursively(false);
 				Vector3 scorecardPosition = scorecard.transform.position;
-				scorecardPosition.x = (float)-7000;
+				scorecardPosition.x = -7000;
 				scorecard.transform.position = scorecardPosition;
 				scorecard.active = false;
 			}
@@ -1204,7 +1204,7 @@ public class LevelController : MonoBehaviour
 		}
 		setState("InitGame");
 		Vector3 localScale = SpinPlate.transform.localScale;
-		localScale.z = (float)0;
+		localScale.z = 0;
 		SpinPlate.transform.localScale = localScale;
 		BallSelectionMgr.gameObject.SetActiveRecursively(false);
 		for (int i = 0; i < Panels.Length; i++)
@@ -1216,33 +1216,30 @@ public class LevelController : MonoBehaviour
 		Time.timeScale = DefaultTimeScale;
 		GameObject[] SoundObjects = GameObject.FindGameObjectsWithTag("Sound");
 		int l = 0;
-		GameObject[] array = SoundObjects;
 		int m;
-		for (m = array.Length; l < m; l++)
+		for (m = SoundObjects.Length; l < m; l++)
 		{
 			// The stored SOUND and COMM settings are used directly as volume, so 0 mutes and 1 is
 			// full volume.
-			array[l].audio.volume = (float)PlayerPrefs.GetInt("SOUND");
+			SoundObjects[l].audio.volume = PlayerPrefs.GetInt("SOUND");
 		}
 		SoundObjects = GameObject.FindGameObjectsWithTag("Commentators");
 		int n = 0;
-		array = SoundObjects;
-		for (m = array.Length; n < m; n++)
+		for (m = SoundObjects.Length; n < m; n++)
 		{
-			array[n].audio.volume = (float)PlayerPrefs.GetInt("COMM");
+			SoundObjects[n].audio.volume = PlayerPrefs.GetInt("COMM");
 		}
 		SoundObjects = GameObject.FindGameObjectsWithTag("Music");
-		int num2 = 0;
-		array = SoundObjects;
-		for (m = array.Length; num2 < m; num2++)
+		int k = 0;
+		for (m = SoundObjects.Length; k < m; k++)
 		{
 			if (PlayerPrefs.GetInt("MUSIC") != 0)
 			{
-				array[num2].audio.volume = 0.4f;
+				SoundObjects[k].audio.volume = 0.4f;
 			}
 			else
 			{
-				array[num2].audio.volume = (float)0;
+				SoundObjects[k].audio.volume = 0;
 			}
 		}
 		GameObject levelSettingsObject = GameObject.Find("LevelSettings");
@@ -1255,13 +1252,13 @@ public class LevelController : MonoBehaviour
 		InitRewards();
 		PowerUpMgr.SetCounters();
 		Color bkgColor = UserBkg.renderer.material.color;
-		bkgColor.a = (float)0;
+		bkgColor.a = 0;
 		UserBkg.renderer.material.color = bkgColor;
 		yield return new WaitForSeconds(0.1f);
 		// If the tutorial prompt is on, time stays frozen until SkipTut or ShowTut restores it.
 		if (PlayerPrefs.GetInt("TUTORIAL") != 0)
 		{
-			Time.timeScale = ((float)0);
+			Time.timeScale = 0;
 			PanelMgr.BringInImmediate("Confirm_Tutorial");
 		}
 		else
@@ -1299,19 +1296,19 @@ public class LevelController : MonoBehaviour
 		iTween.FadeTo(SpinMeter, args);
 		GPFrameText.Text = "0";
 		Vector3 localScale = GPSpinBar.transform.localScale;
-		localScale.z = (float)0;
+		localScale.z = 0;
 		GPSpinBar.transform.localScale = localScale;
 		GPMultiText.Text = "1x";
 		GPFrameText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		GPMultiText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		ScoreCardGPText.transform.localScale = new Vector3(1, 1, 1);
 		GoldpinTotal.transform.localScale = new Vector3(1, 1, 1);
-		camTimeComplete = (float)-1;
-		GPSpinFactor = (float)0;
-		GPSpinTotal = (float)0;
+		camTimeComplete = -1;
+		GPSpinFactor = 0;
+		GPSpinTotal = 0;
 		StopBallRollingSound();
 		localScale = GPSpinBar.transform.localScale;
-		localScale.z = (float)0;
+		localScale.z = 0;
 		GPSpinBar.transform.localScale = localScale;
 		SpinMeterParticleBar.emit = false;
 		SpinMeterParticleBar2.emit = false;
@@ -1330,10 +1327,10 @@ public class LevelController : MonoBehaviour
 		// IsSplit was cleared a few lines above, so this Invoke does not run from here.
 		if (IsSplit)
 		{
-			Invoke("HideSplitText", ((float)2));
+			Invoke("HideSplitText", 2);
 		}
 		// Time runs at 2x during normal play. Replays drop it to 1.
-		Time.timeScale = ((float)2);
+		Time.timeScale = 2;
 		StopAllSounds();
 		IntroMgr.StopAllCams();
 		if (!CheckPlayerGameOver())
@@ -1419,11 +1416,11 @@ public class LevelController : MonoBehaviour
 		GPFrameText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		GPMultiText.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		Vector3 localScale = GPSpinBar.transform.localScale;
-		localScale.z = (float)0;
+		localScale.z = 0;
 		GPSpinBar.transform.localScale = localScale;
 		GPMultiText.Text = "1x";
-		GPSpinFactor = (float)0;
-		GPSpinTotal = (float)0;
+		GPSpinFactor = 0;
+		GPSpinTotal = 0;
 		IntroMgr.StopAllCams();
 		StopBallRollingSound();
 		SpinMeterParticleBar.emit = false;
@@ -1431,19 +1428,19 @@ public class LevelController : MonoBehaviour
 		PlayerReachedBar1 = false;
 		PlayerReachedBar2 = false;
 		HidePins = false;
-		camTimeComplete = (float)-1;
+		camTimeComplete = -1;
 		ScoreCardGPText.transform.localScale = new Vector3(1, 1, 1);
 		StopSpecSound("Gutter_SND");
 		if (IsSplit)
 		{
-			Invoke("HideSplitText", ((float)3));
+			Invoke("HideSplitText", 3);
 		}
 		else
 		{
 			HideRewardText();
 		}
-		GPSpinFactor = (float)0;
-		Time.timeScale = ((float)2);
+		GPSpinFactor = 0;
+		Time.timeScale = 2;
 		if ((bool)ScoreCardLastText)
 		{
 			ScoreCardLastText.transform.localScale = new Vector3(1, 1, 1);
@@ -1479,15 +1476,15 @@ public class LevelController : MonoBehaviour
 		if (CurrentPlayer < PlayerData.Length - 1)
 		{
 			CurrentPlayer++;
-			int num = PlayerPrefs.GetInt("Player" + (CurrentPlayer + 1) + "On");
-			PlayerPrefs.SetInt("CurrentPlayer", num);
+			int userId = PlayerPrefs.GetInt("Player" + (CurrentPlayer + 1) + "On");
+			PlayerPrefs.SetInt("CurrentPlayer", userId);
 			PinDisplay.CurrentName = PlayerData[CurrentPlayer].PlayerName;
 		}
 		else
 		{
 			CurrentPlayer = 0;
-			int num2 = PlayerPrefs.GetInt("Player" + (CurrentPlayer + 1) + "On");
-			PlayerPrefs.SetInt("CurrentPlayer", num2);
+			int userId = PlayerPrefs.GetInt("Player" + (CurrentPlayer + 1) + "On");
+			PlayerPrefs.SetInt("CurrentPlayer", userId);
 			PinDisplay.CurrentName = PlayerData[CurrentPlayer].PlayerName;
 		}
 		Debug.Log("Switching to player " + (CurrentPlayer + 1));
@@ -1535,12 +1532,11 @@ public class LevelController : MonoBehaviour
 
 	public virtual void PlayMusic()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Music");
+		GameObject[] musicObjects = GameObject.FindGameObjectsWithTag("Music");
 		int i = 0;
-		GameObject[] array2 = array;
-		for (int j = array2.Length; i < j; i++)
+		for (int j = musicObjects.Length; i < j; i++)
 		{
-			array2[i].gameObject.BroadcastMessage("PlaySound", "Music", SendMessageOptions.DontRequireReceiver);
+			musicObjects[i].gameObject.BroadcastMessage("PlaySound", "Music", SendMessageOptions.DontRequireReceiver);
 		}
 		gameObject.BroadcastMessage("PlaySound", "Music", SendMessageOptions.DontRequireReceiver);
 	}
@@ -1725,7 +1721,7 @@ public class LevelController : MonoBehaviour
 		DisableSmoothFollowLocked();
 		Message("ResetCameraSettings");
 		setState("Replay");
-		Time.timeScale = ((float)1);
+		Time.timeScale = 1;
 		// The replay setting is read with PrevPlayer's ID, set when SwitchPlayer last ran. If
 		// there is only one player, SwitchPlayer returns early and PrevPlayer stays at its last
 		// value.
@@ -1734,7 +1730,7 @@ public class LevelController : MonoBehaviour
 			Replay1();
 			// The score card follows after the replay at 0.25 seconds per replay frame.
 			Invoke("ScoreCardTransition", ReplayFrames * 0.25f);
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 		}
 		else
 		{
@@ -1744,7 +1740,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual IEnumerator StrikeReplay()
 	{
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		BallController bowlingball = PlayerController.BallCtrl;
 		TransformRecord bTrans = (TransformRecord)bowlingball.GetComponent("TransformRecord");
 		bowlingball.IgnoreCollider = true;
@@ -1758,7 +1754,7 @@ public class LevelController : MonoBehaviour
 		setState("Replay");
 		if (PlayerPrefs.GetInt("REPLAY_" + PlayerData[PrevPlayer].ID) != 0)
 		{
-			Time.timeScale = ((float)1);
+			Time.timeScale = 1;
 			Replay1();
 			// Strikes play two camera passes. The second starts when the first ends, and the score
 			// card comes after both, at 0.5 seconds per frame.
@@ -1782,7 +1778,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual IEnumerator SpareReplay()
 	{
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		BallController bowlingball = PlayerController.BallCtrl;
 		TransformRecord bTrans = (TransformRecord)bowlingball.GetComponent("TransformRecord");
 		bowlingball.IgnoreCollider = true;
@@ -1796,7 +1792,7 @@ public class LevelController : MonoBehaviour
 		setState("Replay");
 		if (PlayerPrefs.GetInt("REPLAY_" + PlayerData[PrevPlayer].ID) != 0)
 		{
-			Time.timeScale = ((float)1);
+			Time.timeScale = 1;
 			Replay1();
 			Invoke("ScoreCardTransition", ReplayFrames * 0.25f);
 		}
@@ -1845,15 +1841,15 @@ public class LevelController : MonoBehaviour
 		string CurPowerUp = PlayerPrefs.GetString("CurrentPowerUp");
 		if (CurPowerUp == "PowerUpBomb")
 		{
-			AchievementMgr.AwardAchievement("pow_bomb1", ((float)100));
+			AchievementMgr.AwardAchievement("pow_bomb1", 100);
 		}
 		else if (CurPowerUp == "PowerUpSplit")
 		{
-			AchievementMgr.AwardAchievement("pow_splits1", ((float)100));
+			AchievementMgr.AwardAchievement("pow_splits1", 100);
 		}
 		else if (CurPowerUp == "PowerUpSteer")
 		{
-			AchievementMgr.AwardAchievement("pow_steer1", ((float)100));
+			AchievementMgr.AwardAchievement("pow_steer1", 100);
 		}
 		ScoreSpinGP("Strike");
 		UpdateDisplayCard(false);
@@ -1862,7 +1858,7 @@ public class LevelController : MonoBehaviour
 			SwitchPlayer();
 		}
 		StartCoroutine_Auto(StrikeReplay());
-		yield return new WaitForSeconds((float)3);
+		yield return new WaitForSeconds(3);
 	}
 
 	/// <summary>
@@ -1923,7 +1919,7 @@ public class LevelController : MonoBehaviour
 			SwitchPlayer();
 		}
 		StartCoroutine_Auto(SpareReplay());
-		yield return new WaitForSeconds((float)3);
+		yield return new WaitForSeconds(3);
 	}
 
 	public virtual void FadeInSplitText()
@@ -1934,7 +1930,7 @@ public class LevelController : MonoBehaviour
 		args.Add("time", 0.5f);
 		args.Add("easetype", "linear");
 		iTween.FadeTo(SplitType.gameObject, args);
-		Invoke("FadeOutText", ((float)3));
+		Invoke("FadeOutText", 3);
 	}
 
 	public virtual void FadeOutText()
@@ -2009,7 +2005,7 @@ public class LevelController : MonoBehaviour
 		else
 		{
 			ScoreSpinGP("Continue");
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			ResetPlayerHelper();
 		}
 	}
@@ -2017,7 +2013,7 @@ public class LevelController : MonoBehaviour
 	public virtual void SkipTut()
 	{
 		PlayerPrefs.SetInt("TUTORIAL", 0);
-		Time.timeScale = ((float)2);
+		Time.timeScale = 2;
 		IntroTransition();
 		PlayMusic();
 		setState("Intro");
@@ -2025,7 +2021,7 @@ public class LevelController : MonoBehaviour
 
 	public virtual void ShowTut()
 	{
-		Time.timeScale = ((float)2);
+		Time.timeScale = 2;
 		IntroTransition();
 		PlayMusic();
 		setState("Intro");
@@ -2044,8 +2040,8 @@ public class LevelController : MonoBehaviour
 
 	public virtual IEnumerator EndGame()
 	{
-		yield return new WaitForSeconds((float)1);
-		EndgameMgr.SetCurrentCamera((float)-1);
+		yield return new WaitForSeconds(1);
+		EndgameMgr.SetCurrentCamera(-1);
 	}
 
 	public virtual void DisableSmoothFollowLocked()
@@ -2072,7 +2068,7 @@ public class LevelController : MonoBehaviour
 		PanelMgr.BringInImmediate("Replay_Panel");
 		PlayerBall.BroadcastMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
 		gameObject.BroadcastMessage("ReplayRecordingFromIndex", StartReplayFrame, SendMessageOptions.DontRequireReceiver);
-		Replay1Mgr.SetCurrentCamera((float)ReplayFrames);
+		Replay1Mgr.SetCurrentCamera(ReplayFrames);
 	}
 
 	public virtual void Replay2()
@@ -2080,7 +2076,7 @@ public class LevelController : MonoBehaviour
 		Message("Replay");
 		PlayerBall.BroadcastMessage("ResetParticles", SendMessageOptions.DontRequireReceiver);
 		gameObject.BroadcastMessage("ReplayRecordingFromIndex", StartReplayFrame, SendMessageOptions.DontRequireReceiver);
-		Replay2Mgr.SetCurrentCamera((float)ReplayFrames);
+		Replay2Mgr.SetCurrentCamera(ReplayFrames);
 	}
 
 	public virtual void ScoreCardTransition()
@@ -2100,7 +2096,7 @@ public class LevelController : MonoBehaviour
 		TransitionMgr.StopAllCams();
 		setState("ScoreCard");
 		detectPinsOnUpdate = false;
-		Time.timeScale = ((float)2);
+		Time.timeScale = 2;
 		TransitionMgr.SetCurrentCamera(-1, gameObject, "ResetFrameHelper");
 		PanelMgr.BringIn("Score_Panel");
 		ShowScoreCardGoldenPins();
@@ -2118,17 +2114,17 @@ public class LevelController : MonoBehaviour
 	{
 		if (PlayerData[CurrentPlayer].OpenFrameStreak == 3)
 		{
-			AchievementMgr.AwardAchievement("miss_3", ((float)100));
+			AchievementMgr.AwardAchievement("miss_3", 100);
 		}
 		if (PlayerData[CurrentPlayer].NonOpenFrameStreak >= 10)
 		{
-			AchievementMgr.AwardAchievement("game_clean", ((float)100));
+			AchievementMgr.AwardAchievement("game_clean", 100);
 		}
 		if (LastGPinKnockdownCount == 0 && IsSplit)
 		{
 			if ((SplitName == "2-10 Split" || SplitName == "3-10 Split" || SplitName == "7-10 Split" || SplitName == "4-10 Split" || SplitName == "6-7 Split") && getState() != "Gutterball")
 			{
-				AchievementMgr.AwardAchievement("miss_1", ((float)100));
+				AchievementMgr.AwardAchievement("miss_1", 100);
 			}
 		}
 	}
@@ -2180,15 +2176,15 @@ public class LevelController : MonoBehaviour
 	{
 		int oldWholeTotal = (int)GPSpinTotal;
 		GPSpinTotal += SpinAdd * GPSpinFactor;
-		GPSpinTotal = Mathf.Clamp(GPSpinTotal, (float)0, (float)3000);
+		GPSpinTotal = Mathf.Clamp(GPSpinTotal, 0, 3000);
 		float fill = GPSpinTotal / 3000;
 		int wholeTotal = (int)GPSpinTotal;
 		// An empty meter collapses the bar and returns before rotating the dial or emitting
 		// particles.
-		if (GPSpinTotal == (float)0)
+		if (GPSpinTotal == 0)
 		{
 			Vector3 localScale = GPSpinBar.transform.localScale;
-			localScale.z = (float)0;
+			localScale.z = 0;
 			GPSpinBar.transform.localScale = localScale;
 			return;
 		}
@@ -2259,7 +2255,7 @@ public class LevelController : MonoBehaviour
 		GameObject ba = UnityEngine.Object.Instantiate(Resources.Load("BowlingBalls/" + SelectedBall, typeof(GameObject))) as GameObject;
 		ba.transform.parent = DisplayBallParent.transform;
 		ba.transform.localPosition = default(Vector3);
-		ba.transform.localScale = new Vector3(((float)200), ((float)200), ((float)200));
+		ba.transform.localScale = new Vector3(200, 200, 200);
 		ba.rigidbody.useGravity = false;
 		ba.rigidbody.isKinematic = false;
 		UnityEngine.Object.Destroy(ba.GetComponent("BallController"));
@@ -2294,15 +2290,15 @@ public class LevelController : MonoBehaviour
 
 	public virtual void StartFireworks()
 	{
-		Firework1 = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Firework_01", typeof(GameObject)), new Vector3(((float)100), ((float)-200), ((float)670)), new Quaternion((float)-1, (float)0, (float)0, (float)0)) as GameObject;
-		Firework1.transform.Rotate(new Vector3(((float)1), ((float)0), ((float)0)), (float)90);
-		Invoke("StartFireworks2", UnityEngine.Random.Range(((float)0.1f), (float)1));
+		Firework1 = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Firework_01", typeof(GameObject)), new Vector3(100, -200, 670), new Quaternion(-1, 0, 0, 0)) as GameObject;
+		Firework1.transform.Rotate(new Vector3(1, 0, 0), 90);
+		Invoke("StartFireworks2", UnityEngine.Random.Range(0.1f, 1));
 	}
 
 	public virtual void StartFireworks2()
 	{
-		Firework2 = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Firework_03", typeof(GameObject)), new Vector3(((float)-100), ((float)-200), ((float)670)), new Quaternion((float)-1, (float)0, (float)0, (float)0)) as GameObject;
-		Firework2.transform.Rotate(new Vector3(((float)1), ((float)0), ((float)0)), (float)90);
+		Firework2 = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Firework_03", typeof(GameObject)), new Vector3(-100, -200, 670), new Quaternion(-1, 0, 0, 0)) as GameObject;
+		Firework2.transform.Rotate(new Vector3(1, 0, 0), 90);
 	}
 
 	public virtual void StopFireworks()
@@ -2342,69 +2338,69 @@ public class LevelController : MonoBehaviour
 	{
 		Debug.Log("FinalGameOver");
 		AchievementMgr.CheckAchievementsEarned();
-		int[] array = BringInRank();
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		string text = PlayerPrefs.GetString("SelectedLevel");
-		PlayerPrefs.SetString("ScoreHighlightsLevel", text);
-		LocalHighScoreRef.SetCurrentTable(text);
-		string text2 = string.Empty;
-		string text3 = string.Empty;
+		int[] ranking = BringInRank();
+		int userId = 0;
+		int gamesPlayed = 0;
+		int storedValue = 0;
+		int score = 0;
+		string level = PlayerPrefs.GetString("SelectedLevel");
+		PlayerPrefs.SetString("ScoreHighlightsLevel", level);
+		LocalHighScoreRef.SetCurrentTable(level);
+		string highlightsA = string.Empty;
+		string highlightsD = string.Empty;
 		for (int i = 0; i < PlayerCount; i++)
 		{
-			int index = array[i];
-			num = PlayerData[index].ID;
-			num2 = PlayerPrefs.GetInt("User_" + num + "stTotalGamesPlayed") + 1;
-			PlayerPrefs.SetInt("User_" + num + "stTotalGamesPlayed", num2);
-			num3 = PlayerPrefs.GetInt("User_" + num + "stHighScore");
-			num4 = PlayerData[index].GetCurrentScore();
-			if (num4 > num3)
+			int index = ranking[i];
+			userId = PlayerData[index].ID;
+			gamesPlayed = PlayerPrefs.GetInt("User_" + userId + "stTotalGamesPlayed") + 1;
+			PlayerPrefs.SetInt("User_" + userId + "stTotalGamesPlayed", gamesPlayed);
+			storedValue = PlayerPrefs.GetInt("User_" + userId + "stHighScore");
+			score = PlayerData[index].GetCurrentScore();
+			if (score > storedValue)
 			{
-				PlayerPrefs.SetInt("User_" + num + "stHighScore", num4);
+				PlayerPrefs.SetInt("User_" + userId + "stHighScore", score);
 			}
-			num3 = PlayerPrefs.GetInt("User_" + num + "stGPHigh");
-			if (PlayerData[index].GoldenPins > num3)
+			storedValue = PlayerPrefs.GetInt("User_" + userId + "stGPHigh");
+			if (PlayerData[index].GoldenPins > storedValue)
 			{
-				PlayerPrefs.SetInt("User_" + num + "stGPHigh", PlayerData[index].GoldenPins);
+				PlayerPrefs.SetInt("User_" + userId + "stGPHigh", PlayerData[index].GoldenPins);
 			}
-			num3 = PlayerPrefs.GetInt("User_" + num + "stScoreTotal");
-			PlayerPrefs.SetInt("User_" + num + "stScoreTotal", num3 + num4);
-			num3 = PlayerPrefs.GetInt("User_" + num + "skPinsEarned");
-			PlayerPrefs.SetInt("User_" + num + "skPinsEarned", num3 + PlayerData[index].GoldenPins);
+			storedValue = PlayerPrefs.GetInt("User_" + userId + "stScoreTotal");
+			PlayerPrefs.SetInt("User_" + userId + "stScoreTotal", storedValue + score);
+			storedValue = PlayerPrefs.GetInt("User_" + userId + "skPinsEarned");
+			PlayerPrefs.SetInt("User_" + userId + "skPinsEarned", storedValue + PlayerData[index].GoldenPins);
 			// Averages use integer division by games played, which is at least 1 after the
 			// increment above. For example, 450 total over 4 games gives 112.
-			PlayerPrefs.SetInt("User_" + num + "stScoreAverage", PlayerPrefs.GetInt("User_" + num + "stScoreTotal") / num2);
-			PlayerPrefs.SetInt("User_" + num + "stGPAverage", PlayerPrefs.GetInt("User_" + num + "skPinsEarned") / num2);
-			int v = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, num4, text + "A");
-			int v2 = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, num4, text + "D");
+			PlayerPrefs.SetInt("User_" + userId + "stScoreAverage", PlayerPrefs.GetInt("User_" + userId + "stScoreTotal") / gamesPlayed);
+			PlayerPrefs.SetInt("User_" + userId + "stGPAverage", PlayerPrefs.GetInt("User_" + userId + "skPinsEarned") / gamesPlayed);
+			int rankA = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, score, level + "A");
+			int rankD = LocalHighScoreRef.SubmitScore(PlayerData[index].PlayerName, score, level + "D");
 			if (i == 0)
 			{
-				PlayerHL1A = v;
-				PlayerHL1D = v2;
+				PlayerHL1A = rankA;
+				PlayerHL1D = rankD;
 			}
 			else if (i == 1)
 			{
-				PlayerHL2A = v;
-				PlayerHL2D = v2;
+				PlayerHL2A = rankA;
+				PlayerHL2D = rankD;
 			}
 			else if (i == 2)
 			{
-				PlayerHL3A = v;
-				PlayerHL3D = v2;
+				PlayerHL3A = rankA;
+				PlayerHL3D = rankD;
 			}
 			else if (i == 3)
 			{
-				PlayerHL4A = v;
-				PlayerHL4D = v2;
+				PlayerHL4A = rankA;
+				PlayerHL4D = rankD;
 			}
-			text2 = text2 + (v + ",");
-			text3 = text3 + (v2 + ",");
+			highlightsA = highlightsA + (rankA + ",");
+			highlightsD = highlightsD + (rankD + ",");
 			// Both highlight lists grow one entry per player, each ending with a comma, such as
 			// "3,-1,".
-			PlayerPrefs.SetString("ScoreHighlightsA", text2);
-			PlayerPrefs.SetString("ScoreHighlightsD", text3);
+			PlayerPrefs.SetString("ScoreHighlightsA", highlightsA);
+			PlayerPrefs.SetString("ScoreHighlightsD", highlightsD);
 		}
 		StopFireworks();
 		BringInOtherCards();
@@ -2450,19 +2446,19 @@ public class LevelController : MonoBehaviour
 			iTween.PunchScale(GPFrameText.gameObject, args);
 			if (spinMultiplier == 3 && framestate == "Strike")
 			{
-				AchievementMgr.AwardAchievement("spin_x_3", ((float)100));
+				AchievementMgr.AwardAchievement("spin_x_3", 100);
 			}
 			else if (spinMultiplier == 2 && framestate == "Strike")
 			{
-				AchievementMgr.AwardAchievement("spin_x_2", ((float)100));
+				AchievementMgr.AwardAchievement("spin_x_2", 100);
 			}
 			else if (spinMultiplier == 3 && framestate == "Spare")
 			{
-				AchievementMgr.AwardAchievement("spin_spare_3X", ((float)100));
+				AchievementMgr.AwardAchievement("spin_spare_3X", 100);
 			}
 			else if (spinMultiplier == 2 && framestate == "Spare")
 			{
-				AchievementMgr.AwardAchievement("spin_spare_2X", ((float)100));
+				AchievementMgr.AwardAchievement("spin_spare_2X", 100);
 			}
 		}
 		// Unlike the integer multiplier above, this keeps the fraction. A total of 750 adds 1.5 to
@@ -2527,7 +2523,7 @@ public class LevelController : MonoBehaviour
 		}
 		if (getState() == "GameOver" || getState() == "Menu")
 		{
-			DisplayBallParent.transform.Rotate(((float)0), Time.deltaTime * 7f, ((float)0));
+			DisplayBallParent.transform.Rotate(0, Time.deltaTime * 7f, 0);
 			return;
 		}
 		if (getState() == "Replay" || getState() == "ScoreCard")
@@ -2575,7 +2571,7 @@ public class LevelController : MonoBehaviour
 		// Fallback scoring path: once a camera has reached its end (CamReachedEnd) and 15 seconds
 		// have passed with no pin detection under way, the pins are scored as they stand.
 		// camTimeComplete = -1 means no camera end is pending.
-		if (!(camTimeComplete >= Time.time - (float)15) && camTimeComplete != (float)-1 && !detectPinsOnUpdate)
+		if (!(camTimeComplete >= Time.time - 15) && camTimeComplete != -1 && !detectPinsOnUpdate)
 		{
 			LastGPinKnockdownCount = PinSetup.pinsKnockedDown();
 			LastPinKnockdownCount = LastGPinKnockdownCount;
@@ -2585,7 +2581,7 @@ public class LevelController : MonoBehaviour
 			// The state name returned by SetScore is broadcast as a message, which starts the
 			// matching coroutine on this object, such as Strike, Spare, Continue or FrameOver.
 			setState(setResult);
-			camTimeComplete = (float)-1;
+			camTimeComplete = -1;
 			StopBallRollingSound();
 		}
 		if (!detectPinsOnUpdate)
@@ -2595,16 +2591,16 @@ public class LevelController : MonoBehaviour
 		// Scores when the pins have been asleep for over 2 seconds, or unconditionally after 15
 		// seconds, so pins that never settle cannot stall the turn. timeComplete = -1 disables
 		// both.
-		if ((PinSetup.AllPinsAsleep() && !(timeComplete >= Time.time - (float)2) && timeComplete != (float)-1) || (!(timeComplete >= Time.time - (float)15) && timeComplete != (float)-1))
+		if ((PinSetup.AllPinsAsleep() && !(timeComplete >= Time.time - 2) && timeComplete != -1) || (!(timeComplete >= Time.time - 15) && timeComplete != -1))
 		{
 			LastGPinKnockdownCount = PinSetup.pinsKnockedDown();
 			// 9 pins on the first ball of a frame, BaseCurrentSet == 0, triggers this achievement.
 			if (LastGPinKnockdownCount == 9 && PlayerData[CurrentPlayer].BaseCurrentSet == 0)
 			{
-				AchievementMgr.AwardAchievement("miss_2", ((float)100));
+				AchievementMgr.AwardAchievement("miss_2", 100);
 			}
 			LastPinKnockdownCount = LastGPinKnockdownCount;
-			camTimeComplete = (float)-1;
+			camTimeComplete = -1;
 			string setResult2 = PlayerData[CurrentPlayer].SetScore(LastGPinKnockdownCount);
 			CheckForAchievements();
 			ScoreGoldenPins(setResult2);
@@ -2640,7 +2636,7 @@ public class LevelController : MonoBehaviour
 	public virtual void MoveMeterOutImmediate()
 	{
 		Color color = SpinMeter.renderer.material.color;
-		color.a = (float)0;
+		color.a = 0;
 		SpinMeter.renderer.material.color = color;
 		Vector3 localPosition = SpinBase.transform.localPosition;
 		localPosition.y = 65;
@@ -2792,19 +2788,19 @@ public class LevelController : MonoBehaviour
 
 	public virtual void UpdateOutput()
 	{
-		int[] array = BringInRank();
-		int psit = array[0];
+		int[] ranking = BringInRank();
+		int psit = ranking[0];
 		int score = PlayerData[psit].GetCurrentScore();
 		int goldenPins = PlayerData[psit].GoldenPins;
-		string text = PlayerPrefs.GetString("SelectedLevel");
-		string text2 = PlayerPrefs.GetString(text + "Name");
+		string level = PlayerPrefs.GetString("SelectedLevel");
+		string levelName = PlayerPrefs.GetString(level + "Name");
 		if (score == 300)
 		{
-			Output = "Scored a perfect game (300) in " + text2 + " on Gutterball - Golden Pin Bowling! Collecting ";
+			Output = "Scored a perfect game (300) in " + levelName + " on Gutterball - Golden Pin Bowling! Collecting ";
 		}
 		else
 		{
-			Output = "Scored " + score + " in " + text2 + " on Gutterball - Golden Pin Bowling! Collecting ";
+			Output = "Scored " + score + " in " + levelName + " on Gutterball - Golden Pin Bowling! Collecting ";
 		}
 		if (goldenPins == 1)
 		{
@@ -2822,7 +2818,7 @@ public class LevelController : MonoBehaviour
 		OutputText.Text = string.Empty;
 		OutputDetailText.Text = string.Empty;
 		HideSocialEntry();
-		Invoke("SocialEmail", ((float)1));
+		Invoke("SocialEmail", 1);
 	}
 
 	public virtual void EmailHelper()
@@ -2861,8 +2857,8 @@ public class LevelController : MonoBehaviour
 		SocialDetailTextColor();
 		OutputDetailText.Text = Output;
 		LocalyticsBinding.tagEvent("Social_TwitterSent");
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void FB_PostUserID(string error, object @object)
@@ -2889,8 +2885,8 @@ public class LevelController : MonoBehaviour
 			SocialDetailTextColor();
 			OutputDetailText.Text = Output;
 		}
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	/// <summary>
@@ -2910,8 +2906,8 @@ public class LevelController : MonoBehaviour
 			LocalyticsBinding.tagEvent("Social_FacebookSent");
 		}
 		SocialDetailTextColor();
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void T_Postfailed(string error)
@@ -2919,8 +2915,8 @@ public class LevelController : MonoBehaviour
 		OutputText.Text = "Error";
 		OutputDetailText.Text = error;
 		SocialDetailTextColor();
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void F_Postfailed(string error)
@@ -2928,24 +2924,24 @@ public class LevelController : MonoBehaviour
 		OutputText.Text = "Error";
 		OutputDetailText.Text = error;
 		SocialDetailTextColor();
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void T_Login(string username)
 	{
 		OutputText.Text = "Logged in to Twitter";
 		LocalyticsBinding.tagEvent("Social_TwitterLogin");
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void F_Login()
 	{
 		OutputText.Text = "Logged in to  Facebook";
 		LocalyticsBinding.tagEvent("Social_FacebookLogin");
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void T_LoginFailed(string error)
@@ -2953,8 +2949,8 @@ public class LevelController : MonoBehaviour
 		OutputText.Text = "Error";
 		OutputDetailText.Text = error;
 		SocialDetailTextColor();
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void F_LoginFailed(string error)
@@ -2962,8 +2958,8 @@ public class LevelController : MonoBehaviour
 		OutputText.Text = "Error";
 		OutputDetailText.Text = error;
 		SocialDetailTextColor();
-		Invoke("SocialFadeDetailTextOut", ((float)5));
-		Invoke("SocialFadeTextOut", ((float)5));
+		Invoke("SocialFadeDetailTextOut", 5);
+		Invoke("SocialFadeTextOut", 5);
 	}
 
 	public virtual void CheckSocialLogIns()
@@ -3012,14 +3008,14 @@ public class LevelController : MonoBehaviour
 	{
 		UpdateOutput();
 		string subject = "Gutterball - Golden Pin Bowling";
-		string text = "<br><br>" + Output;
-		string text2 = "http://www.bowling-studio.example/";
-		text = text + "<br><br>Here's the link to get it for your iPad, iPhone, or iPod touch!<br>" + text2;
+		string body = "<br><br>" + Output;
+		string link = "http://www.bowling-studio.example/";
+		body = body + "<br><br>Here's the link to get it for your iPad, iPhone, or iPod touch!<br>" + link;
 		LocalyticsBinding.tagEvent("Social_EmailSent");
 		// The screenshot is written to the temporary cache and attached to the e-mail composer.
-		string text3 = Application.temporaryCachePath + "/Screenshot.png";
-		Application.CaptureScreenshot(text3);
-		EtceteraAndroid.showEmailComposer(string.Empty, subject, text, true, text3);
+		string screenshotPath = Application.temporaryCachePath + "/Screenshot.png";
+		Application.CaptureScreenshot(screenshotPath);
+		EtceteraAndroid.showEmailComposer(string.Empty, subject, body, true, screenshotPath);
 		Debug.Log("Tell A Friend Screenshot");
 	}
 }
