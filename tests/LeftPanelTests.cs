@@ -21,7 +21,7 @@ public class LeftPanelTests
 			score.transform.parent = panels.transform;
 			score.AddComponent(typeof(UIPanel));
 			nameText = (DynamicFontSizeSpriteText)new GameObject("PinIndicatorName").AddComponent(typeof(DynamicFontSizeSpriteText));
-			// The level's controller only takes the meter call here; its own frame code is another job's.
+			// The level's controller only takes the meter call here; its frame code is tested with the lane.
 			var level = new GameObject("Level");
 			level.active = false;
 			var control = (LevelController)level.AddComponent(typeof(LevelController));
